@@ -1,0 +1,171 @@
+using UnityEngine;
+
+public class ChestManager : MonoBehaviour
+{
+    public SpriteRenderer chestBoxNotificationBg;
+    public TextMesh chestboxNotificationCntTxt;
+    public GameObject chestboxPlayVideoIcon;
+    public bool isVideoChestActive;
+    public GameObject commonCard;
+    public GameObject rareCard;
+    public GameObject epicCard;
+    public GameObject gemsCard;
+
+    public GameObject commonSiloutCard;
+    public GameObject rareSiloutCard;
+    public GameObject epicSiloutCard;
+
+    public int commonCardIndex;
+    public int rareCardIndex;
+    public int epicCardIndex;
+
+    ChestVideoAdsTimeControl cvt;
+    // Start is called before the first frame update
+    void Start()
+    {
+        cvt = this.transform.GetComponent<ChestVideoAdsTimeControl>();
+        UpdateChestStatus();
+    }
+
+    public void UpdateChestStatus()
+    {
+        ChestSys cs = GameObject.FindObjectOfType<ChestSys>();
+        if(cs.chestList.Count > 0)
+        {
+            chestboxNotificationCntTxt.text = cs.chestList.Count.ToString();
+            chestboxNotificationCntTxt.gameObject.SetActive(true);
+            chestboxPlayVideoIcon.SetActive(false);
+        }
+        else if(cvt.enabled == true)
+        {
+            chestboxNotificationCntTxt.gameObject.SetActive(false);
+            chestboxPlayVideoIcon.SetActive(true);
+            isVideoChestActive = true;
+        }
+    }
+
+    public void CompleteChestVideoAds()
+    {
+        
+    }
+
+    public void ChestOpen()
+    {
+        if(StaticValue.unlockCards == 9)
+        {
+            int index = Random.Range(0, 100);
+            Debug.Log("card Index >>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>>> " + index);
+            if(index <= 70) //70 %
+            {
+                UnlockFarmCard();
+            }
+            else if(index > 70 && index <= 89) // 19%
+            {
+                PremiumCurrency();
+            }
+            else // 10 %
+            {
+                UnlockSilloutCityCard();
+            }
+        }
+        else
+        {
+            int index = Random.Range(0, 100);            
+            if(index <= 70)// 70%
+            {
+                UnlockFarmCard();
+            }
+            else
+            {
+                PremiumCurrency();
+            }
+        }
+
+        if(cvt.enabled == false)
+        {
+            cvt.enabled = true;
+        }
+        UpdateChestStatus();
+    }
+
+    void UnlockSilloutCityCard()
+    {
+        Debug.Log("unlock city card...............................");
+        int vv = Random.Range(0, 100);
+
+        if(vv <= 50) //Common card 50 % 
+        {
+            commonSiloutCard.SetActive(true);
+        }
+        else if(vv > 50 && vv < 80) // Rare card 
+        {
+            rareSiloutCard.SetActive(true);
+        }
+        else
+        {
+            epicSiloutCard.SetActive(true);
+        }
+    }
+    
+    void UnlockFarmCard()
+    {
+        int index = Random.Range(0, 100);
+        CardManager cm = GameObject.FindObjectOfType<CardManager>();
+        for (int i = 0; i < cm.cardData.Count; i++)
+        {
+            if (cm.cardData[i].cardType == CardManager.CardType.Common && cm.cardData[i].cardLock == false)
+            {
+                commonCardIndex++;
+            }
+            if (cm.cardData[i].cardType == CardManager.CardType.Rare && cm.cardData[i].cardLock == false)
+            {
+                rareCardIndex++;
+            }
+            if (cm.cardData[i].cardType == CardManager.CardType.Epic && cm.cardData[i].cardLock == false)
+            {
+                epicCardIndex++;
+            }
+        }
+
+        if (index <= 65)
+        {
+            commonCard.SetActive(true);           
+        }
+        else if(index > 65 && index < 90 && rareCardIndex > 0)
+        {
+            rareCard.SetActive(true);               
+        }
+        else if(index > 90 && index < 100 && epicCardIndex > 0)
+        {
+            epicCard.SetActive(true);
+        }
+        else
+        {
+            commonCard.SetActive(true);
+        }
+
+    }
+
+    void PremiumCurrency()
+    {
+        int con = Random.Range(0, 100);
+        if(con<=80)
+        {
+            Debug.Log("==> 3 gems...");
+            gemsCard.GetComponent<GemsCardScript>().gemsCount = 3;
+            gemsCard.SetActive(true);
+        }
+        else if(con > 80 && con <= 95)
+        {
+            Debug.Log("==> 5 gems...");
+            gemsCard.GetComponent<GemsCardScript>().gemsCount = 5;
+            gemsCard.SetActive(true);
+        }
+        else
+        {
+            Debug.Log("==> 10 gems...");
+            gemsCard.GetComponent<GemsCardScript>().gemsCount = 10;
+            gemsCard.SetActive(true);
+        }
+    }
+}

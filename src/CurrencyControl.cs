@@ -1,0 +1,123 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CurrencyControl : MonoBehaviour
+{
+    public string tempCurrency;
+
+    public List<string> postFix = new List<string>();
+
+    public string myCalc(double myNumber)
+    {
+        tempCurrency = "" + myNumber + postFix[Length(myNumber)];
+
+        string _oldNumberString = "" + myNumber;
+
+        if (myNumber < 999.99)
+        {
+            _oldNumberString = "" + System.Math.Round(myNumber);
+        }
+        else if (_oldNumberString.Length > 3)
+
+        {
+            string temp01 = null;
+            string temp02 = null;
+
+            if (Length(myNumber) > 15)
+            {
+                temp01 = _oldNumberString.Substring(0, 4);
+                temp01 = temp01.Remove(1, 1);
+            }
+            else
+            {
+                temp01 = _oldNumberString.Substring(0, 3);
+            }
+            if (Length(myNumber) % 2 == 0)
+            {
+                if (_oldNumberString.Substring(1, 1) == ".")
+                {
+                    temp02 = temp01.Insert(1, ".");
+
+
+                }
+                else if(Length(myNumber)<15)
+                {
+                    temp02 = temp01.Substring(0, 2);
+                    temp02 = temp01.Insert(1, ".");
+
+                }
+                else
+                {
+                    temp02 = temp01.Replace("+", ".");
+                    temp02 = temp02.Replace("1", "0");
+                }
+
+            }
+            else
+            {
+                if (_oldNumberString.Substring(1, 1) == ".")
+                {
+                    if (_oldNumberString.Substring(3, 1) == "E")
+                    {
+                        temp02 = temp01.Substring(0, 2);
+                    }
+                    else
+                    {
+                        temp02 = temp01.Insert(2, ".");
+                    }
+                }
+                else
+                {
+                    if (Length(myNumber) > 15)
+                    {
+                        temp02 = temp01.Substring(0, 2);
+                        temp02 = temp02.Replace("+", "0");
+                    }
+                    else
+                    {
+                        temp02 = temp01.Insert(2, ".");
+                    }
+                }
+            }
+
+            _oldNumberString = temp02 + postFix[Length(myNumber)];
+        }
+        else
+        {
+            _oldNumberString = "" + System.Math.Abs(myNumber) + postFix[Length(myNumber)];
+        }
+
+        string _tempString = _oldNumberString;
+        int _trim = _oldNumberString.IndexOf('E');
+        if (_trim != -1)
+        {
+            _tempString = _oldNumberString.Remove(_trim, 1);
+        }
+
+
+
+        _oldNumberString = _tempString;
+
+        return _oldNumberString;
+    }
+
+    public static int Length(double number)
+    {
+        number = System.Math.Abs(number);
+        int length = 1;
+
+        while ((number = number / 10) >= 1)
+        {
+            length++;
+        }
+
+        return length;
+    }
+
+    public static string RemoveE(string input)
+    {
+        string _newStr = input.Replace("E", string.Empty);
+        _newStr = _newStr.Replace("+", string.Empty);
+        return _newStr;
+    }
+}

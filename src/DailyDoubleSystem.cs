@@ -1,0 +1,44 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DailyDoubleSystem : MonoBehaviour {
+    [HideInInspector]
+    public int maxSeconds = 86400;
+    [HideInInspector]
+    public int halfSeconds = 43200;
+
+    public float secondsRemainingSecondsForNextReward = 0;
+    public float secondsRemainingSecondsForNextRewardMax = 0;
+
+    public string timeRemaining;
+
+    void OnEnable() {
+        Debug.Log ("timeremaining for next reward :: " + (maxSeconds - DateTime.Now.TimeOfDay.TotalSeconds + halfSeconds));
+        secondsRemainingSecondsForNextReward = (float)(maxSeconds - DateTime.Now.TimeOfDay.TotalSeconds);
+
+        if (secondsRemainingSecondsForNextReward <= secondsRemainingSecondsForNextRewardMax && !StaticValue.isDailyDoubleCollected) {
+            StaticValue.isDailyDoubleAvailable = true;
+        } else {
+            gameObject.SetActive (false);
+        }
+
+        StartCoroutine (dailydoubleTimer ());
+
+    }
+
+    IEnumerator dailydoubleTimer() {
+        while (true) {
+            float h1 = (secondsRemainingSecondsForNextReward / 3600.0f);
+            float m1 = (secondsRemainingSecondsForNextReward % 3600.0f / 60.0f);
+            float s1 = (secondsRemainingSecondsForNextReward % 3600.0f % 60.0f);
+
+            timeRemaining = "" + (int)h1 + ":" + ((int)m1).ToString("00") + ":" + ((int)s1).ToString("00");
+            secondsRemainingSecondsForNextReward--;
+        
+            yield return new WaitForSeconds (1);
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+using System;
+
+public class SiloutCardScript : MonoBehaviour
+{
+    public enum CardType
+    {
+        common,
+        rare,
+        epic
+    }
+
+    public CardType cardType;
+    public SpriteRenderer cardIcon;
+    public Animator animator;
+
+    public bool runOnce = true;
+
+    void OnEnable()
+    {
+        animator = transform.GetComponent<Animator>();
+        CardManager cardManger;
+        cardManger = FindObjectOfType<CardManager>();
+        runOnce = true;
+        if (cardType == CardType.common)
+        {
+            int tempRoadIndex = UnityEngine.Random.Range(0, 3);
+            cardIcon.sprite = cardManger.sillOutCityCardData[tempRoadIndex].silloutCityCard;
+            cardManger.sillOutCityCardData[tempRoadIndex].isLock = false;
+        }
+        else if (cardType == CardType.rare)
+        {
+            int tempRoadIndex = UnityEngine.Random.Range(3, 6);
+            cardIcon.sprite = cardManger.sillOutCityCardData[tempRoadIndex].silloutCityCard;
+            cardManger.sillOutCityCardData[tempRoadIndex].isLock = false;
+        }
+        else
+        {
+            int tempRoadIndex = UnityEngine.Random.Range(6, 9);
+            cardIcon.sprite = cardManger.sillOutCityCardData[tempRoadIndex].silloutCityCard;
+            cardManger.sillOutCityCardData[tempRoadIndex].isLock = false;
+        }
+        UIControl.Instance.UpdateCitySiloutCardCount();
+    }
+
+    void Update()
+    {
+        if (!runOnce)
+            return;
+
+        if (Input.GetMouseButtonDown(0))
+        {
+            runOnce = true;
+            animator.SetTrigger("chestCardExit");
+        }
+    }
+}

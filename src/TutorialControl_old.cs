@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TutorialControl_old : MonoBehaviour {
+
+    public TutorialControl_old() {
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class harvestButtonCheck : MonoBehaviour
+{
+	public GameManager gameManager;
+
+	public double myKarma;
+
+	public Text buttonTxt;
+
+	private void Awake()
+	{
+		this.gameManager = UnityEngine.Object.FindObjectOfType<GameManager>();
+	}
+
+	private void Update()
+	{
+		double num = 0.0;
+		for (int i = 0; i < this.gameManager.PlotList.Count; i++)
+		{
+			TileManager component = this.gameManager.PlotList[i].GetComponent<TileManager>();
+			num += component.karma;
+		}
+		this.myKarma = num;
+		if (num < 100.0)
+		{
+			base.GetComponent<Button>().enabled = false;
+			base.GetComponent<Image>().enabled = false;
+			this.buttonTxt.enabled = false;
+		}
+		else
+		{
+			this.ActiveHarvestButton();
+		}
+	}
+
+	public void ActiveHarvestButton()
+	{
+		base.GetComponent<Button>().enabled = true;
+		this.buttonTxt.enabled = true;
+	}
+}

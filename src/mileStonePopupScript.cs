@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class mileStonePopupScript : MonoBehaviour {
+
+	public TextMesh infoTxt;
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class popupSoundScript : MonoBehaviour 
+{
+	void OnEnable ()
+	{
+		AudioManager.Instance.PlayPopupAppearAudio();
+	}
+
+	void OnDisable ()
+	{
+		AudioManager.Instance.PlayPopupDisappearAudio();
+	}
+}
