@@ -40,7 +40,7 @@ public class CardScript : MonoBehaviour {
         epicCardList.Clear();
         for (int i = 0; i < cardManager.cardData.Count; i++)
         {
-            if (cardManager.cardData[i].cardType == CardManager.CardType.common && cardManager.cardData[i].cardLock == false && cardType == CardType.common)
+            if (cardManager.cardData[i].cardType == CardManager.CardType.Common && cardManager.cardData[i].cardLock == false && cardType == CardType.common)
             {
                 commonCardList.Add(cardManager.cardData[i].Name);
                 commonCardList.Add(cardManager.cardData[i].Name);

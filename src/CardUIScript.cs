@@ -55,7 +55,7 @@ public class CardUIScript : MonoBehaviour {
             if (StaticValue.isTownActiveBool)
                 cType.text = "" + cardManager.cardData[i].cardType;
 
-			if (cardManager.cardData [i].cardType == CardManager.CardType.common) {
+			if (cardManager.cardData [i].cardType == CardManager.CardType.Common) {
 				p = (cardManager.cardData [i].cardLevel - 1) * 30;
 
 
@@ -177,7 +177,7 @@ public class CardUIScript : MonoBehaviour {
             if (cardManager.sillOutCityCardData[i].isLock == false)
             {
                 Debug.Log("card type : "+ (int)cardManager.sillOutCityCardData[i].cardType);
-                if (cardManager.sillOutCityCardData[i].cardType == CardManager.CardType.common)
+                if (cardManager.sillOutCityCardData[i].cardType == CardManager.CardType.Common)
                 {
 					bg.sprite = commonCardSprite;
 					cardInfoImg.sprite = commonCardInfoSprite;

@@ -40,7 +40,7 @@ public class ChestControl : MonoBehaviour
             {
                 for(int i =1; i< 4; i++)
                 {
-                    cardNameTxt.text = CardController.instance.getCard(i).cardName; 
+                    cardNameTxt.text = CardManager.Instance.cardData[i].Name; 
                 }
                 
             }
@@ -48,14 +48,14 @@ public class ChestControl : MonoBehaviour
             {
                 for (int i = 4; i < 7; i++)
                 {
-                    cardNameTxt.text = CardController.instance.getCard(i).cardName;
+                    cardNameTxt.text = CardManager.Instance.cardData[i].Name;
                 }
             }
             if (_setindex < 20)
             {
                 for (int i = 7; i < 10; i++)
                 {
-                    cardNameTxt.text = CardController.instance.getCard(i).cardName;
+                    cardNameTxt.text = CardManager.Instance.cardData[i].Name;
                 }
 
             }

@@ -23,7 +23,7 @@ public class ChoosPlotOptionUiController : MonoBehaviour {
         card1IconImg.sprite = CardManager.Instance.cardData[tm.plotNumber - 1].cardIcon;
         card1TitleTxt.text = CardManager.Instance.cardData[tm.plotNumber - 1].Name;
         int profit = 0;
-        if (CardManager.Instance.cardData[tm.plotNumber - 1].cardType == CardManager.CardType.common)
+        if (CardManager.Instance.cardData[tm.plotNumber - 1].cardType == CardManager.CardType.Common)
         {
             profit = (CardManager.Instance.cardData[tm.plotNumber - 1].cardLevel - 1) * 30;
         }
@@ -53,7 +53,7 @@ public class ChoosPlotOptionUiController : MonoBehaviour {
             card2IconImg.sprite = CardManager.Instance.cardData[tm.plotNumber - 1 + tm.nextCardOffset].cardIcon;
             card2TitleTxt.text = CardManager.Instance.cardData[tm.plotNumber - 1 + tm.nextCardOffset].Name;
             plotOption2Img.gameObject.GetComponent<Button>().interactable = true;
-            if (CardManager.Instance.cardData[tm.plotNumber - 1 + tm.nextCardOffset].cardType == CardManager.CardType.common)
+            if (CardManager.Instance.cardData[tm.plotNumber - 1 + tm.nextCardOffset].cardType == CardManager.CardType.Common)
             {
                 profit = (CardManager.Instance.cardData[tm.plotNumber - 1 + tm.nextCardOffset].cardLevel - 1) * 30;
             }

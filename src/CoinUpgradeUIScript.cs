@@ -93,7 +93,7 @@ public class CoinUpgradeUIScript : MonoBehaviour
         {
             upgradeText = "All profit x " + levelManager.coinUpgradeData[index].allProfitVal;
         }
-        else if (levelManager.coinUpgradeData[index].cReward == LevelManager.rewards.pump)
+        else if (levelManager.coinUpgradeData[index].cReward == LevelManager.rewards.cutTimeAll)
         {
             upgradeText = "Generate Profits 50% faster";
         }
@@ -131,7 +131,7 @@ public class CoinUpgradeUIScript : MonoBehaviour
         {
             upgradeIcon = allProfitIcon;
         }
-        else if (levelManager.coinUpgradeData[index].cReward == LevelManager.rewards.pump)
+        else if (levelManager.coinUpgradeData[index].cReward == LevelManager.rewards.cutTimeAll)
         {
             upgradeIcon = cutTimeIcon;
         }

@@ -22,7 +22,7 @@ public class GameCalculations : MonoBehaviour
 	}
 
 
-	public double RainbowCoinCalculation(float timer, float curTime, double cost) {
+	public double RainbowCoinCalculation(double timer, double curTime, double cost) {
         double neededCoins = (cost / timer) * curTime;
 
         return neededCoins;

@@ -65,7 +65,7 @@ public class GemsUpgradeUIScript : MonoBehaviour
     string GemsUpgradeInfoText(int index)
     {
         string upgradeText = null;
-        if (levelManager.gemsUpgradeData[index].gemsReward == LevelManager.GemsReward.Permanent_Profit_x3)
+        if (levelManager.gemsUpgradeData[index].gemsReward == LevelManager.GemsReward.Profit_x3)
         {
             upgradeText = "Permanent Profit x 3";
         }
@@ -110,7 +110,7 @@ public class GemsUpgradeUIScript : MonoBehaviour
     Sprite GemsUpgradeIcon(int index)
     {
         Sprite upgradeIcon = null;
-        if (levelManager.gemsUpgradeData[index].gemsReward == LevelManager.GemsReward.Permanent_Profit_x3)
+        if (levelManager.gemsUpgradeData[index].gemsReward == LevelManager.GemsReward.Profit_x3)
         {
             upgradeIcon = allProfitIcon;
         }

@@ -405,7 +405,7 @@ public class TutorialController : MonoBehaviour
 
     void rupeeUpgrade()
     {
-        if (UIControl.Instance.levelManager.karmaUpgradeData[0].karmaReward != Karma.Rupee && iTutoPhase == 0)
+        if (UIControl.Instance.levelManager.karmaUpgradeData[0].karmaReward != LevelManager.KarmaReward.AllProfit && iTutoPhase == 0)
         {
             onNextButton();
             return;

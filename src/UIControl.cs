@@ -419,7 +419,7 @@ public class UIControl : MonoBehaviour {
 			returnTxt = "Seed profit " + levelManager.coinUpgradeData [index].seedProfitVal;
 		} else if (levelManager.coinUpgradeData [index].cReward == LevelManager.rewards.allProfit) {
 			returnTxt = "All profit " + levelManager.coinUpgradeData [index].allProfitVal + "x";
-		} else if (levelManager.coinUpgradeData [index].cReward == LevelManager.rewards.increaseTrainSpeed) {
+		} else if (levelManager.coinUpgradeData [index].cReward == LevelManager.rewards.cutTimeAll) {
 			returnTxt = "Generate Profits 50% faster";
 		}
 		return returnTxt;
@@ -437,7 +437,7 @@ public class UIControl : MonoBehaviour {
 			returnIcon = upgradeRef.allProfitIcon;
 		} else if (levelManager.coinUpgradeData [index].cReward == LevelManager.rewards.allProfit) {
 			returnIcon = upgradeRef.allProfitIcon;
-		} else if (levelManager.coinUpgradeData [index].cReward == LevelManager.rewards.increaseTrainSpeed) {
+		} else if (levelManager.coinUpgradeData [index].cReward == LevelManager.rewards.cutTimeAll) {
 			returnIcon = upgradeRef.cutTimeIcon;
 		}
 		return returnIcon;

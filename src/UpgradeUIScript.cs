@@ -88,7 +88,7 @@ public class UpgradeUIScript : MonoBehaviour
 			coinUpgradeInfoTxt.text = "All profit x " + levelManager.coinUpgradeData[0].allProfitVal;
 			coinUpgradeIcon.sprite = allProfitIcon;
 		}
-		else if (levelManager.coinUpgradeData[0].cReward == LevelManager.rewards.generateFaster) 
+		else if (levelManager.coinUpgradeData[0].cReward == LevelManager.rewards.cutTimeAll) 
 		{
 			coinUpgradeInfoTxt.text = "Generate Profits 50% faster";
 			coinUpgradeIcon.sprite = cutTimeIcon;
@@ -133,7 +133,7 @@ public class UpgradeUIScript : MonoBehaviour
 	
 	void UpdateGemsUpgradeScreenData()
 	{
-		if (levelManager.gemsUpgradeData[0].gemsReward == LevelManager.GemsReward.Permanent_Profit) 
+		if (levelManager.gemsUpgradeData[0].gemsReward == LevelManager.GemsReward.Profit_x3) 
 		{
 			gemsUpgradeInfoTxt.text = "Permanent Profit x 3";
 			gemsUpgradeIcon.sprite = permanentProfitIcon;

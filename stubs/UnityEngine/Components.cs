@@ -89,6 +89,7 @@ namespace UnityEngine
 		public Bounds bounds;
 		public Sprite () { }
 		public Sprite (string name) { this.name = name; }
+		public static Sprite Create (Texture2D t, Rect r, Vector2 pivot) { return new Sprite { texture = t, rect = r }; }
 	}
 
 	public class Texture : Object { public int width, height; }
@@ -151,7 +152,7 @@ namespace UnityEngine
 		public string lastTrigger;
 		public RuntimeAnimatorController runtimeAnimatorController;
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object> ();
-		// The clips of the scene: trigger -> (state it plays, message sent at the clip's end, back to "New State" after it).
+		// The clips of the scene: trigger (or a pattern with *) -> (state it plays, message sent at its end, state after it).
 		public readonly Dictionary<string, string[]> clips = new Dictionary<string, string[]> ();
 		public static float clipLength = 0.5f;
 
@@ -165,6 +166,8 @@ namespace UnityEngine
 			lastTrigger = trigger;
 			string[] clip;
 			if (!clips.TryGetValue (trigger, out clip))
+				clip = clips.Where (c => c.Key.Contains ("*") && Like (trigger, c.Key)).Select (c => c.Value).FirstOrDefault ();
+			if (clip == null)
 				return;
 			if (clip [0] != null)
 				state = clip [0];
@@ -178,6 +181,20 @@ namespace UnityEngine
 			});
 		}
 
+		// "*Out*" matches every trigger with Out in its name.
+		static bool Like (string s, string pattern)
+		{
+			string[] parts = pattern.Split ('*');
+			int at = 0;
+			for (int i = 0; i < parts.Length; i++) {
+				int k = s.IndexOf (parts [i], at, StringComparison.Ordinal);
+				if (k < 0 || (i == 0 && k != 0 && parts [0].Length > 0))
+					return false;
+				at = k + parts [i].Length;
+			}
+			return parts [parts.Length - 1].Length == 0 || s.EndsWith (parts [parts.Length - 1], StringComparison.Ordinal);
+		}
+
 		public void ResetTrigger (string trigger) { if (lastTrigger == trigger) lastTrigger = null; }
 		public void Play (string s) { state = s; }
 		public void Play (string s, int layer) { state = s; }
@@ -188,6 +205,7 @@ namespace UnityEngine
 		public bool GetBool (string n) { object v; return parameters.TryGetValue (n, out v) && (bool)v; }
 		public int GetInteger (string n) { object v; return parameters.TryGetValue (n, out v) ? (int)v : 0; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layer) { return new AnimatorStateInfo { state = state, length = clipLength }; }
+		public AnimatorStateInfo GetNextAnimatorStateInfo (int layer) { return new AnimatorStateInfo { state = "" }; }
 	}
 
 	public class ScriptableObject : Object
@@ -200,5 +218,16 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play () { isPlaying = true; }
 		public void Stop () { isPlaying = false; }
+	}
+}
+
+namespace UnityEngine
+{
+	// Stand-in for WWW: makes no network call; its error stays null.
+	public class WWW
+	{
+		public string url;
+		public string error;
+		public WWW (string url) { this.url = url; }
 	}
 }

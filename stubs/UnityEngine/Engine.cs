@@ -338,6 +338,7 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Input.EndFrame ();
 			Device.Reset ();
+			StandIns.Plugins.Reset ();
 			Application.quitRequested = false;
 			PlayerPrefs.Load ();
 		}

@@ -1,0 +1,214 @@
+// Builds the game's scene in code, as the Unity player loads it: the objects of host/GameData.json
+// ("scene") with their scripts, named children and links, blank objects for the engine-typed fields
+// that nothing else fills, the animation clips' end events, then the inspector values ("values").
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+	public static class Scene
+	{
+		static JsonObject data;
+		static readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject> ();
+		static readonly Assembly game = typeof(GameManager).Assembly;
+
+		public static JsonObject Data {
+			get {
+				if (data == null)
+					data = (JsonObject)JsonNode.Parse (File.ReadAllText (System.IO.Path.Combine (AppContext.BaseDirectory, "GameData.json")));
+				return data;
+			}
+		}
+
+		public static void Build ()
+		{
+			named.Clear ();
+			foreach (JsonObject o in ((JsonArray)Data ["scene"]).Cast<JsonObject> ())
+				for (int i = 1; i <= (o ["count"] != null ? (int)o ["count"] : 1); i++)
+					Make (o, i);
+			foreach (var v in (JsonObject)Data ["values"]) {
+				Type t = TypeOf (v.Key);
+				foreach (Component c in AllComponents ().Where (c => c.GetType () == t))
+					JsonUtility.FromJsonOverwrite (v.Value.ToJsonString (), c);
+			}
+			foreach (JsonObject o in ((JsonArray)Data ["scene"]).Cast<JsonObject> ())
+				for (int i = 1; i <= (o ["count"] != null ? (int)o ["count"] : 1); i++)
+					Link (o, i);
+			foreach (MonoBehaviour m in AllComponents ().OfType<MonoBehaviour> ().ToList ())
+				FillBlanks (m);
+			foreach (JsonObject o in ((JsonArray)Data ["scene"]).Cast<JsonObject> ())
+				for (int i = 1; i <= (o ["count"] != null ? (int)o ["count"] : 1); i++)
+					if (o ["active"] != null && !(bool)o ["active"])
+						named [Name (o, i)].SetActive (false);
+		}
+
+		static string Name (JsonObject o, int i) { return ((string)o ["name"]).Replace ("{i}", i.ToString ()); }
+
+		static Type TypeOf (string name)
+		{
+			return game.GetType (name) ?? typeof(Object).Assembly.GetTypes ().FirstOrDefault (t => t.FullName == name || (t.Name == name && t.Namespace != null && t.Namespace.StartsWith ("UnityEngine")))
+				?? typeof(Object).Assembly.GetTypes ().First (t => t.FullName.EndsWith ("." + name));
+		}
+
+		// An object of the scene: its scripts, its tag, its named children; a prefab is kept out of the scene.
+		static void Make (JsonObject o, int i)
+		{
+			string name = Name (o, i);
+			GameObject parent = o ["parent"] != null ? Path ((string)o ["parent"]) : null;
+			GameObject g = parent != null ? Child (parent, name) : Blank (name, null);
+			if (o ["tag"] != null)
+				g.tag = (string)o ["tag"];
+			if (o ["popup"] != null)
+				Popup (g);
+			foreach (JsonNode s in (JsonArray)o ["scripts"] ?? new JsonArray ())
+				Script (g, (string)s);
+			foreach (JsonNode c in (JsonArray)o ["children"] ?? new JsonArray ())
+				Child (g, (string)c);
+			named [name] = g;
+			if (o ["prefab"] != null)
+				Engine.MakePrefab (g);
+		}
+
+		// "Type" adds the script to the object, "path/Type" to the named child.
+		static Component Script (GameObject g, string s)
+		{
+			int slash = s.LastIndexOf ('/');
+			if (slash > 0)
+				g = Child (g, s.Substring (0, slash));
+			Type t = TypeOf (s.Substring (slash + 1));
+			return g.GetComponent (t) ?? g.AddComponent (t);
+		}
+
+		// A popup: hidden, with the Root child whose out-animations hide it again.
+		static void Popup (GameObject g)
+		{
+			GameObject root = Child (g, "Root");
+			root.AddComponent<disablePopupScript> ();
+			root.AddComponent<BackKeyPopup> ();
+			root.GetComponent<Animator> ().SetClip ("*Out*", null, "HidePopup", true);
+		}
+
+		// Links: "Type.field": "path" sets the field of that script (on this object, else the scene's) to the
+		// object at the path ("." this object, "/name/..." from a named object, else a child of this one)
+		// or to its component of the field's type; a list field gets it added.
+		static void Link (JsonObject o, int i)
+		{
+			GameObject g = named [Name (o, i)];
+			foreach (var l in (JsonObject)o ["links"] ?? new JsonObject ()) {
+				string target = ((string)l.Value).Replace ("{i}", i.ToString ());
+				string[] parts = l.Key.Split ('.');
+				Type t = TypeOf (parts [0]);
+				Component owner = g.GetComponent (t) ?? AllComponents ().First (c => t.IsInstanceOfType (c));
+				GameObject value = target == "." ? g : target.StartsWith ("/") ? Path (target.Substring (1)) : Child (g, target);
+				Set (owner, parts [1], value);
+			}
+			foreach (var v in (JsonObject)o ["set"] ?? new JsonObject ())
+				JsonUtility.FromJsonOverwrite (v.Value.ToJsonString ().Replace ("\"{i}\"", i.ToString ()), g.GetComponent (TypeOf (v.Key)));
+		}
+
+		static IEnumerable<Component> AllComponents ()
+		{
+			return named.Values.SelectMany (g => g.GetComponentsInChildren<Component> (true)).Distinct ();
+		}
+
+		static void Set (Component owner, string field, GameObject value)
+		{
+			FieldInfo f = owner.GetType ().GetField (field);
+			Type ft = f.FieldType;
+			Type et = ft.IsGenericType ? ft.GetGenericArguments () [0] : ft.IsArray ? ft.GetElementType () : null;
+			object v (Type type) { return type == typeof(GameObject) ? (object)value : value.GetComponent (type); }
+			if (et != null && ft.IsGenericType && !typeof(Object).IsAssignableFrom (et) && et != typeof(GameObject)) {
+				// A list of data rows: the first row without an object gets it, else a new row.
+				IList list = (IList)f.GetValue (owner);
+				FieldInfo rf = et.GetFields ().First (x => x.FieldType == typeof(GameObject));
+				object row = list.Cast<object> ().FirstOrDefault (r => rf.GetValue (r) == null);
+				if (row == null)
+					list.Add (row = Activator.CreateInstance (et));
+				rf.SetValue (row, value);
+			} else if (et != null && ft.IsGenericType) {
+				IList list = (IList)f.GetValue (owner) ?? (IList)Activator.CreateInstance (ft);
+				list.Add (v (et));
+				f.SetValue (owner, list);
+			} else if (et != null) {
+				Array old = (Array)f.GetValue (owner) ?? Array.CreateInstance (et, 0);
+				Array n = Array.CreateInstance (et, old.Length + 1);
+				old.CopyTo (n, 0);
+				n.SetValue (v (et), old.Length);
+				f.SetValue (owner, n);
+			} else
+				f.SetValue (owner, v (ft));
+		}
+
+		// An object by path: the first part names an object of the scene, the rest its children.
+		static GameObject Path (string path)
+		{
+			string[] parts = path.Split ('/');
+			GameObject g = named [parts [0]];
+			return parts.Length == 1 ? g : Child (g, string.Join ("/", parts.Skip (1)));
+		}
+
+		// The named child at the path, made blank where it is missing.
+		static GameObject Child (GameObject g, string path)
+		{
+			foreach (string part in path.Split ('/')) {
+				Transform t = g.transform.Find (part);
+				g = t != null ? t.gameObject : Blank (part, g.transform);
+			}
+			return g;
+		}
+
+		// A blank object: art and text holders that the scripts read, nothing drawn.
+		static GameObject Blank (string name, Transform parent)
+		{
+			var g = new GameObject (name);
+			g.transform.SetParent (parent, false);
+			g.AddComponent<Text> ();
+			g.AddComponent<Image> ();
+			g.AddComponent<Button> ();
+			g.AddComponent<TextMesh> ();
+			g.AddComponent<SpriteRenderer> ();
+			g.AddComponent<Animator> ();
+			return g;
+		}
+
+		// Engine-typed fields that nothing set get blank objects, children of the script's object
+		// (a field named ...Pref or ...PF gets a blank prefab).
+		static void FillBlanks (MonoBehaviour m)
+		{
+			foreach (FieldInfo f in m.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public)) {
+				Type t = f.FieldType;
+				if (f.GetValue (m) is Object && (Object)f.GetValue (m) != null)
+					continue;
+				if (t.Assembly != typeof(Object).Assembly || !typeof(Object).IsAssignableFrom (t) || t.IsAbstract)
+					continue;
+				if (typeof(Component).IsAssignableFrom (t)) {
+					GameObject g = Child (m.gameObject, f.Name);
+					f.SetValue (m, g.GetComponent (t) ?? g.AddComponent (t));
+				} else if (t == typeof(GameObject) && (f.Name.Contains ("Pref") || f.Name.EndsWith ("PF"))) {
+					GameObject g = Blank (f.Name, null);
+					Engine.MakePrefab (g);
+					f.SetValue (m, g);
+				} else if (t == typeof(GameObject)) {
+					GameObject g = Child (m.gameObject, f.Name);
+					if (f.Name.EndsWith ("Popup") || f.Name.EndsWith ("popup")) {
+						Popup (g);
+						g.SetActive (false);
+					}
+					f.SetValue (m, g);
+				} else if (t.GetConstructor (Type.EmptyTypes) != null) {
+					Object o = (Object)Activator.CreateInstance (t);
+					o.name = f.Name;
+					f.SetValue (m, o);
+				}
+			}
+		}
+	}
+}

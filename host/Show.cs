@@ -1,0 +1,40 @@
+// The host's `show`: the HUD, each plot, and the active popups with their texts.
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class Show
+	{
+		public static string Text ()
+		{
+			var s = new StringBuilder ();
+			s.AppendFormat ("HUD: coins {0:0.##} | rupees {1:0.##} | gems {2} | XP level {3} | cards {4}",
+				StaticValue.totalCoins, StaticValue.totalKarma, StaticValue.totalGems, StaticValue.xpLevel, StaticValue.unlockCards);
+			UIControl ui = UIControl.Instance;
+			if (ui != null)
+				s.AppendFormat (" | shown: {0} / {1} / {2}", ui.coinTxt.text, ui.karmaTxt.text, ui.gemTxt.text);
+			s.AppendLine ();
+			GameManager gm = Object.FindObjectOfType<GameManager> ();
+			if (gm != null)
+				foreach (GameObject plot in gm.PlotList) {
+					TileManager t = plot.GetComponent<TileManager> ();
+					s.AppendFormat ("{0} {1}: {2}, {3}, coins {4:0.##}, plants {5}, {6}", plot.name, t.plotName,
+						t.isUnlock ? "unlocked" : "locked", t.isProductionStart ? "producing" : "idle",
+						t.generatedCoin, t.plantNumber, t.isAutoCollect ? "auto" : "manual").AppendLine ();
+				}
+			if (ui != null)
+				foreach (FieldInfo f in typeof(UIControl).GetFields ().Where (f => f.FieldType == typeof(GameObject))) {
+					GameObject p = (GameObject)f.GetValue (ui);
+					if (p == null || !p.activeInHierarchy || !f.Name.EndsWith ("Popup"))
+						continue;
+					string texts = string.Join (" | ", p.GetComponentsInChildren<Text> ().Select (t => t.text).Where (t => t.Trim ().Length > 0));
+					s.AppendLine ("popup " + f.Name + (texts.Length > 0 ? ": " + texts : ""));
+				}
+			return s.ToString ().TrimEnd ();
+		}
+	}
+}

@@ -1,0 +1,70 @@
+// Stand-in for the Chartboost SDK (ChartboostSDK): a rewarded video is cached while the host's ads
+// switch is on; showing it reports a completed, rewarded view on the next frames, or a load failure.
+using System;
+using StandIns;
+using UnityEngine;
+
+namespace ChartboostSDK
+{
+	public class CBLocation
+	{
+		public static readonly CBLocation Default = new CBLocation ("Default");
+
+		readonly string name;
+
+		public CBLocation (string name) { this.name = name; }
+
+		public override string ToString () { return name; }
+	}
+
+	public enum CBImpressionError { Internal, InternetUnavailable, NetworkFailure, NoAdFound, SessionNotStarted }
+
+	public static class Chartboost
+	{
+		public static event Action<CBLocation, CBImpressionError> didFailToLoadRewardedVideo;
+		public static event Action<CBLocation> didDismissRewardedVideo;
+		public static event Action<CBLocation> didCloseRewardedVideo;
+		public static event Action<CBLocation, int> didCompleteRewardedVideo;
+
+		static bool autoCache;
+
+		public static void setAutoCacheAds (bool autoCacheAds)
+		{
+			autoCache = autoCacheAds;
+		}
+
+		public static bool hasRewardedVideo (CBLocation location)
+		{
+			return Device.AdsOn;
+		}
+
+		public static void cacheRewardedVideo (CBLocation location)
+		{
+			if (!Device.AdsOn)
+				PluginCalls.Later (() => Failed (location));
+		}
+
+		public static void showRewardedVideo (CBLocation location)
+		{
+			if (!Device.AdsOn) {
+				PluginCalls.Later (() => Failed (location));
+				return;
+			}
+			Debug.Log ("[Chartboost] rewarded video shown at " + location);
+			PluginCalls.Later (() => {
+				if (didCompleteRewardedVideo != null)
+					didCompleteRewardedVideo (location, 1);
+				if (didDismissRewardedVideo != null)
+					didDismissRewardedVideo (location);
+				if (didCloseRewardedVideo != null)
+					didCloseRewardedVideo (location);
+			}, 0.3f);
+		}
+
+		static void Failed (CBLocation location)
+		{
+			if (didFailToLoadRewardedVideo != null)
+				didFailToLoadRewardedVideo (location, Device.NetworkOn ? CBImpressionError.NoAdFound : CBImpressionError.InternetUnavailable);
+		}
+	}
+}

@@ -1,0 +1,32 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): a placement is ready while the host's ads
+// switch is on; showing it reports a finished view on the next frames, or a failure without fill.
+using System;
+using StandIns;
+using UnityEngine;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback;
+		public string gamerSid;
+	}
+
+	public static class Advertisement
+	{
+		public static bool IsReady (string placementId)
+		{
+			return Device.AdsOn;
+		}
+
+		public static void Show (string placementId, ShowOptions options)
+		{
+			bool fill = Device.AdsOn;
+			Debug.Log ("[Unity Ads] " + placementId + (fill ? " shown" : " not ready"));
+			if (options != null && options.resultCallback != null)
+				PluginCalls.Later (() => options.resultCallback (fill ? ShowResult.Finished : ShowResult.Failed), fill ? 0.3f : 0.1f);
+		}
+	}
+}

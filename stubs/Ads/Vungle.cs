@@ -1,0 +1,63 @@
+// Stand-in for the Vungle SDK: tells the game an ad is playable while the host's ads switch is on (and
+// when that changes); a played ad reports a completed view on the next frames.
+using System;
+using System.Collections.Generic;
+using StandIns;
+using UnityEngine;
+
+public class AdFinishedEventArgs
+{
+	public bool IsCompletedView;
+	public bool WasCallToActionClicked;
+	public double TimeWatched;
+	public double TotalDuration;
+}
+
+public static class Vungle
+{
+	public static event Action<bool> adPlayableEvent;
+	public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
+
+	static bool started;
+
+	static Vungle ()
+	{
+		AdFill.Changed += on => { if (started) Playable (on); };
+	}
+
+	static void Playable (bool on)
+	{
+		if (adPlayableEvent != null)
+			adPlayableEvent (on);
+	}
+
+	public static void init (string androidAppId, string iosAppId, string winAppId)
+	{
+		started = true;
+		AdFill.Watch ();
+		PluginCalls.Later (() => Playable (Device.AdsOn));
+	}
+
+	public static void playAdWithOptions (Dictionary<string, object> options)
+	{
+		AdFill.Watch ();
+		if (!Device.AdsOn) {
+			PluginCalls.Later (() => Playable (false));
+			return;
+		}
+		Debug.Log ("[Vungle] ad played");
+		PluginCalls.Later (() => {
+			if (onAdFinishedEvent != null)
+				onAdFinishedEvent (new AdFinishedEventArgs { IsCompletedView = true, TimeWatched = 30, TotalDuration = 30 });
+			Playable (Device.AdsOn);
+		}, 0.3f);
+	}
+
+	public static void onPause ()
+	{
+	}
+
+	public static void onResume ()
+	{
+	}
+}

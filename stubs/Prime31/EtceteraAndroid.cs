@@ -1,0 +1,74 @@
+// Stand-in for Prime31's EtceteraAndroid plugin: the progress dialog, toasts and local notifications
+// print what the phone would show; scheduled notifications are kept in scheduledNotifications until a
+// cancel call removes them.
+using System;
+using System.Collections.Generic;
+
+namespace Prime31
+{
+	public static class EtceteraAndroid
+	{
+		public class Notification
+		{
+			public int requestCode;
+			public long secondsFromNow;
+			public string title, subtitle, tickerText, extraData;
+			public DateTime fireTime;
+		}
+
+		public static readonly List<Notification> scheduledNotifications = new List<Notification> ();
+
+		// The progress dialog's title while one is showing, else null.
+		public static string progressDialog;
+
+		public static void showProgressDialog (string title, string message)
+		{
+			progressDialog = title;
+			Console.WriteLine ("progress dialog: " + title + (string.IsNullOrEmpty (message) ? "" : ": " + message));
+		}
+
+		public static void hideProgressDialog ()
+		{
+			if (progressDialog == null)
+				return;
+			progressDialog = null;
+			Console.WriteLine ("progress dialog hidden");
+		}
+
+		public static void showToast (string text, bool useShortDuration)
+		{
+			Console.WriteLine ("toast: " + text);
+		}
+
+		// A notification with the same request code replaces the earlier one, as Android's alarms do.
+		public static int scheduleNotification (long secondsFromNow, string title, string subtitle, string tickerText, string extraData, int requestCode = -1)
+		{
+			scheduledNotifications.RemoveAll (n => n.requestCode == requestCode && requestCode != -1);
+			scheduledNotifications.Add (new Notification {
+				requestCode = requestCode, secondsFromNow = secondsFromNow, title = title, subtitle = subtitle,
+				tickerText = tickerText, extraData = extraData, fireTime = DateTime.Now.AddSeconds (secondsFromNow)
+			});
+			Console.WriteLine ("notification #" + requestCode + " in " + TimeSpan.FromSeconds (secondsFromNow) + ": " + title + ": " + subtitle);
+			return requestCode;
+		}
+
+		public static void cancelNotification (int requestCode)
+		{
+			if (scheduledNotifications.RemoveAll (n => n.requestCode == requestCode) > 0)
+				Console.WriteLine ("notification #" + requestCode + " cancelled");
+		}
+
+		public static void cancelAllNotifications ()
+		{
+			if (scheduledNotifications.Count > 0)
+				Console.WriteLine ("notifications cancelled: " + scheduledNotifications.Count);
+			scheduledNotifications.Clear ();
+		}
+
+		public static void Reset ()
+		{
+			scheduledNotifications.Clear ();
+			progressDialog = null;
+		}
+	}
+}
