@@ -1,6 +1,8 @@
 // The Unity player's part: starts the game in a data folder (a new process each time: the engine and
 // the game's statics start afresh), runs frames of 0.1 s and turns the player's commands into input.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -27,18 +29,31 @@ namespace Host
 			Engine.LoadScene ();
 		}
 
+		static Dictionary<FieldInfo, object> firstValues;
+
 		// A new process: every static of the game back to its first value.
 		static void ResetStatics (Assembly a)
 		{
-			foreach (Type t in a.GetTypes ()) {
-				if (t.IsGenericTypeDefinition)
-					continue;
-				foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsLiteral && !f.IsInitOnly)
-						f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
-				if (t.TypeInitializer != null)
-					t.TypeInitializer.Invoke (null, null);
+			if (firstValues == null) {
+				firstValues = new Dictionary<FieldInfo, object> ();
+				foreach (Type t in a.GetTypes ().Where (t => !t.IsGenericTypeDefinition))
+					foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+						if (!f.IsLiteral && !f.IsInitOnly)
+							firstValues [f] = Copy (f.GetValue (null));
 			}
+			foreach (var v in firstValues)
+				v.Key.SetValue (null, Copy (v.Value));
+		}
+
+		static object Copy (object v)
+		{
+			if (v is IList && v.GetType ().IsGenericType) {
+				IList n = (IList)Activator.CreateInstance (v.GetType ());
+				foreach (object e in (IList)v)
+					n.Add (e);
+				return n;
+			}
+			return v is Array ? ((Array)v).Clone () : v;
 		}
 
 		public static void Run (float seconds)

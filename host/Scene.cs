@@ -44,6 +44,18 @@ namespace Host
 					Link (o, i);
 			foreach (MonoBehaviour m in AllComponents ().OfType<MonoBehaviour> ().ToList ())
 				FillBlanks (m);
+			// "blanks": "Type.field": N gives an engine-typed list N blank entries (art the code indexes).
+			foreach (var b in (JsonObject)Data ["blanks"]) {
+				string[] parts = b.Key.Split ('.');
+				Type t = TypeOf (parts [0]);
+				foreach (MonoBehaviour m in AllComponents ().Where (c => c.GetType () == t).ToList ()) {
+					FieldInfo f = t.GetField (parts [1]);
+					IList list = (IList)f.GetValue (m);
+					Type et = f.FieldType.GetGenericArguments () [0];
+					while (list.Count < (int)b.Value)
+						list.Add (Blank (m, parts [1] + list.Count, et));
+				}
+			}
 			foreach (JsonObject o in ((JsonArray)Data ["scene"]).Cast<JsonObject> ())
 				for (int i = 1; i <= (o ["count"] != null ? (int)o ["count"] : 1); i++)
 					if (o ["active"] != null && !(bool)o ["active"])
@@ -74,7 +86,7 @@ namespace Host
 				Child (g, (string)c);
 			named [name] = g;
 			if (o ["prefab"] != null)
-				Engine.MakePrefab (g);
+				UnityEngine.Engine.MakePrefab (g);
 		}
 
 		// "Type" adds the script to the object, "path/Type" to the named child.
@@ -174,41 +186,68 @@ namespace Host
 			g.AddComponent<Image> ();
 			g.AddComponent<Button> ();
 			g.AddComponent<TextMesh> ();
+			g.AddComponent<MeshRenderer> ();
 			g.AddComponent<SpriteRenderer> ();
 			g.AddComponent<Animator> ();
 			return g;
 		}
 
 		// Engine-typed fields that nothing set get blank objects, children of the script's object
-		// (a field named ...Pref or ...PF gets a blank prefab).
+		// (a field named ...Pref or ...PF gets a blank prefab), and so do the empty slots of their arrays;
+		// a field of one of the game's scripts gets the scene's one, as the inspector would.
 		static void FillBlanks (MonoBehaviour m)
 		{
 			foreach (FieldInfo f in m.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public)) {
 				Type t = f.FieldType;
-				if (f.GetValue (m) is Object && (Object)f.GetValue (m) != null)
-					continue;
-				if (t.Assembly != typeof(Object).Assembly || !typeof(Object).IsAssignableFrom (t) || t.IsAbstract)
-					continue;
-				if (typeof(Component).IsAssignableFrom (t)) {
-					GameObject g = Child (m.gameObject, f.Name);
-					f.SetValue (m, g.GetComponent (t) ?? g.AddComponent (t));
-				} else if (t == typeof(GameObject) && (f.Name.Contains ("Pref") || f.Name.EndsWith ("PF"))) {
-					GameObject g = Blank (f.Name, null);
-					Engine.MakePrefab (g);
-					f.SetValue (m, g);
-				} else if (t == typeof(GameObject)) {
-					GameObject g = Child (m.gameObject, f.Name);
-					if (f.Name.EndsWith ("Popup") || f.Name.EndsWith ("popup")) {
-						Popup (g);
-						g.SetActive (false);
-					}
-					f.SetValue (m, g);
-				} else if (t.GetConstructor (Type.EmptyTypes) != null) {
-					Object o = (Object)Activator.CreateInstance (t);
-					o.name = f.Name;
+				object v = f.GetValue (m);
+				if (t.IsArray && v != null && Engine (t.GetElementType ())) {
+					Array a = (Array)v;
+					for (int k = 0; k < a.Length; k++)
+						if ((Object)a.GetValue (k) == null)
+							a.SetValue (Blank (m, f.Name + k, t.GetElementType ()), k);
+				} else if (t.Assembly == game && typeof(MonoBehaviour).IsAssignableFrom (t) && (Object)v == null) {
+					f.SetValue (m, AllComponents ().FirstOrDefault (c => c.GetType () == t));
+				} else if (Engine (t) && (Object)v == null) {
+					f.SetValue (m, Blank (m, f.Name, t));
+				} else if (v == null && t.IsSerializable && t.IsClass && t.Assembly == game && t.GetConstructor (Type.EmptyTypes) != null) {
+					// The inspector makes the script's serializable data objects; their engine fields get blanks.
+					object o = Activator.CreateInstance (t);
+					foreach (FieldInfo x in t.GetFields ().Where (x => Engine (x.FieldType)))
+						x.SetValue (o, Blank (m, f.Name + "/" + x.Name, x.FieldType));
 					f.SetValue (m, o);
 				}
 			}
+		}
+
+		static bool Engine (Type t)
+		{
+			return t.Assembly == typeof(Object).Assembly && typeof(Object).IsAssignableFrom (t) && !t.IsAbstract;
+		}
+
+		static Object Blank (MonoBehaviour m, string name, Type t)
+		{
+			if (typeof(Component).IsAssignableFrom (t)) {
+				GameObject g = Child (m.gameObject, name);
+				return g.GetComponent (t) ?? g.AddComponent (t);
+			}
+			if (t == typeof(GameObject) && (name.Contains ("Pref") || name.EndsWith ("PF"))) {
+				GameObject g = Blank (name, null);
+				UnityEngine.Engine.MakePrefab (g);
+				return g;
+			}
+			if (t == typeof(GameObject)) {
+				GameObject g = Child (m.gameObject, name);
+				if (name.EndsWith ("Popup") || name.EndsWith ("popup")) {
+					Popup (g);
+					g.SetActive (false);
+				}
+				return g;
+			}
+			if (t.GetConstructor (Type.EmptyTypes) == null)
+				return null;
+			Object o = (Object)Activator.CreateInstance (t);
+			o.name = name;
+			return o;
 		}
 	}
 }
