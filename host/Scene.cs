@@ -187,6 +187,7 @@ namespace Host
 			g.AddComponent<Button> ();
 			g.AddComponent<TextMesh> ();
 			g.AddComponent<MeshRenderer> ();
+			g.AddComponent<AudioSource> ();
 			g.AddComponent<SpriteRenderer> ();
 			g.AddComponent<Animator> ();
 			return g;
