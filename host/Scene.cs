@@ -56,10 +56,24 @@ namespace Host
 						list.Add (Blank (m, parts [1] + list.Count, et));
 				}
 			}
+			// "inactive": "Type.field" objects that the scene starts hidden; "disabled": components it starts off.
+			foreach (JsonNode n in (JsonArray)Data ["inactive"])
+				foreach (object v in Fields ((string)n))
+					((GameObject)v).SetActive (false);
+			foreach (JsonNode n in (JsonArray)Data ["disabled"])
+				foreach (object v in Fields ((string)n))
+					((Behaviour)v).enabled = false;
 			foreach (JsonObject o in ((JsonArray)Data ["scene"]).Cast<JsonObject> ())
 				for (int i = 1; i <= (o ["count"] != null ? (int)o ["count"] : 1); i++)
 					if (o ["active"] != null && !(bool)o ["active"])
 						named [Name (o, i)].SetActive (false);
+		}
+
+		static IEnumerable<object> Fields (string typeField)
+		{
+			string[] parts = typeField.Split ('.');
+			Type t = TypeOf (parts [0]);
+			return AllComponents ().Where (c => c.GetType () == t).Select (c => t.GetField (parts [1]).GetValue (c)).ToList ();
 		}
 
 		static string Name (JsonObject o, int i) { return ((string)o ["name"]).Replace ("{i}", i.ToString ()); }
@@ -78,13 +92,13 @@ namespace Host
 			GameObject g = parent != null ? Child (parent, name) : Blank (name, null);
 			if (o ["tag"] != null)
 				g.tag = (string)o ["tag"];
-			if (o ["popup"] != null)
-				Popup (g);
+			named [name] = g;
 			foreach (JsonNode s in (JsonArray)o ["scripts"] ?? new JsonArray ())
 				Script (g, (string)s);
+			if (o ["popup"] != null)
+				Popup (g, (string)o ["close"]);
 			foreach (JsonNode c in (JsonArray)o ["children"] ?? new JsonArray ())
 				Child (g, (string)c);
-			named [name] = g;
 			if (o ["prefab"] != null)
 				UnityEngine.Engine.MakePrefab (g);
 		}
@@ -99,13 +113,18 @@ namespace Host
 			return g.GetComponent (t) ?? g.AddComponent (t);
 		}
 
-		// A popup: hidden, with the Root child whose out-animations hide it again.
-		static void Popup (GameObject g)
+		// A popup: with the Root child whose out-animations hide it again; "close": "Type.Method" names
+		// its close button, which the back key presses.
+		static void Popup (GameObject g, string close)
 		{
 			GameObject root = Child (g, "Root");
 			root.AddComponent<disablePopupScript> ();
-			root.AddComponent<BackKeyPopup> ();
 			root.GetComponent<Animator> ().SetClip ("*Out*", null, "HidePopup", true);
+			if (close == null)
+				return;
+			BackKeyPopup back = root.AddComponent<BackKeyPopup> ();
+			back.closeTarget = AllComponents ().First (c => c.GetType ().Name == close.Split ('.') [0]).gameObject;
+			back.closeMethod = close.Split ('.') [1];
 		}
 
 		// Links: "Type.field": "path" sets the field of that script (on this object, else the scene's) to the
@@ -239,7 +258,7 @@ namespace Host
 			if (t == typeof(GameObject)) {
 				GameObject g = Child (m.gameObject, name);
 				if (name.EndsWith ("Popup") || name.EndsWith ("popup")) {
-					Popup (g);
+					Popup (g, null);
 					g.SetActive (false);
 				}
 				return g;

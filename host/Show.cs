@@ -9,6 +9,8 @@ namespace Host
 {
 	public static class Show
 	{
+		static string On (GameObject g) { return g.activeInHierarchy ? "on" : "off"; }
+
 		public static string Text ()
 		{
 			var s = new StringBuilder ();
@@ -18,6 +20,14 @@ namespace Host
 			if (ui != null)
 				s.AppendFormat (" | shown: {0} / {1} / {2}", ui.coinTxt.text, ui.karmaTxt.text, ui.gemTxt.text);
 			s.AppendLine ();
+			LoadGame load = Object.FindObjectOfType<LoadGame> ();
+			if (load != null)
+				s.AppendFormat ("screen: logo {0}, story {1}, title {2}, splash {3}, HUD {4}", On (load.makeInIndiaLogo), On (load.storyObj),
+					On (load.titleObj), On (load.splashScreenObj), load.hudAnimator.enabled ? "on" : "off").AppendLine ();
+			TutorialController tc = TutorialController.instance;
+			if (tc != null && !tc.isTutorialFinished ())
+				s.AppendFormat ("tutorial: step {0} {1}{2}", StaticValue.tutorialIndex, tc.currentTutorial,
+					tc.gTutorialMessage.activeInHierarchy ? ": " + tc.tTutorialMessage.text : "").AppendLine ();
 			GameManager gm = Object.FindObjectOfType<GameManager> ();
 			if (gm != null)
 				foreach (GameObject plot in gm.PlotList) {
