@@ -20,15 +20,20 @@ namespace UnityEngine
 		// Builds the scene's objects; set by the host, called for every load of scene 0.
 		public static Action SceneBuilder;
 
-		internal static void Adopt (GameObject g) { if (!roots.Contains (g)) roots.Add (g); }
-		internal static void Disown (GameObject g) { roots.Remove (g); }
+		// Bumped by every change of the scene's objects, their activity or their components.
+		internal static int version;
+		static int runningVersion = -1;
+		static List<MonoBehaviour> running;
+
+		internal static void Adopt (GameObject g) { version++; if (!roots.Contains (g)) roots.Add (g); }
+		internal static void Disown (GameObject g) { version++; roots.Remove (g); }
 
 		// Keeps an object out of the scene, as a prefab: not found, not updated, copied by Instantiate.
 		public static void MakePrefab (GameObject g)
 		{
 			g.transform.SetParent (null);
 			g.inScene = false;
-			roots.Remove (g);
+			Disown (g);
 		}
 
 		public static IEnumerable<GameObject> AllObjects ()
@@ -65,6 +70,7 @@ namespace UnityEngine
 		// Awake once active, OnEnable/OnDisable as it turns on or off; coroutines stop when inactive.
 		internal static void Refresh (GameObject g, Component only = null)
 		{
+			version++;
 			if (loading || !g.InScene || g.destroyed)
 				return;
 			var list = new List<GameObject> ();
@@ -169,13 +175,16 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Running ()
 		{
+			if (runningVersion == version)
+				return running;
 			var list = new List<MonoBehaviour> ();
 			foreach (GameObject g in AllObjects ())
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components.ToList ())
 						if (c is MonoBehaviour && ((MonoBehaviour)c).enabled && !c.destroyed && c.awoken)
 							list.Add ((MonoBehaviour)c);
-			return list;
+			runningVersion = version;
+			return running = list;
 		}
 
 		static bool Live (MonoBehaviour m) { return !m.destroyed && m.enabled && m.gameObject.activeInHierarchy && m.gameObject.InScene; }
@@ -254,6 +263,7 @@ namespace UnityEngine
 		{
 			if (o.destroyed)
 				return;
+			version++;
 			GameObject g = o as GameObject;
 			if (o is Transform)
 				g = ((Transform)o).gameObject;
@@ -330,6 +340,7 @@ namespace UnityEngine
 			foreach (GameObject r in roots.ToList ())
 				r.destroyed = true;
 			roots.Clear ();
+			version++;
 			tracked.Clear ();
 			toDestroy.Clear ();
 			Exceptions.Clear ();
