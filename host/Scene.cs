@@ -19,6 +19,7 @@ namespace Host
 		static JsonObject data;
 		static readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject> ();
 		static readonly Assembly game = typeof(GameManager).Assembly;
+		static readonly HashSet<object> linked = new HashSet<object> ();
 
 		public static JsonObject Data {
 			get {
@@ -31,6 +32,7 @@ namespace Host
 		public static void Build ()
 		{
 			named.Clear ();
+			linked.Clear ();
 			foreach (JsonObject o in ((JsonArray)Data ["scene"]).Cast<JsonObject> ())
 				for (int i = 1; i <= (o ["count"] != null ? (int)o ["count"] : 1); i++)
 					Make (o, i);
@@ -53,7 +55,7 @@ namespace Host
 					IList list = (IList)f.GetValue (m);
 					Type et = f.FieldType.GetGenericArguments () [0];
 					while (list.Count < (int)b.Value)
-						list.Add (Blank (m, parts [1] + list.Count, et));
+						list.Add (Engine (et) ? Blank (m, parts [1] + list.Count, et) : DataObject (m, parts [1] + list.Count, et, null));
 				}
 			}
 			// "inactive": "Type.field" objects that the scene starts hidden; "disabled": components it starts off.
@@ -137,9 +139,17 @@ namespace Host
 				string target = ((string)l.Value).Replace ("{i}", i.ToString ());
 				string[] parts = l.Key.Split ('.');
 				Type t = TypeOf (parts [0]);
-				Component owner = g.GetComponent (t) ?? AllComponents ().First (c => t.IsInstanceOfType (c));
+				object owner = g.GetComponent (t) ?? AllComponents ().First (c => t.IsInstanceOfType (c));
+				// "Type.field.member": a member of the script's data object.
+				if (parts.Length > 2) {
+					FieldInfo df = t.GetField (parts [1]);
+					object data = df.GetValue (owner) ?? Activator.CreateInstance (df.FieldType);
+					df.SetValue (owner, data);
+					linked.Add (data);
+					owner = data;
+				}
 				GameObject value = target == "." ? g : target.StartsWith ("/") ? Path (target.Substring (1)) : Child (g, target);
-				Set (owner, parts [1], value);
+				Set (owner, parts [parts.Length - 1], value);
 			}
 			foreach (var v in (JsonObject)o ["set"] ?? new JsonObject ())
 				JsonUtility.FromJsonOverwrite (v.Value.ToJsonString ().Replace ("\"{i}\"", i.ToString ()), g.GetComponent (TypeOf (v.Key)));
@@ -150,7 +160,7 @@ namespace Host
 			return named.Values.SelectMany (g => g.GetComponentsInChildren<Component> (true)).Distinct ();
 		}
 
-		static void Set (Component owner, string field, GameObject value)
+		static void Set (object owner, string field, GameObject value)
 		{
 			FieldInfo f = owner.GetType ().GetField (field);
 			Type ft = f.FieldType;
@@ -229,14 +239,19 @@ namespace Host
 					f.SetValue (m, AllComponents ().FirstOrDefault (c => c.GetType () == t));
 				} else if (Engine (t) && (Object)v == null) {
 					f.SetValue (m, Blank (m, f.Name, t));
-				} else if (v == null && t.IsSerializable && t.IsClass && t.Assembly == game && t.GetConstructor (Type.EmptyTypes) != null) {
-					// The inspector makes the script's serializable data objects; their engine fields get blanks.
-					object o = Activator.CreateInstance (t);
-					foreach (FieldInfo x in t.GetFields ().Where (x => Engine (x.FieldType)))
-						x.SetValue (o, Blank (m, f.Name + "/" + x.Name, x.FieldType));
-					f.SetValue (m, o);
+				} else if ((v == null || linked.Contains (v)) && t.IsSerializable && t.IsClass && t.Assembly == game && t.GetConstructor (Type.EmptyTypes) != null) {
+					f.SetValue (m, DataObject (m, f.Name, t, v));
 				}
 			}
+		}
+
+		// The inspector makes the script's serializable data objects; their engine fields that nothing set get blanks.
+		static object DataObject (MonoBehaviour m, string name, Type t, object o)
+		{
+			o = o ?? Activator.CreateInstance (t);
+			foreach (FieldInfo x in t.GetFields ().Where (x => Engine (x.FieldType) && (Object)x.GetValue (o) == null))
+				x.SetValue (o, Blank (m, name + "/" + x.Name, x.FieldType));
+			return o;
 		}
 
 		static bool Engine (Type t)

@@ -44,6 +44,19 @@ namespace Prime31
 
 		internal static void Raise<T> (Action<T> e, T a) { if (e != null) e (a); }
 
+		// A new player process: nothing listens yet.
+		internal static void Reset ()
+		{
+			billingSupportedEvent = null;
+			billingNotSupportedEvent = null;
+			queryInventorySucceededEvent = null;
+			queryInventoryFailedEvent = null;
+			purchaseSucceededEvent = null;
+			purchaseFailedEvent = null;
+			consumePurchaseSucceededEvent = null;
+			consumePurchaseFailedEvent = null;
+		}
+
 		internal static void BillingSupported (bool ok, string error)
 		{
 			if (ok && billingSupportedEvent != null)
@@ -145,6 +158,7 @@ namespace Prime31
 		{
 			owned.Clear ();
 			store = new GoogleIABStore ();
+			GoogleIABManager.Reset ();
 		}
 	}
 }
