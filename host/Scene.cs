@@ -46,7 +46,8 @@ namespace Host
 					Link (o, i);
 			foreach (MonoBehaviour m in AllComponents ().OfType<MonoBehaviour> ().ToList ())
 				FillBlanks (m);
-			// "blanks": "Type.field": N gives an engine-typed list N blank entries (art the code indexes).
+			// "blanks": "Type.field": N gives an engine-typed list N blank entries (art the code indexes), a list of
+			// data rows N rows with blank engine fields.
 			foreach (var b in (JsonObject)Data ["blanks"]) {
 				string[] parts = b.Key.Split ('.');
 				Type t = TypeOf (parts [0]);
@@ -131,7 +132,8 @@ namespace Host
 
 		// Links: "Type.field": "path" sets the field of that script (on this object, else the scene's) to the
 		// object at the path ("." this object, "/name/..." from a named object, else a child of this one)
-		// or to its component of the field's type; a list field gets it added.
+		// or to its component of the field's type; a list field gets it added. "Type.field.member" sets a member
+		// of the script's data object.
 		static void Link (JsonObject o, int i)
 		{
 			GameObject g = named [Name (o, i)];
