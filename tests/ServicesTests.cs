@@ -190,9 +190,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PauseSchedulesTheNotificationsAndComingBackCancelsThem ()
+		public void PauseSchedulesTheNotificationsAndTheNextStartCancelsThem ()
 		{
-			TestScene.Start ();
+			string dir = TestScene.Start ();
 			Player.Run (30);
 			StaticValue.rainRemainTime = 3600;
 			StaticValue.chestVideoAdsRemainTime = 600;
@@ -202,7 +202,9 @@ namespace Game.Tests
 			Assert.Equal (new long[] { 3000, 3600, 600, 72 * 3600, 120 * 3600, 168 * 3600, 1200 },
 				EtceteraAndroid.scheduledNotifications.Select (n => n.secondsFromNow));
 			Assert.Equal ("Train is now ready to go!", EtceteraAndroid.scheduledNotifications.Last ().subtitle);
-			Player.Do ("resume");
+			Player.Do ("quit");
+			Player.Start (dir, 1);
+			Player.Run (0.2f);
 			Assert.Empty (EtceteraAndroid.scheduledNotifications);
 		}
 	}

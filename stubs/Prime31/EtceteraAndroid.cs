@@ -65,9 +65,9 @@ namespace Prime31
 			scheduledNotifications.Clear ();
 		}
 
+		// A new run of the app: the phone keeps the notifications it has scheduled.
 		public static void Reset ()
 		{
-			scheduledNotifications.Clear ();
 			progressDialog = null;
 		}
 	}
