@@ -141,8 +141,10 @@ namespace Host
 				GameObject value = target == "." ? g : target.StartsWith ("/") ? Path (target.Substring (1)) : Child (g, target);
 				Set (owner, parts [1], value);
 			}
+			// "set" fills the script on this object or on its named child; "{i-1}" counts from 0.
 			foreach (var v in (JsonObject)o ["set"] ?? new JsonObject ())
-				JsonUtility.FromJsonOverwrite (v.Value.ToJsonString ().Replace ("\"{i}\"", i.ToString ()), g.GetComponent (TypeOf (v.Key)));
+				JsonUtility.FromJsonOverwrite (v.Value.ToJsonString ().Replace ("\"{i}\"", i.ToString ()).Replace ("\"{i-1}\"", (i - 1).ToString ()),
+					g.GetComponentsInChildren<Component> (true).First (c => c.GetType () == TypeOf (v.Key)));
 		}
 
 		static IEnumerable<Component> AllComponents ()
