@@ -177,6 +177,11 @@ public class RRChestSystem : MonoBehaviour
                 tempLockCardIDs.Add(cardManager.sillOutCityCardData[k].cardID);
             }
         }
+        if (tempLockCardIDs.Count == 0)
+        {
+            GetArenaCards();
+            return;
+        }
 
         int rand = Random.Range(0, tempLockCardIDs.Count);
         cardManager.sillOutCityCardData[tempLockCardIDs[rand] - 1].isLock = false;
