@@ -99,6 +99,10 @@ namespace Host
 				Popup (g, (string)o ["close"]);
 			foreach (JsonNode c in (JsonArray)o ["children"] ?? new JsonArray ())
 				Child (g, (string)c);
+			// "clips": {"path": {"trigger": "Method"}}: the Animator at the path ("." this object) sends Method at the clip's end.
+			foreach (var c in (JsonObject)o ["clips"] ?? new JsonObject ())
+				foreach (var t in (JsonObject)c.Value)
+					(c.Key == "." ? g : Child (g, c.Key)).GetComponent<Animator> ().SetClip (t.Key, null, (string)t.Value, true);
 			if (o ["prefab"] != null)
 				UnityEngine.Engine.MakePrefab (g);
 		}
@@ -127,17 +131,18 @@ namespace Host
 			back.closeMethod = close.Split ('.') [1];
 		}
 
-		// Links: "Type.field": "path" sets the field of that script (on this object, else the scene's) to the
-		// object at the path ("." this object, "/name/..." from a named object, else a child of this one)
-		// or to its component of the field's type; a list field gets it added.
+		// Links: "Type.field": "path" sets the field of that script (on this object, "child/Type.field" on that
+		// child, else the scene's) to the object at the path ("." this object, "/name/..." from a named object,
+		// else a child of this one) or to its component of the field's type; a list field gets it added.
 		static void Link (JsonObject o, int i)
 		{
 			GameObject g = named [Name (o, i)];
 			foreach (var l in (JsonObject)o ["links"] ?? new JsonObject ()) {
 				string target = ((string)l.Value).Replace ("{i}", i.ToString ());
 				string[] parts = l.Key.Split ('.');
-				Type t = TypeOf (parts [0]);
-				Component owner = g.GetComponent (t) ?? AllComponents ().First (c => t.IsInstanceOfType (c));
+				int slash = parts [0].LastIndexOf ('/');
+				Type t = TypeOf (parts [0].Substring (slash + 1));
+				Component owner = (slash > 0 ? Child (g, parts [0].Substring (0, slash)) : g).GetComponent (t) ?? AllComponents ().First (c => t.IsInstanceOfType (c));
 				GameObject value = target == "." ? g : target.StartsWith ("/") ? Path (target.Substring (1)) : Child (g, target);
 				Set (owner, parts [1], value);
 			}

@@ -4,8 +4,8 @@ using Spine.Unity;
 
 /// <summary>
 /// The crop's animation on a plot (on the plot's PlotAnimPref). The crop grows in when the plot
-/// is unlocked or plant mode ends, goes out when plant mode starts, shakes when its coins are
-/// collected and dances during the bonus.
+/// is unlocked or plant mode ends, goes out when plant mode starts (the plot's plant button then
+/// takes its place), shakes when its coins are collected and dances during the bonus.
 /// </summary>
 public class PlotAnimControl : MonoBehaviour
 {
@@ -61,6 +61,12 @@ public class PlotAnimControl : MonoBehaviour
 		if (state.GetCurrent(trackIndex).Animation.Name == unlockPlotAnim)
 		{
 			PlayIdle();
+		}
+		else if (state.GetCurrent(trackIndex).Animation.Name == outPlotAnim && UIControl.Instance.isPlantModeActive)
+		{
+			TileManager tm = GetComponentInParent<TileManager>();
+			tm.tileGrp.SetActive(false);
+			FindObjectOfType<GameManager>().PlantList[tm.plotNumber - 1].SetActive(true);
 		}
 	}
 }

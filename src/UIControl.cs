@@ -781,7 +781,16 @@ public class UIControl : MonoBehaviour {
 	}
 	public void CreatePlantMilestonePopup(string milestoneInfo)
 	{
-		
+		GameObject popupPref = plantMileStonePopupLeft;
+		if (plantMilestonePopupIndex == 1) {
+			popupPref = plantMilestonePopupMiddle;
+		} else if (plantMilestonePopupIndex >= 2) {
+			popupPref = plantMilestonePopupRight;
+		}
+		GameObject popup = (GameObject)Instantiate (popupPref, popupPref.transform.position, Quaternion.identity);
+		popup.transform.SetParent (transform, false);
+		popup.GetComponent<plantMilestonePopup> ().milestoneTxt.text = milestoneInfo;
+		plantMilestonePopupIndex++;
 	}
 	public void ChestCollectButton() {
 		Debug.Log ("chest collect button...");

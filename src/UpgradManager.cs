@@ -34,6 +34,11 @@ public class UpgradManager : MonoBehaviour
     {
         StaticValue.allProfit *= levelManager.coinUpgradeData[index].allProfitVal;
     }
+    public void SeedProfit(int index)
+    {
+        StaticValue.powerfulSeed += (int)levelManager.coinUpgradeData[index].seedProfitVal;
+        gameManager.KarmaCalculationUpdate();
+    }
     public void ActivateAutomation(int plotNumber)
     {
         switch (plotNumber)
@@ -119,36 +124,36 @@ public class UpgradManager : MonoBehaviour
                 break;
         }
     }
-    public void CutPlotPrice(string plotName)
+    public void CutPlotPrice(string plotName, int index)
     {
         switch (plotName)
         {
             case "Potato":
-                gameManager.PlantList[0].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[0].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[0].plotCutPriceVal) / 100;
+                gameManager.PlantList[0].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[0].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[index].plotCutPriceVal) / 100;
                 break;
             case "Onion":
-                gameManager.PlantList[1].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[1].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[1].plotCutPriceVal) / 100;
+                gameManager.PlantList[1].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[1].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[index].plotCutPriceVal) / 100;
                 break;
             case "Orange":
-                gameManager.PlantList[2].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[2].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[2].plotCutPriceVal) / 100;
+                gameManager.PlantList[2].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[2].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[index].plotCutPriceVal) / 100;
                 break;
             case "Brinjal":
-                gameManager.PlantList[3].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[3].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[3].plotCutPriceVal) / 100;
+                gameManager.PlantList[3].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[3].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[index].plotCutPriceVal) / 100;
                 break;
             case "Radish":
-                gameManager.PlantList[4].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[4].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[4].plotCutPriceVal) / 100;
+                gameManager.PlantList[4].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[4].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[index].plotCutPriceVal) / 100;
                 break;
             case "Lychee":
-                gameManager.PlantList[5].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[5].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[5].plotCutPriceVal) / 100;
+                gameManager.PlantList[5].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[5].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[index].plotCutPriceVal) / 100;
                 break;
             case "Mango":
-                gameManager.PlantList[6].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[6].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[6].plotCutPriceVal) / 100;
+                gameManager.PlantList[6].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[6].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[index].plotCutPriceVal) / 100;
                 break;
             case "Rose":
-                gameManager.PlantList[7].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[7].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[7].plotCutPriceVal) / 100;
+                gameManager.PlantList[7].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[7].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[index].plotCutPriceVal) / 100;
                 break;
             case "Sunflower":
-                gameManager.PlantList[8].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[8].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[8].plotCutPriceVal) / 100;
+                gameManager.PlantList[8].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[8].GetComponent<PlantingControl>().currentPlantingCost * levelManager.coinUpgradeData[index].plotCutPriceVal) / 100;
                 break;
             default:
                 break;
@@ -189,9 +194,13 @@ public class UpgradManager : MonoBehaviour
         {
             if (StaticValue.totalCoins >= PlotUpgradeCost(index))
             {
+                SeedProfit(index);
+                RemoveUsedUpgrade(index);
             }
-
-
+            else
+            {
+                Debug.Log("notenoughcoin...");
+            }
         }
 
         else if (levelManager.coinUpgradeData[index].cReward == LevelManager.rewards.automation)
@@ -227,7 +236,7 @@ public class UpgradManager : MonoBehaviour
             if (StaticValue.totalCoins >= PlotUpgradeCost(index))
             {
 
-                CutPlotPrice(levelManager.coinUpgradeData[index].plotName);
+                CutPlotPrice(levelManager.coinUpgradeData[index].plotName, index);
                 RemoveUsedUpgrade(index);
             }
             else
@@ -263,72 +272,72 @@ public class UpgradManager : MonoBehaviour
         StaticValue.powerfulSeed += (int)levelManager.karmaUpgradeData[index].powerfulSeed;
     }
 
-    public void KarmaPlanting(string plantName)
+    public void KarmaPlanting(string plantName, int index)
     {
         switch (plantName)
         {
             case "Potato":
-                gameManager.PlantList[0].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[0].plantProduction);
+                gameManager.PlantList[0].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[index].plantProduction);
                 break;
             case "Onion":
-                gameManager.PlantList[1].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[1].plantProduction);
+                gameManager.PlantList[1].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[index].plantProduction);
                 break;
             case "Orange":
-                gameManager.PlantList[2].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[2].plantProduction);
+                gameManager.PlantList[2].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[index].plantProduction);
                 break;
             case "Brinjal":
-                gameManager.PlantList[3].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[3].plantProduction);
+                gameManager.PlantList[3].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[index].plantProduction);
                 break;
             case "Radish":
-                gameManager.PlantList[4].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[4].plantProduction);
+                gameManager.PlantList[4].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[index].plantProduction);
                 break;
             case "Lychee":
-                gameManager.PlantList[5].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[5].plantProduction);
+                gameManager.PlantList[5].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[index].plantProduction);
                 break;
             case "Mango":
-                gameManager.PlantList[6].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[6].plantProduction);
+                gameManager.PlantList[6].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[index].plantProduction);
                 break;
             case "Rose":
-                gameManager.PlantList[7].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[7].plantProduction);
+                gameManager.PlantList[7].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[index].plantProduction);
                 break;
             case "Sunflower":
-                gameManager.PlantList[8].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[8].plantProduction);
+                gameManager.PlantList[8].GetComponent<PlantingControl>().PurchasePlanting(levelManager.karmaUpgradeData[index].plantProduction);
                 break;
             default:
                 break;
         }
     }
 
-    public void KarmaCutPlotPrice(string plotName)
+    public void KarmaCutPlotPrice(string plotName, int index)
     {
         switch (plotName)
         {
             case "Potato":
-                gameManager.PlantList[0].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[0].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[0].cutPlotPrice) / 100;
+                gameManager.PlantList[0].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[0].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[index].cutPlotPrice) / 100;
                 break;
             case "Onion":
-                gameManager.PlantList[1].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[1].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[1].cutPlotPrice) / 100;
+                gameManager.PlantList[1].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[1].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[index].cutPlotPrice) / 100;
                 break;
             case "Orange":
-                gameManager.PlantList[2].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[2].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[2].cutPlotPrice) / 100;
+                gameManager.PlantList[2].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[2].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[index].cutPlotPrice) / 100;
                 break;
             case "Brinjal":
-                gameManager.PlantList[3].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[3].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[3].cutPlotPrice) / 100;
+                gameManager.PlantList[3].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[3].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[index].cutPlotPrice) / 100;
                 break;
             case "Radish":
-                gameManager.PlantList[4].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[4].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[4].cutPlotPrice) / 100;
+                gameManager.PlantList[4].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[4].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[index].cutPlotPrice) / 100;
                 break;
             case "Lychee":
-                gameManager.PlantList[5].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[5].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[5].cutPlotPrice) / 100;
+                gameManager.PlantList[5].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[5].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[index].cutPlotPrice) / 100;
                 break;
             case "Mango":
-                gameManager.PlantList[6].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[6].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[6].cutPlotPrice) / 100;
+                gameManager.PlantList[6].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[6].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[index].cutPlotPrice) / 100;
                 break;
             case "Rose":
-                gameManager.PlantList[7].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[7].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[7].cutPlotPrice) / 100;
+                gameManager.PlantList[7].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[7].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[index].cutPlotPrice) / 100;
                 break;
             case "Sunflower":
-                gameManager.PlantList[8].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[8].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[8].cutPlotPrice) / 100;
+                gameManager.PlantList[8].GetComponent<PlantingControl>().currentPlantingCost = (gameManager.PlantList[8].GetComponent<PlantingControl>().currentPlantingCost * levelManager.karmaUpgradeData[index].cutPlotPrice) / 100;
                 break;
             default:
                 break;
@@ -352,13 +361,13 @@ public class UpgradManager : MonoBehaviour
 
         else if (levelManager.karmaUpgradeData[index].karmaReward == LevelManager.KarmaReward.PlantToProduction)
         {
-            KarmaPlanting(levelManager.karmaUpgradeData[index].plotName);
+            KarmaPlanting(levelManager.karmaUpgradeData[index].plotName, index);
             RemoveUsedKarmaUpgrade(index);
         }
 
         else if (levelManager.karmaUpgradeData[index].karmaReward == LevelManager.KarmaReward.CutPlotPrice)
         {
-            KarmaCutPlotPrice(levelManager.karmaUpgradeData[index].plotName);
+            KarmaCutPlotPrice(levelManager.karmaUpgradeData[index].plotName, index);
             RemoveUsedKarmaUpgrade(index);
         }
     }
@@ -745,6 +754,20 @@ public class UpgradManager : MonoBehaviour
     }
 
     public void GemsGuareentedUniqueCard()
-    {        
+    {
+        CardManager cardManager = FindObjectOfType<CardManager>();
+        List<int> tempCityCard = new List<int>();
+        for (int i = 0; i < cardManager.sillOutCityCardData.Count; i++)
+        {
+            if (cardManager.sillOutCityCardData[i].isLock == true)
+            {
+                tempCityCard.Add(cardManager.sillOutCityCardData[i].cardID);
+            }
+        }
+
+        int g = UnityEngine.Random.Range(0, tempCityCard.Count);
+        Debug.Log("got city card -====> " + cardManager.sillOutCityCardData[tempCityCard[g] - 1].Name);
+        cardManager.sillOutCityCardData[tempCityCard[g] - 1].isLock = false;
+        UIControl.Instance.UpdateCardCount();
     }
 }

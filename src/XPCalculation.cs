@@ -93,6 +93,9 @@ public class XPCalculation : MonoBehaviour {
 
     public void XPReward(int index) {
         Debug.Log("get xp rewards : "+index);
+        xpCount += index;
+        progressVal = (float)xpCount / (float)xpRequire;
+        runPB = true;
     }
 
     public void UpdateXpHUD() {
