@@ -36,6 +36,8 @@ namespace Host
 						t.isUnlock ? "unlocked" : "locked", t.isProductionStart ? "producing" : "idle",
 						t.generatedCoin, t.plantNumber, t.isAutoCollect ? "auto" : "manual").AppendLine ();
 				}
+			if (gm != null && ui != null)
+				s.AppendFormat ("train {0}, plant mode {1}", On (gm.trainObj), ui.isPlantModeActive ? "on" : "off").AppendLine ();
 			if (ui != null)
 				foreach (FieldInfo f in typeof(UIControl).GetFields ().Where (f => f.FieldType == typeof(GameObject))) {
 					GameObject p = (GameObject)f.GetValue (ui);
@@ -44,6 +46,8 @@ namespace Host
 					string texts = string.Join (" | ", p.GetComponentsInChildren<Text> ().Select (t => t.text).Where (t => t.Trim ().Length > 0));
 					s.AppendLine ("popup " + f.Name + (texts.Length > 0 ? ": " + texts : ""));
 				}
+			foreach (plantMilestonePopup m in Object.FindObjectsOfType<plantMilestonePopup> ())
+				s.AppendLine ("milestone: " + m.milestoneTxt.text);
 			return s.ToString ().TrimEnd ();
 		}
 	}

@@ -7,10 +7,10 @@ namespace Game.Tests
 {
 	public class FarmTests
 	{
-		static LevelManager Levels { get { return Object.FindObjectOfType<LevelManager> (); } }
-		static GameManager Game { get { return Object.FindObjectOfType<GameManager> (); } }
-		static TileManager Tile (int n) { return Game.PlotList [n - 1].GetComponent<TileManager> (); }
-		static PlantingControl Plant (int n) { return Game.PlantList [n - 1].GetComponent<PlantingControl> (); }
+		internal static LevelManager Levels { get { return Object.FindObjectOfType<LevelManager> (); } }
+		internal static GameManager Game { get { return Object.FindObjectOfType<GameManager> (); } }
+		internal static TileManager Tile (int n) { return Game.PlotList [n - 1].GetComponent<TileManager> (); }
+		internal static PlantingControl Plant (int n) { return Game.PlantList [n - 1].GetComponent<PlantingControl> (); }
 
 		// A game past its tutorial, with the coins given.
 		public static void StartPlaying (double coins)
@@ -165,7 +165,9 @@ namespace Game.Tests
 			Assert.False (Game.PlantList [0].activeSelf);
 			Assert.True (Tile (1).tileGrp.activeSelf);
 			Assert.True (Tile (1).GetComponent<PolygonCollider2D> ().enabled);
-			Assert.Contains ("plants 3", Player.Do ("show"));
+			string shown = Player.Do ("show");
+			Assert.Contains ("plants 3", shown);
+			Assert.Contains ("plant mode off", shown);
 		}
 
 		[Fact]

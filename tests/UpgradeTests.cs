@@ -7,10 +7,10 @@ namespace Game.Tests
 {
 	public class UpgradeTests
 	{
-		static LevelManager Levels { get { return Object.FindObjectOfType<LevelManager> (); } }
-		static GameManager Game { get { return Object.FindObjectOfType<GameManager> (); } }
-		static TileManager Tile (int n) { return Game.PlotList [n - 1].GetComponent<TileManager> (); }
-		static PlantingControl Plant (int n) { return Game.PlantList [n - 1].GetComponent<PlantingControl> (); }
+		static LevelManager Levels { get { return FarmTests.Levels; } }
+		static GameManager Game { get { return FarmTests.Game; } }
+		static TileManager Tile (int n) { return FarmTests.Tile (n); }
+		static PlantingControl Plant (int n) { return FarmTests.Plant (n); }
 		static UIControl UI { get { return UIControl.Instance; } }
 
 		static int CoinIndex (LevelManager.rewards r, int plot = 0)
@@ -66,6 +66,9 @@ namespace Game.Tests
 			Assert.Equal (2, Plant (1).currentPlantingCost);
 			Assert.Equal ("Potato Profit x 3", list.coinUpgradeButtonList [0].transform.Find ("upgradeInfoTxt").GetComponent<UnityEngine.UI.Text> ().text);
 			Assert.True (list.sideBarList [0].activeSelf);
+			Player.Do ("click UIControl.ClosePlotUpgradePopup");
+			Player.Run (1);
+			Assert.False (UI.plotUpgradePopup.activeSelf);
 			StaticValue.totalCoins = 5;
 			Player.Do ("tap tile1");
 			Assert.False (Object.FindObjectOfType<ShopButton> ().isShopOpen);
