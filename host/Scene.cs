@@ -102,6 +102,10 @@ namespace Host
 				Popup (g, (string)o ["close"]);
 			foreach (JsonNode c in (JsonArray)o ["children"] ?? new JsonArray ())
 				Child (g, (string)c);
+			// "clips": {"path": {"trigger": "Method"}}: the Animator at the path ("." this object) sends Method at the clip's end.
+			foreach (var c in (JsonObject)o ["clips"] ?? new JsonObject ())
+				foreach (var t in (JsonObject)c.Value)
+					(c.Key == "." ? g : Child (g, c.Key)).GetComponent<Animator> ().SetClip (t.Key, null, (string)t.Value, true);
 			if (o ["prefab"] != null)
 				UnityEngine.Engine.MakePrefab (g);
 		}
@@ -130,18 +134,19 @@ namespace Host
 			back.closeMethod = close.Split ('.') [1];
 		}
 
-		// Links: "Type.field": "path" sets the field of that script (on this object, else the scene's) to the
-		// object at the path ("." this object, "/name/..." from a named object, else a child of this one)
-		// or to its component of the field's type; a list field gets it added. "Type.field.member" sets a member
-		// of the script's data object.
+		// Links: "Type.field": "path" sets the field of that script (on this object, "child/Type.field" on that
+		// child, else the scene's) to the object at the path ("." this object, "/name/..." from a named object,
+		// else a child of this one) or to its component of the field's type; a list field gets it added.
+		// "Type.field.member" sets a member of the script's data object.
 		static void Link (JsonObject o, int i)
 		{
 			GameObject g = named [Name (o, i)];
 			foreach (var l in (JsonObject)o ["links"] ?? new JsonObject ()) {
 				string target = ((string)l.Value).Replace ("{i}", i.ToString ());
 				string[] parts = l.Key.Split ('.');
-				Type t = TypeOf (parts [0]);
-				object owner = g.GetComponent (t) ?? AllComponents ().First (c => t.IsInstanceOfType (c));
+				int slash = parts [0].LastIndexOf ('/');
+				Type t = TypeOf (parts [0].Substring (slash + 1));
+				object owner = (slash > 0 ? Child (g, parts [0].Substring (0, slash)) : g).GetComponent (t) ?? AllComponents ().First (c => t.IsInstanceOfType (c));
 				// "Type.field.member": a member of the script's data object.
 				if (parts.Length > 2) {
 					FieldInfo df = t.GetField (parts [1]);
