@@ -226,7 +226,7 @@ namespace Host
 						if ((Object)a.GetValue (k) == null)
 							a.SetValue (Blank (m, f.Name + k, t.GetElementType ()), k);
 				} else if (t.Assembly == game && typeof(MonoBehaviour).IsAssignableFrom (t) && (Object)v == null) {
-					f.SetValue (m, AllComponents ().FirstOrDefault (c => c.GetType () == t));
+					f.SetValue (m, AllComponents ().FirstOrDefault (c => c.GetType () == t && UnityEngine.Engine.AllObjects ().Contains (c.gameObject)));
 				} else if (Engine (t) && (Object)v == null) {
 					f.SetValue (m, Blank (m, f.Name, t));
 				} else if (v == null && t.IsSerializable && t.IsClass && t.Assembly == game && t.GetConstructor (Type.EmptyTypes) != null) {

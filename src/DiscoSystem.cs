@@ -154,6 +154,7 @@ public class DiscoSystem : MonoBehaviour {
             Debug.Log ("plot 1 reward---> ");
 
             TileManager t1 = gameManager.PlotList [0].GetComponent<TileManager> ();
+            t1.generatedCoin = t1.generatedCoin * RewardProbability ();
             t1.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t1.generatedCoin, t1.plotName, 0);
 

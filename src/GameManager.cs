@@ -605,7 +605,7 @@ public class GameManager : MonoBehaviour
             String temp = currencyControl.myCalc(StaticValue.gotRupees);
             PlayerPrefs.SetString("GotRupee", temp);
 
-            if (StaticValue.gotRupees >= levelManager.maxCoinForChest && StaticValue.unlockCards >= 6)
+            if (StaticValue.gotRupees >= levelManager.maxRupeeForChest && StaticValue.unlockCards >= 6)
             {
                 Debug.Log("============================================= Got Chest ===================================================");
                 chestFromPlotEff.SetActive(true);
