@@ -109,7 +109,8 @@ namespace Host
 					Run (FrameTime);
 					return "back";
 				case "ads":
-					Device.AdsOn = w [1] == "on";
+					Device.AdsOn = w [1] != "off";
+					Device.AdsSkipped = w [1] == "skip";
 					return "ads " + w [1];
 				case "net":
 					Device.NetworkOn = w [1] == "on";

@@ -8,7 +8,7 @@ using Pokkt;
 
 /// <summary>
 /// Singleton that shows a rewarded video from the first network that has one ready. It grants the
-/// pending rewardType when that network reports the view as finished, completed or closed.
+/// pending rewardType when that network reports the view as finished or completed.
 /// </summary>
 public class AdsManager : MonoBehaviour
 {
@@ -222,8 +222,9 @@ public class AdsManager : MonoBehaviour
 
         pocketStatus = (isRewarded ? "rewarded" : "non-rewarded") + " video ad is completed for " + screenName + "!";
 
-        // Completion only clears the flag. The Pokkt reward is granted in OnAdClosed.
         isPoketAdavailabel = false;
+        // Pokkt grants on completion, as the other networks do. The next cache request comes from the end of Reward.
+        Reward(rewardType);
 
 
     }
@@ -250,9 +251,6 @@ public class AdsManager : MonoBehaviour
 
 
         isPoketAdavailabel = false;
-        // Pokkt grants on close. The next cache request comes from the end of Reward.
-        Reward(rewardType);
-
     }
 
     void OnAdGratified(string screenName, float reward)

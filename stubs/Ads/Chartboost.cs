@@ -1,5 +1,6 @@
 // Stand-in for the Chartboost SDK (ChartboostSDK): a rewarded video is cached while the host's ads
-// switch is on; showing it reports a completed, rewarded view on the next frames, or a load failure.
+// switch is on; showing it reports a completed, rewarded view on the next frames (dismissed without the
+// reward while the host's ads are skipped), or a load failure.
 using System;
 using StandIns;
 using UnityEngine;
@@ -52,7 +53,7 @@ namespace ChartboostSDK
 			}
 			Debug.Log ("[Chartboost] rewarded video shown at " + location);
 			PluginCalls.Later (() => {
-				if (didCompleteRewardedVideo != null)
+				if (didCompleteRewardedVideo != null && !Device.AdsSkipped)
 					didCompleteRewardedVideo (location, 1);
 				if (didDismissRewardedVideo != null)
 					didDismissRewardedVideo (location);

@@ -1,6 +1,7 @@
 // Stand-in for the Pokkt SDK (Pokkt.PokktAds): a rewarded video caches while the host's ads switch is
 // on (a request made without fill waits for it); the cached ad expires when the switch goes off. Showing
-// reports a displayed, completed, gratified and closed view on the next frames, or a failure to show.
+// reports a displayed, completed, gratified and closed view on the next frames (displayed, skipped and
+// closed while the host's ads are skipped), or a failure to show.
 using System;
 using StandIns;
 using UnityEngine;
@@ -89,9 +90,13 @@ namespace Pokkt
 				Debug.Log ("[Pokkt] rewarded video shown for " + screenName);
 				PluginCalls.Later (() => Raise (AdDisplayedEvent, screenName));
 				PluginCalls.Later (() => {
-					Raise (AdCompletedEvent, screenName);
-					if (AdGratifiedEvent != null)
-						AdGratifiedEvent (screenName, vc);
+					if (Device.AdsSkipped)
+						Raise (AdSkippedEvent, screenName);
+					else {
+						Raise (AdCompletedEvent, screenName);
+						if (AdGratifiedEvent != null)
+							AdGratifiedEvent (screenName, vc);
+					}
 					Raise (AdClosedEvent, screenName);
 				}, 0.3f);
 			}

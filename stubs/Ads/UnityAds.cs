@@ -1,5 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): a placement is ready while the host's ads
-// switch is on; showing it reports a finished view on the next frames, or a failure without fill.
+// switch is on; showing it reports a finished view on the next frames (skipped while the host's ads are
+// skipped), or a failure without fill.
 using System;
 using StandIns;
 using UnityEngine;
@@ -26,7 +27,7 @@ namespace UnityEngine.Advertisements
 			bool fill = Device.AdsOn;
 			Debug.Log ("[Unity Ads] " + placementId + (fill ? " shown" : " not ready"));
 			if (options != null && options.resultCallback != null)
-				PluginCalls.Later (() => options.resultCallback (fill ? ShowResult.Finished : ShowResult.Failed), fill ? 0.3f : 0.1f);
+				PluginCalls.Later (() => options.resultCallback (!fill ? ShowResult.Failed : Device.AdsSkipped ? ShowResult.Skipped : ShowResult.Finished), fill ? 0.3f : 0.1f);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Vungle SDK: tells the game an ad is playable while the host's ads switch is on (and
-// when that changes); a played ad reports a completed view on the next frames.
+// when that changes); a played ad reports a completed view on the next frames (an incomplete one while
+// the host's ads are skipped).
 using System;
 using System.Collections.Generic;
 using StandIns;
@@ -48,7 +49,7 @@ public static class Vungle
 		Debug.Log ("[Vungle] ad played");
 		PluginCalls.Later (() => {
 			if (onAdFinishedEvent != null)
-				onAdFinishedEvent (new AdFinishedEventArgs { IsCompletedView = true, TimeWatched = 30, TotalDuration = 30 });
+				onAdFinishedEvent (new AdFinishedEventArgs { IsCompletedView = !Device.AdsSkipped, TimeWatched = Device.AdsSkipped ? 5 : 30, TotalDuration = 30 });
 			Playable (Device.AdsOn);
 		}, 0.3f);
 	}

@@ -9,6 +9,8 @@ namespace UnityEngine
 	{
 		public static bool NetworkOn = true;
 		public static bool AdsOn = true;
+		// The player skips the videos shown (they close before the end).
+		public static bool AdsSkipped;
 
 		static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>> ();
 
@@ -35,6 +37,7 @@ namespace UnityEngine
 			later.Clear ();
 			NetworkOn = true;
 			AdsOn = true;
+			AdsSkipped = false;
 		}
 	}
 }
