@@ -62,6 +62,15 @@ namespace ChartboostSDK
 			}, 0.3f);
 		}
 
+		// A new player process: no game listens.
+		public static void Reset ()
+		{
+			didFailToLoadRewardedVideo = null;
+			didDismissRewardedVideo = null;
+			didCloseRewardedVideo = null;
+			didCompleteRewardedVideo = null;
+		}
+
 		static void Failed (CBLocation location)
 		{
 			if (didFailToLoadRewardedVideo != null)

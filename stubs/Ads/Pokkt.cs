@@ -110,6 +110,21 @@ namespace Pokkt
 				});
 			}
 
+			// A new player process: no game listens, no ad cached.
+			public static void Reset ()
+			{
+				AdAvailabilityEvent = null;
+				AdCachingCompletedEvent = null;
+				AdCachingFailedEvent = null;
+				AdDisplayedEvent = null;
+				AdFailedToShowEvent = null;
+				AdSkippedEvent = null;
+				AdCompletedEvent = null;
+				AdClosedEvent = null;
+				AdGratifiedEvent = null;
+				cached = waiting = null;
+			}
+
 			static void Raise (ScreenHandler e, string screenName)
 			{
 				if (e != null)

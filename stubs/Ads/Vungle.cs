@@ -54,6 +54,14 @@ public static class Vungle
 		}, 0.3f);
 	}
 
+	// A new player process: no game listens, nothing started.
+	public static void Reset ()
+	{
+		adPlayableEvent = null;
+		onAdFinishedEvent = null;
+		started = false;
+	}
+
 	public static void onPause ()
 	{
 	}

@@ -34,6 +34,9 @@ namespace StandIns
 			Prime31.EtceteraAndroid.Reset ();
 			Prime31.GoogleIAB.Reset ();
 			AdFill.Reset ();
+			Vungle.Reset ();
+			Pokkt.PokktAds.VideoAd.Reset ();
+			ChartboostSDK.Chartboost.Reset ();
 		}
 	}
 }
