@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Host;
+using UnityEngine;
+
+namespace Game.Tests
+{
+	// A started game past its tutorial, with the first plots bought and producing.
+	public static class Farm
+	{
+		public static string Start (int plots)
+		{
+			string dir = TestScene.Start ();
+			Player.Run (30);
+			StaticValue.tutorialIndex = Object.FindObjectOfType<LevelManager> ().tutorialData.Count;
+			Buy (plots);
+			return dir;
+		}
+
+		public static void Buy (int plots)
+		{
+			StaticValue.totalCoins = 1e7;
+			for (int i = 1; i <= plots; i++)
+				Player.Do ("tap tile" + i);
+		}
+
+		public static TileManager Tile (int i) { return GameObject.Find ("tile" + i).GetComponent<TileManager> (); }
+
+		public static string Tiles (int plots) { return string.Join (" ", Enumerable.Range (1, plots).Select (i => "tile" + i)); }
+
+		// How many lines of the game's log carry the text.
+		public static int Logged (string dir, string text)
+		{
+			return Regex.Matches (File.ReadAllText (Path.Combine (dir, "log.txt")), Regex.Escape (text)).Count;
+		}
+	}
+}
