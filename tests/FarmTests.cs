@@ -38,6 +38,7 @@ namespace Game.Tests
 			Player.Run (1.5f);
 			Assert.InRange (t.progressBarControl.pbBar.transform.localScale.x, 0.4f, 0.7f);
 			Assert.False (t.GetComponent<UnlockPlot> ());
+			Assert.True (t.GetComponent<PolygonCollider2D> ().enabled);
 		}
 
 		[Fact]
