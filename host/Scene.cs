@@ -46,13 +46,21 @@ namespace Host
 					Link (o, i);
 			foreach (MonoBehaviour m in AllComponents ().OfType<MonoBehaviour> ().ToList ())
 				FillBlanks (m);
-			// "blanks": "Type.field": N gives an engine-typed list N blank entries (art the code indexes), a list of
+			// "blanks": "Type.field": N gives an engine-typed list or array N blank entries (art the code indexes), a list of
 			// data rows N rows with blank engine fields.
 			foreach (var b in (JsonObject)Data ["blanks"]) {
 				string[] parts = b.Key.Split ('.');
 				Type t = TypeOf (parts [0]);
 				foreach (MonoBehaviour m in AllComponents ().Where (c => c.GetType () == t).ToList ()) {
 					FieldInfo f = t.GetField (parts [1]);
+					// An array gets N slots, blank as the inspector's.
+					if (f.FieldType.IsArray) {
+						Array a = Array.CreateInstance (f.FieldType.GetElementType (), (int)b.Value);
+						for (int k = 0; k < a.Length; k++)
+							a.SetValue (Blank (m, parts [1] + k, f.FieldType.GetElementType ()), k);
+						f.SetValue (m, a);
+						continue;
+					}
 					IList list = (IList)f.GetValue (m);
 					Type et = f.FieldType.GetGenericArguments () [0];
 					while (list.Count < (int)b.Value)
@@ -76,7 +84,9 @@ namespace Host
 		{
 			string[] parts = typeField.Split ('.');
 			Type t = TypeOf (parts [0]);
-			return AllComponents ().Where (c => c.GetType () == t).Select (c => t.GetField (parts [1]).GetValue (c)).ToList ();
+			// "Type.field.member": a member of the script's data object.
+			return AllComponents ().Where (c => c.GetType () == t).Select (c => t.GetField (parts [1]).GetValue (c))
+				.Select (v => parts.Length > 2 ? v.GetType ().GetField (parts [2]).GetValue (v) : v).ToList ();
 		}
 
 		static string Name (JsonObject o, int i) { return ((string)o ["name"]).Replace ("{i}", i.ToString ()); }

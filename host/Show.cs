@@ -26,8 +26,12 @@ namespace Host
 					On (load.titleObj), On (load.splashScreenObj), load.hudAnimator.enabled ? "on" : "off").AppendLine ();
 			TutorialController tc = TutorialController.instance;
 			if (tc != null && !tc.isTutorialFinished ())
-				s.AppendFormat ("tutorial: step {0} {1}{2}", StaticValue.tutorialIndex, tc.currentTutorial,
-					tc.gTutorialMessage.activeInHierarchy ? ": " + tc.tTutorialMessage.text : "").AppendLine ();
+				s.AppendFormat ("tutorial: step {0} {1}{2}{3}{4}", StaticValue.tutorialIndex, tc.currentTutorial,
+					tc.gTutorialMessage.activeInHierarchy ? ": " + tc.tTutorialMessage.text : "",
+					tc.targetMsg.root.activeInHierarchy ? " | target: " + tc.targetMsg.tInfo.text + " " + tc.targetMsg.tTarget.text : "",
+					tc.gGameHandObject.activeInHierarchy || tc.gUIHandObject.activeInHierarchy || tc.gHarvestHAndObject.activeInHierarchy ? " | hand" : "").AppendLine ();
+			else if (tc != null && tc.gTutorialMessage.activeInHierarchy)
+				s.AppendLine ("town tutorial: " + tc.tTutorialMessage.text);
 			GameManager gm = Object.FindObjectOfType<GameManager> ();
 			if (gm != null)
 				foreach (GameObject plot in gm.PlotList) {
