@@ -30,8 +30,10 @@ namespace Host
 					tc.gTutorialMessage.activeInHierarchy ? ": " + tc.tTutorialMessage.text : "",
 					tc.targetMsg.root.activeInHierarchy ? " | target: " + tc.targetMsg.tInfo.text + " " + tc.targetMsg.tTarget.text : "",
 					tc.gGameHandObject.activeInHierarchy || tc.gUIHandObject.activeInHierarchy || tc.gHarvestHAndObject.activeInHierarchy ? " | hand" : "").AppendLine ();
-			else if (tc != null && tc.gTutorialMessage.activeInHierarchy)
-				s.AppendLine ("town tutorial: " + tc.tTutorialMessage.text);
+			TownTutorial tt = Object.FindObjectOfType<TownTutorial> ();
+			if (tt != null && StaticValue.townTutorialIndex <= 7)
+				s.AppendFormat ("town tutorial: step {0}{1}{2}", StaticValue.townTutorialIndex, tc.gTutorialMessage.activeInHierarchy ? ": " + tc.tTutorialMessage.text : "",
+					string.Concat (tt.info.Select ((g, i) => g.activeInHierarchy ? " | info " + i : ""))).AppendLine ();
 			GameManager gm = Object.FindObjectOfType<GameManager> ();
 			if (gm != null)
 				foreach (GameObject plot in gm.PlotList) {
