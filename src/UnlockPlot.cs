@@ -105,6 +105,7 @@ public class UnlockPlot : MonoBehaviour
 		if(tileManager.isUnlock)
 		{ 
 			Destroy(this);
+			return;
 		}
 		if (StaticValue.totalCoins >= unlockCost)
 		{
