@@ -22,6 +22,139 @@ namespace Game.Tests
 			Player.Run (1);
 		}
 
+		static void Collect (string wait, int plots)
+		{
+			Player.Do ("wait " + wait);
+			for (int i = 1; i <= plots; i++)
+				Player.Do ("tap tile" + i);
+		}
+
+		static void Expect (tutorial t)
+		{
+			Player.Run (1);
+			Assert.Equal (t, Tc.currentTutorial);
+		}
+
+		// The upgrade house's first upgrade bought; the popup closed once the hand points at its close button.
+		static void Upgrade (string button)
+		{
+			Player.Do ("tap shop");
+			Player.Do ("click UIControl." + button);
+			Player.Run (1);
+			Assert.True (Tc.gUIHandObject.activeSelf);
+			Player.Do ("click UIControl.CloseUpgradePopup");
+		}
+
+		[Fact]
+		public void TheFirstStartLeadsThroughTheVillageTutorialToItsGems ()
+		{
+			string dir = TestScene.Start ();
+			Player.Run (30);
+			Assert.StartsWith ("Nam", Tc.tTutorialMessage.text);
+			Assert.False (Tc.lHudObjects [4].activeSelf);
+			Next ();
+			Assert.Equal (FarmTests.Levels.tutorialData [0].tutorialInfo, Tc.tTutorialMessage.text);
+			Next ();
+			NextMessage ();
+			Assert.Contains ("step 2 unlockFirstPlot | target: Tap the first plot", Player.Do ("show"));
+			Assert.True (Tc.gGameHandObject.activeSelf && Tc.gTutorialBlackScreen.activeSelf);
+			Player.Do ("tap tile1");
+			Expect (tutorial.collect15Conins);
+			while (Tc.currentTutorial == tutorial.collect15Conins)
+				Collect ("1.2", 1);
+			Assert.True (Tc.lHudObjects [4].activeSelf);
+			NextMessage ();
+			NextMessage ();
+			Upgrade ("plotUpgradeButton");
+			Expect (tutorial.showMessage);
+			NextMessage ();
+			Collect ("30", 1);
+			NextMessage ();
+			Expect (tutorial.plant10Seeds);
+			Player.Do ("tap plough");
+			for (int i = 0; i < 5; i++) {
+				Player.Run (1);
+				Player.Do ("tap plant1");
+			}
+			Expect (tutorial.getUserName);
+			Assert.True (Tc.gNameSelectScreen.activeSelf);
+			Player.Do ("type Asha");
+			Player.Do ("click NameSelectController.onOkClick");
+			Assert.False (Tc.gNameSelectScreen.activeSelf);
+			Player.Run (1);
+			Next ();
+			Assert.StartsWith ("Asha, what a lovely name!", Tc.tTutorialMessage.text);
+			NextMessage ();
+			Player.Do ("tap plough");
+			Expect (tutorial.collect150Coins);
+			Collect ("60", 1);
+			NextMessage ();
+			Player.Do ("tap tile2");
+			Expect (tutorial.showMessage);
+			NextMessage ();
+			Expect (tutorial.pumpItUp);
+			Player.Do ("tap well_Normal");
+			Player.Do ("click UIControl.PumpItUpButton");
+			Expect (tutorial.collect500Coins);
+			Collect ("30", 2);
+			NextMessage ();
+			Collect ("60", 3);
+			Expect (tutorial.showMessage);
+			NextMessage ();
+			Expect (tutorial.bonus);
+			Player.Do ("click UIControl.RainbowButton");
+			Player.Do ("click UIControl.RainbowPopupOkButton");
+			Player.Run (7);
+			Player.Do ("click UIControl.RainbowRewardPopupOkButton");
+			for (int i = 0; i < 3; i++)
+				NextMessage ();
+			while (Tc.currentTutorial == tutorial.collect2ThCoin)
+				Collect ("30", 3);
+			Expect (tutorial.onionAutomation);
+			Upgrade ("plotUpgradeButton");
+			Expect (tutorial.showMessage);
+			NextMessage ();
+			NextMessage ();
+			Expect (tutorial.unlock5thPlot);
+			Collect ("20m", 3);
+			Player.Do ("tap tile4");
+			for (int i = 0; i < 2; i++)
+				Collect ("30m", 4);
+			Player.Do ("tap tile5");
+			Player.Run (3);
+			NextMessage ();
+			Expect (tutorial.harvest);
+			Player.Do ("tap train");
+			Player.Do ("click UIControl.HarvestNowButton");
+			Player.Do ("click UIControl.FirstTimeHarvestPopupOkButton");
+			Player.Do ("swipe tile1 tile2 tile3 tile4 tile5");
+			Player.Run (3);
+			Player.Do ("click UIControl.HarvestSuccessOkButton");
+			Player.Run (10);
+			Player.Do ("click UIControl.PostHarvestPopupAwsomeButton");
+			Expect (tutorial.rupeeUpgrade);
+			Upgrade ("karmaUpgradeButton");
+			Player.Run (1);
+			Next ();
+			Assert.StartsWith ("Thats it Asha, ", Tc.tTutorialMessage.text);
+			int gems = StaticValue.totalGems;
+			Next ();
+			Player.Run (1);
+			NextMessage ();
+			Assert.True (Tc.isTutorialFinished ());
+			Assert.Equal (gems + 50, StaticValue.totalGems);
+			Player.Run (3);
+			Assert.Equal (gems + 50 + "", UIControl.Instance.gemTxt.text);
+			Assert.True (Tc.lHudObjects.All (g => g.activeSelf));
+			Assert.DoesNotContain (Engine.Exceptions, e => !e.StackTrace.Contains ("ByteToObject"));
+			Player.Do ("quit");
+			Player.Start (dir, 1);
+			Player.Run (30);
+			Assert.True (Tc.isTutorialFinished ());
+			Assert.Equal (tutorial.NONE, Tc.currentTutorial);
+			Assert.DoesNotContain ("tutorial", Player.Do ("show"));
+		}
+
 		[Fact]
 		public void TheTownTutorialTypesItsMessagesOpensTheCurrencyPopupAndShowsFourInfoPanels ()
 		{
