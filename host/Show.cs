@@ -28,6 +28,9 @@ namespace Host
 			if (tc != null && !tc.isTutorialFinished ())
 				s.AppendFormat ("tutorial: step {0} {1}{2}", StaticValue.tutorialIndex, tc.currentTutorial,
 					tc.gTutorialMessage.activeInHierarchy ? ": " + tc.tTutorialMessage.text : "").AppendLine ();
+			if (tc != null && StaticValue.isTownActiveBool)
+				s.AppendFormat ("town: tutorial step {0}{1}", StaticValue.townTutorialIndex,
+					tc.gTutorialMessage.activeInHierarchy ? ": " + tc.tTutorialMessage.text : "").AppendLine ();
 			GameManager gm = Object.FindObjectOfType<GameManager> ();
 			if (gm != null)
 				foreach (GameObject plot in gm.PlotList) {
