@@ -190,6 +190,7 @@ public class GameManager : MonoBehaviour
         tm.SetTileSprites(tm.gameObject.name, tm);
 
         tm.isProductionStart = true;
+        tm.currentEarning = tm.initialEarning;
         tm.isUnlock = true;
 
         tm.plotCostTxt.gameObject.SetActive(false);
