@@ -11,10 +11,20 @@ namespace Game.Tests
 	{
 		public static string Start (int plots)
 		{
+			string dir = Play (1e7);
+			Buy (plots);
+			return dir;
+		}
+
+		// A game past its tutorial, with the coins given.
+		public static string Play (double coins)
+		{
 			string dir = TestScene.Start ();
 			Player.Run (30);
 			StaticValue.tutorialIndex = Object.FindObjectOfType<LevelManager> ().tutorialData.Count;
-			Buy (plots);
+			TutorialController.instance.startTutorial ();
+			StaticValue.totalCoins = coins;
+			Player.Run (0.2f);
 			return dir;
 		}
 

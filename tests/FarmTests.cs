@@ -12,21 +12,10 @@ namespace Game.Tests
 		internal static TileManager Tile (int n) { return Game.PlotList [n - 1].GetComponent<TileManager> (); }
 		internal static PlantingControl Plant (int n) { return Game.PlantList [n - 1].GetComponent<PlantingControl> (); }
 
-		// A game past its tutorial, with the coins given.
-		public static void StartPlaying (double coins)
-		{
-			TestScene.Start ();
-			Player.Run (30);
-			StaticValue.tutorialIndex = Levels.tutorialData.Count;
-			TutorialController.instance.startTutorial ();
-			StaticValue.totalCoins = coins;
-			Player.Run (0.2f);
-		}
-
 		[Fact]
 		public void TappingALockedPlotWithEnoughCoinsUnlocksIt ()
 		{
-			StartPlaying (150);
+			Farm.Play (150);
 			Player.Do ("tap tile2");
 			TileManager t = Tile (2);
 			Assert.True (t.isUnlock && t.isProductionStart && t.isTimerRun);
@@ -44,7 +33,7 @@ namespace Game.Tests
 		[Fact]
 		public void APlotCostIsPaidOnceAndNotAtAllWithTooFewCoins ()
 		{
-			StartPlaying (150);
+			Farm.Play (150);
 			Player.Do ("tap tile2");
 			Player.Do ("tap tile2");
 			Assert.Equal (50, StaticValue.totalCoins);
@@ -57,7 +46,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheTrainComesWithTheFifthPlot ()
 		{
-			StartPlaying (1e6);
+			Farm.Play (1e6);
 			for (int n = 1; n <= 4; n++)
 				Player.Do ("tap tile" + n);
 			Assert.False (Game.trainObj.activeSelf);
@@ -69,7 +58,7 @@ namespace Game.Tests
 		[Fact]
 		public void PlotsEarnOnTheirTimerAndTapOrSwipeCollects ()
 		{
-			StartPlaying (1000);
+			Farm.Play (1000);
 			Player.Do ("tap tile1");
 			Player.Do ("tap tile2");
 			Player.Run (3.5f);
@@ -87,7 +76,7 @@ namespace Game.Tests
 		[Fact]
 		public void CoinsFromTheTimerCarryEveryMultiplierAndOnlyAutomatedPlotsKeepEarning ()
 		{
-			StartPlaying (1000);
+			Farm.Play (1000);
 			Player.Do ("tap tile2");
 			Player.Do ("tap tile3");
 			StaticValue.allProfit = 2;
@@ -107,7 +96,7 @@ namespace Game.Tests
 		[Fact]
 		public void TapsGiveXpAndALevelUpGivesGemsThatFlyToTheHud ()
 		{
-			StartPlaying (0);
+			Farm.Play (0);
 			Player.Do ("tap tile1");
 			XPCalculation xp = Object.FindObjectOfType<XPCalculation> ();
 			for (int i = 0; i < 10; i++) {
@@ -130,7 +119,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnXpRewardAddsItsXp ()
 		{
-			StartPlaying (0);
+			Farm.Play (0);
 			XPCalculation xp = Object.FindObjectOfType<XPCalculation> ();
 			xp.XPReward (5);
 			Assert.Equal (5, xp.xpCount);
@@ -140,7 +129,7 @@ namespace Game.Tests
 		[Fact]
 		public void PlantModeBuysPlantsAndLeavingItRestoresThePlots ()
 		{
-			StartPlaying (100);
+			Farm.Play (100);
 			Player.Do ("tap tile1");
 			Player.Do ("tap plough");
 			Player.Run (1.5f);
@@ -174,7 +163,7 @@ namespace Game.Tests
 		[Fact]
 		public void APlantMilestoneShowsItsRewardAndAppliesIt ()
 		{
-			StartPlaying (1000);
+			Farm.Play (1000);
 			Player.Do ("tap tile1");
 			Player.Do ("tap plough");
 			Player.Run (1.5f);
@@ -198,7 +187,7 @@ namespace Game.Tests
 		[Fact]
 		public void MilestonePopupsStackLeftMiddleRightAndCountThemselves ()
 		{
-			StartPlaying (0);
+			Farm.Play (0);
 			UIControl.Instance.CreatePlantMilestonePopup ("Cut time 50%");
 			UIControl.Instance.CreatePlantMilestonePopup ("Get profit 2x");
 			Assert.Equal (2, UIControl.Instance.plantMilestonePopupIndex);

@@ -33,7 +33,7 @@ namespace Game.Tests
 		[Fact]
 		public void RupeeUpgradesAreSortedByCostAndKeepOnlyTheUnlockedPlotsAndGemUpgradesAreSortedByGems ()
 		{
-			FarmTests.StartPlaying (1000);
+			Farm.Play (1000);
 			LevelManager lm = Object.FindObjectOfType<LevelManager> ();
 			Assert.All (lm.karmaUpgradeData, u => Assert.Null (u.plotName));
 			Player.Do ("tap tile1");
@@ -49,7 +49,7 @@ namespace Game.Tests
 		[Fact]
 		public void ABoughtUpgradeStaysOutOfTheListsWhenTheyAreBuiltAgain ()
 		{
-			FarmTests.StartPlaying (1000);
+			Farm.Play (1000);
 			LevelManager lm = Object.FindObjectOfType<LevelManager> ();
 			Player.Do ("tap tile1");
 			StaticValue.totalKarma = 100;

@@ -36,7 +36,7 @@ namespace Game.Tests
 		[Fact]
 		public void CoinUpgradesAreBoughtOnceFromTheHouseAndFromTheList ()
 		{
-			FarmTests.StartPlaying (100);
+			Farm.Play (100);
 			Player.Do ("tap tile1");
 			Assert.True (Object.FindObjectOfType<ShopButton> ().isShopOpen);
 			Player.Do ("click UIControl.UpgradeButton");
@@ -77,7 +77,7 @@ namespace Game.Tests
 		[Fact]
 		public void EachCoinUpgradeChangesTheGameAsItsTextSays ()
 		{
-			FarmTests.StartPlaying (1000);
+			Farm.Play (1000);
 			Player.Do ("tap tile1");
 			Player.Do ("tap tile2");
 			Player.Do ("click UIControl.UpgradeButton");
@@ -107,7 +107,7 @@ namespace Game.Tests
 		[Fact]
 		public void RupeeUpgradesAskFirstWhenTheyCostOverHalfTheRupees ()
 		{
-			FarmTests.StartPlaying (0);
+			Farm.Play (0);
 			Player.Do ("tap tile1");
 			StaticValue.totalKarma = 100;
 			Player.Do ("click UIControl.UpgradeButton");
@@ -148,7 +148,7 @@ namespace Game.Tests
 		[Fact]
 		public void PlotRupeeUpgradesActOnTheirOwnPlotWithTheirOwnValue ()
 		{
-			FarmTests.StartPlaying (1e6);
+			Farm.Play (1e6);
 			Player.Do ("tap tile1");
 			Player.Do ("tap tile2");
 			Levels.ProcessKarmaUpgradeData ();
@@ -173,7 +173,7 @@ namespace Game.Tests
 		[Fact]
 		public void GemUpgradesAskFirstAndOpenTheShopWhenGemsAreShort ()
 		{
-			FarmTests.StartPlaying (0);
+			Farm.Play (0);
 			Player.Do ("tap tile1");
 			StaticValue.totalGems = 25;
 			Player.Do ("click UIControl.UpgradeButton");
@@ -215,7 +215,7 @@ namespace Game.Tests
 		[Fact]
 		public void EachGemUpgradeGivesItsReward ()
 		{
-			FarmTests.StartPlaying (1000);
+			Farm.Play (1000);
 			Player.Do ("tap tile1");
 			Player.Do ("tap tile2");
 			UpgradManager.Instance.ActivateAutomation (1);
