@@ -92,6 +92,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheGameSavesToTheCloudEveryMinuteAndLocallyOnPause ()
+		{
+			string dir = TestScene.Start (), save = Path.Combine (dir, "CookingData"), cloud = Path.Combine (dir, "cloud", "saves");
+			Player.Run (30);
+			if (Directory.Exists (cloud))
+				Directory.Delete (cloud, true);
+			File.Delete (save);
+			Player.Run (60);
+			Assert.NotEmpty (Directory.GetFiles (cloud, "*.bin"));
+			Assert.False (File.Exists (save));
+			Player.Do ("pause");
+			Assert.True (File.Exists (save));
+		}
+
+		[Fact]
 		public void ACorruptSaveStartsANewGame ()
 		{
 			string dir = Path.Combine (Path.GetTempPath (), "farm-test-" + Guid.NewGuid ().ToString ("N"));
