@@ -45,12 +45,12 @@ namespace Host
 			if (gm != null && ui != null)
 				s.AppendFormat ("train {0}, plant mode {1}", On (gm.trainObj), ui.isPlantModeActive ? "on" : "off").AppendLine ();
 			if (ui != null)
-				foreach (FieldInfo f in typeof(UIControl).GetFields ().Where (f => f.FieldType == typeof(GameObject))) {
-					GameObject p = (GameObject)f.GetValue (ui);
-					if (p == null || !p.activeInHierarchy || !f.Name.EndsWith ("Popup"))
+				foreach (GameObject p in typeof(UIControl).GetFields ().Where (f => f.FieldType == typeof(GameObject) && f.Name.EndsWith ("Popup"))
+						.Select (f => (GameObject)f.GetValue (ui)).Distinct ()) {
+					if (p == null || !p.activeInHierarchy)
 						continue;
 					string texts = string.Join (" | ", p.GetComponentsInChildren<Text> ().Select (t => t.text).Where (t => t.Trim ().Length > 0));
-					s.AppendLine ("popup " + f.Name + (texts.Length > 0 ? ": " + texts : ""));
+					s.AppendLine ("popup " + p.name + (texts.Length > 0 ? ": " + texts : ""));
 				}
 			foreach (plantMilestonePopup m in Object.FindObjectsOfType<plantMilestonePopup> ())
 				s.AppendLine ("milestone: " + m.milestoneTxt.text);
