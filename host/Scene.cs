@@ -33,17 +33,13 @@ namespace Host
 		{
 			named.Clear ();
 			linked.Clear ();
-			foreach (JsonObject o in ((JsonArray)Data ["scene"]).Cast<JsonObject> ())
-				for (int i = 1; i <= (o ["count"] != null ? (int)o ["count"] : 1); i++)
-					Make (o, i);
+			Each (Make);
 			foreach (var v in (JsonObject)Data ["values"]) {
 				Type t = TypeOf (v.Key);
-				foreach (Component c in AllComponents ().Where (c => c.GetType () == t))
+				foreach (Component c in Scripts (t))
 					JsonUtility.FromJsonOverwrite (v.Value.ToJsonString (), c);
 			}
-			foreach (JsonObject o in ((JsonArray)Data ["scene"]).Cast<JsonObject> ())
-				for (int i = 1; i <= (o ["count"] != null ? (int)o ["count"] : 1); i++)
-					Link (o, i);
+			Each (Link);
 			foreach (MonoBehaviour m in AllComponents ().OfType<MonoBehaviour> ().ToList ())
 				FillBlanks (m);
 			// "blanks": "Type.field": N gives an engine-typed list or array N blank entries (art the code indexes), a list of
@@ -51,7 +47,7 @@ namespace Host
 			foreach (var b in (JsonObject)Data ["blanks"]) {
 				string[] parts = b.Key.Split ('.');
 				Type t = TypeOf (parts [0]);
-				foreach (MonoBehaviour m in AllComponents ().Where (c => c.GetType () == t).ToList ()) {
+				foreach (MonoBehaviour m in Scripts (t)) {
 					FieldInfo f = t.GetField (parts [1]);
 					// An array gets N slots, blank as the inspector's.
 					if (f.FieldType.IsArray) {
@@ -74,10 +70,24 @@ namespace Host
 			foreach (JsonNode n in (JsonArray)Data ["disabled"])
 				foreach (object v in Fields ((string)n))
 					((Behaviour)v).enabled = false;
+			Each ((o, i) => {
+				if (o ["active"] != null && !(bool)o ["active"])
+					named [Name (o, i)].SetActive (false);
+			});
+		}
+
+		// Each object of the scene list, each copy of a counted one numbered from 1.
+		static void Each (Action<JsonObject, int> action)
+		{
 			foreach (JsonObject o in ((JsonArray)Data ["scene"]).Cast<JsonObject> ())
 				for (int i = 1; i <= (o ["count"] != null ? (int)o ["count"] : 1); i++)
-					if (o ["active"] != null && !(bool)o ["active"])
-						named [Name (o, i)].SetActive (false);
+					action (o, i);
+		}
+
+		// The scene's scripts of exactly that type.
+		static List<Component> Scripts (Type t)
+		{
+			return AllComponents ().Where (c => c.GetType () == t).ToList ();
 		}
 
 		static IEnumerable<object> Fields (string typeField)
@@ -85,7 +95,7 @@ namespace Host
 			string[] parts = typeField.Split ('.');
 			Type t = TypeOf (parts [0]);
 			// "Type.field.member": a member of the script's data object.
-			return AllComponents ().Where (c => c.GetType () == t).Select (c => t.GetField (parts [1]).GetValue (c))
+			return Scripts (t).Select (c => t.GetField (parts [1]).GetValue (c))
 				.Select (v => parts.Length > 2 ? v.GetType ().GetField (parts [2]).GetValue (v) : v).ToList ();
 		}
 
