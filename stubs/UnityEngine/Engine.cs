@@ -100,8 +100,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Awaken (GameObject g) { Refresh (g); }
-
 		internal static void Track (MonoBehaviour m) { if (!tracked.Contains (m)) tracked.Add (m); }
 
 		static MethodInfo Method (Type t, string name, bool withArg)

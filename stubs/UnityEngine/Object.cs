@@ -94,8 +94,9 @@ namespace UnityEngine
 			if (rotation.HasValue)
 				copy.transform.rotation = rotation.Value;
 			copy.inScene = true;
-			Engine.Adopt (copy);
-			Engine.Awaken (copy);
+			if (parent == null)
+				Engine.Adopt (copy);
+			Engine.Refresh (copy);
 			return original is GameObject ? (Object)copy : (Object)map [original];
 		}
 
