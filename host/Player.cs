@@ -109,9 +109,17 @@ namespace Host
 					Run (FrameTime);
 					return "back";
 				case "ads":
-					Device.AdsOn = w [1] != "off";
-					Device.AdsSkipped = w [1] == "skip";
-					return "ads " + w [1];
+					foreach (string network in w.Length > 2 ? w.Skip (2) : Device.AdNetworks) {
+						if (w [1] == "off")
+							Device.AdsOff.Add (network);
+						else
+							Device.AdsOff.Remove (network);
+						if (w [1] == "skip")
+							Device.AdsSkipped.Add (network);
+						else
+							Device.AdsSkipped.Remove (network);
+					}
+					return "ads " + rest;
 				case "net":
 					Device.NetworkOn = w [1] == "on";
 					return "net " + w [1];

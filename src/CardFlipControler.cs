@@ -26,7 +26,7 @@ public class CardFlipControler : MonoBehaviour {
         else
         {
             if (UIControl.Instance.levelManager.cardInfo[cardIndex].info != null)
-                tInfoText.text = UIControl.Instance.levelManager.cardInfo[cardIndex].info[Random.Range(0, UIControl.Instance.levelManager.cardInfo[cardIndex].info.Count - 1)];
+                tInfoText.text = UIControl.Instance.levelManager.cardInfo[cardIndex].info[Random.Range(0, UIControl.Instance.levelManager.cardInfo[cardIndex].info.Count)];
             cardAnimator.SetTrigger("cardFlipTrigger");
         }
 

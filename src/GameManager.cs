@@ -594,6 +594,7 @@ public class GameManager : MonoBehaviour
 
                 meAnalyticsController.instance.setTutorialEvent("Sell_Complete");
                 UIControl.Instance.ResetAfterHarvest();
+                TrainFill();
             }
 
             for (int i = 0; i < PlotList.Count; i++)

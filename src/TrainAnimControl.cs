@@ -15,23 +15,10 @@ public class TrainAnimControl : MonoBehaviour
 	[Spine.Unity.SpineAnimation] public string fillTrain = "FillAnim";
 	[Spine.Unity.SpineAnimation] public string outTrain = "OutAnim";
 	public GameObject trainSmokeEff;
-	private GameManager gameManager;
-	private bool isTrainFilled;
 
 	private void Start()
 	{
-		gameManager = FindObjectOfType<GameManager>();
 		InitializeTrainAnim();
-	}
-
-	private void Update()
-	{
-		// The sell is done once the last plot is sold (ResetAfterHarvest marks it).
-		if (!isTrainFilled && gameManager.isReadyToHarvest && StaticValue.isHarvestDone)
-		{
-			isTrainFilled = true;
-			TrainFillAnim();
-		}
 	}
 
 	// Also called after the town's train skeleton is set, which makes a new animation state.
@@ -73,6 +60,7 @@ public class TrainAnimControl : MonoBehaviour
 		else if (animName == outTrain)
 		{
 			Debug.Log("train out, start again...");
+			FindObjectOfType<meGameController>().SaveData();
 			SceneManager.LoadScene(0);
 		}
 	}

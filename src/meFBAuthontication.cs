@@ -33,7 +33,6 @@ public class meFBAuthontication : MonoBehaviour
 	private void OnInitComplete()
 	{
 		Debug.Log("facebook init, logged in : " + FB.IsLoggedIn);
-		FB.ActivateApp();
 		if (FB.IsLoggedIn)
 		{
 			GetUserFriendList();

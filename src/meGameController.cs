@@ -419,6 +419,7 @@ public class meGameController : MonoBehaviour
 		tmpXPCal.tapCount = playerData.tapCount;
 		tmpXPCal.xpCount = playerData.xpCount;
 		tmpXPCal.xpLevel = playerData.xpLevel;
+		StaticValue.xpLevel = playerData.xpLevel;
 		tmpXPCal.xpRequire = playerData.xpRequire;
 
 		tmpXPCal.UpdateXpHUD();

@@ -1,7 +1,6 @@
 /// <summary>
 /// The tutorial steps, in the order the game plays them. TutorialController invokes the method
-/// named after the current step; steps without a method (NONE, starting, showMessage) only show
-/// their message.
+/// named after the current step; steps without a method (NONE, starting) only show their message.
 /// </summary>
 public enum tutorial
 {

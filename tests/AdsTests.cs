@@ -105,18 +105,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EachFinishedViewIsGrantedOnceAndWithoutAdsTheNotAvailablePopupShows ()
+		public void ANetworkWithoutAnAdLeavesTheViewToTheNextAndWithoutAnyTheNotAvailablePopupShows ()
 		{
 			string dir = Farm.Start (3);
+			Player.Do ("ads off unity");
+			Player.Do ("ads off pokkt");
+			Player.Run (1);
 			PumpAd ();
+			Assert.Equal (1, Farm.Logged (dir, "ads showing vunglead"));
+			Player.Do ("ads off vungle");
+			// Chartboost's fill is read every 1500 frames.
+			Player.Run (150);
 			PumpAd ();
+			Assert.Equal (1, Farm.Logged (dir, "ads showing Chartboost ad"));
 			Assert.Equal (2, StaticValue.totalVideoAds);
-			Assert.InRange (StaticValue.rainRemainTime, 28790, 28800);
-			Assert.Equal (1, Farm.Logged (dir, "[Unity Ads] rewardedVideo shown"));
-			Assert.Equal (1, Farm.Logged (dir, "[Pokkt] rewarded video shown"));
-			Assert.Equal (2, Farm.Logged (dir, "Video_Ad_Requested reward=pumpit"));
-			Assert.Equal (2, Farm.Logged (dir, "Video_Ad_Watched reward=pumpit"));
 			float left = StaticValue.rainRemainTime;
+			Assert.InRange (left, 28600, 28800);
 
 			Player.Do ("ads off");
 			Player.Run (1);

@@ -246,7 +246,13 @@ namespace Game.Tests
 			Player.Do ("click CardFlipControler.onCardTap");
 			CardFlipControler potato = ui.cardList [0].GetComponentInChildren<CardFlipControler> ();
 			Assert.True (potato.bCardFlip);
-			Assert.Contains (potato.tInfoText.text, UIControl.Instance.levelManager.cardInfo [0].info);
+			var shown = new System.Collections.Generic.HashSet<string> ();
+			for (int k = 0; k < 10; k++) {
+				shown.Add (potato.tInfoText.text);
+				potato.onCardTap ();
+				potato.onCardTap ();
+			}
+			Assert.Equal (UIControl.Instance.levelManager.cardInfo [0].info.OrderBy (s => s), shown.OrderBy (s => s));
 			CardFlipControler mango = ui.cardList [6].GetComponentInChildren<CardFlipControler> ();
 			mango.onCardTap ();
 			Assert.False (mango.bCardFlip);

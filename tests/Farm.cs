@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -38,6 +39,22 @@ namespace Game.Tests
 		public static TileManager Tile (int i) { return GameObject.Find ("tile" + i).GetComponent<TileManager> (); }
 
 		public static string Tiles (int plots) { return string.Join (" ", Enumerable.Range (1, plots).Select (i => "tile" + i)); }
+
+		// Runs the host in a process of its own on the data folder, with the commands; what it printed.
+		public static string Process (string dir, string commands)
+		{
+			var start = new ProcessStartInfo ("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+			start.ArgumentList.Add (Path.Combine (System.AppContext.BaseDirectory, "Host.dll"));
+			start.ArgumentList.Add ("--data");
+			start.ArgumentList.Add (dir);
+			using (System.Diagnostics.Process p = System.Diagnostics.Process.Start (start)) {
+				p.StandardInput.Write (commands);
+				p.StandardInput.Close ();
+				string output = p.StandardOutput.ReadToEnd ();
+				p.WaitForExit (60000);
+				return output;
+			}
+		}
 
 		// How many lines of the game's log carry the text.
 		public static int Logged (string dir, string text)

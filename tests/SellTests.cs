@@ -128,12 +128,16 @@ namespace Game.Tests
 		[Theory]
 		[InlineData (499, 0)]
 		[InlineData (500, 1)]
-		public void ASaleAtTheRupeeThresholdGivesAChest (double rupees, int chests)
+		public void ASaleAtTheRupeeThresholdGivesAChestThatTheReloadKeeps (double rupees, int chests)
 		{
 			Farm.Start (6);
 			int before = StaticValue.chestCount;
 			Farm.Tile (1).karma = rupees;
 			SellFree (6);
+			Assert.Equal (before + chests, StaticValue.chestCount);
+			Player.Do ("click UIControl.HarvestSuccessOkButton");
+			Player.Run (10);
+			Assert.True (UI.postHarvestPopup.activeSelf);
 			Assert.Equal (before + chests, StaticValue.chestCount);
 		}
 	}

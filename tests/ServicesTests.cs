@@ -73,6 +73,7 @@ namespace Game.Tests
 			Player.Run (30);
 			Player.Do ("tap tile1");
 			StaticValue.totalCoins = 500;
+			UnityEngine.Object.FindObjectOfType<XPCalculation> ().xpLevel = 2;
 			Player.Do ("quit");
 			string path = Path.Combine (dir, "cloud", "saves", "RupeeRace.bin");
 			var bf = new BinaryFormatter ();
@@ -93,6 +94,7 @@ namespace Game.Tests
 		{
 			CloudSaved (5);
 			Assert.True (UI.chooseSavePopup.activeSelf);
+			Assert.Equal ("2", UI.xpProgressLocalText.text);
 			Assert.Equal (500, StaticValue.totalCoins);
 			Player.Do ("click UIControl.chooseSaveOptionSaveCloudData");
 			Player.Run (1);
@@ -176,6 +178,12 @@ namespace Game.Tests
 			Assert.Contains (gift.containt.giftInfo.GetComponent<UnityEngine.UI.Text> ().text, new[] { "gems", "chest", "coins" });
 			Assert.Empty (FacebookController.controller.facebook.pendingGifts);
 			Assert.Contains ("\"gifts\":[]", File.ReadAllText (Path.Combine (dir, "facebook.json")));
+
+			Player.Do ("quit");
+			Player.Start (dir, 1);
+			Player.Run (1);
+			Assert.True (FacebookController.controller.isFbLogin ());
+			Assert.True (FacebookController.controller.facebook.getIsContentDownloaded ());
 		}
 
 		[Fact]
@@ -203,9 +211,7 @@ namespace Game.Tests
 				EtceteraAndroid.scheduledNotifications.Select (n => n.secondsFromNow));
 			Assert.Equal ("Train is now ready to go!", EtceteraAndroid.scheduledNotifications.Last ().subtitle);
 			Player.Do ("quit");
-			Player.Start (dir, 1);
-			Player.Run (0.2f);
-			Assert.Empty (EtceteraAndroid.scheduledNotifications);
+			Assert.Contains ("notifications cancelled: 6", Farm.Process (dir, "wait 1\nquit\n"));
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Host;
@@ -180,19 +179,10 @@ namespace Game.Tests
 		public void TheExitSchedulesTheNotificationsAndEndsTheGame ()
 		{
 			string dir = Path.Combine (Path.GetTempPath (), "farm-test-" + Guid.NewGuid ().ToString ("N"));
-			var start = new ProcessStartInfo ("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-			start.ArgumentList.Add (Path.Combine (AppContext.BaseDirectory, "Host.dll"));
-			start.ArgumentList.Add ("--data");
-			start.ArgumentList.Add (dir);
-			using (Process p = Process.Start (start)) {
-				p.StandardInput.Write ("wait 30\nback\nclick UIControl.ExitGamePopupOkButton\nshow\n");
-				p.StandardInput.Close ();
-				string output = p.StandardOutput.ReadToEnd ();
-				Assert.True (p.WaitForExit (60000));
-				Assert.Contains ("notification #12 in 7.00:00:00: Rupee Race: Rupee Race misses you!", output);
-				Assert.DoesNotContain ("clicked UIControl.ExitGamePopupOkButton", output);
-				Assert.DoesNotContain ("HUD:", output);
-			}
+			string output = Farm.Process (dir, "wait 30\nback\nclick UIControl.ExitGamePopupOkButton\nshow\n");
+			Assert.Contains ("notification #12 in 7.00:00:00: Rupee Race: Rupee Race misses you!", output);
+			Assert.DoesNotContain ("clicked UIControl.ExitGamePopupOkButton", output);
+			Assert.DoesNotContain ("HUD:", output);
 		}
 	}
 }

@@ -1,16 +1,18 @@
-// Stand-in for the ad networks' fill: whether an ad can be had follows the host's ads switch
-// (Device.AdsOn). Networks that tell the game when an ad comes or goes (Vungle, Pokkt) watch the switch
-// each frame through Changed, so the game's own "ad ready" flags follow it a frame later.
+// Stand-in for the ad networks' fill: whether a network has an ad follows the host's ads switch for it
+// (Device.AdsOn). Networks that tell the game when an ad comes or goes (Vungle, Pokkt) watch the switches
+// each frame through Changed, so the game's own "ad ready" flags follow them a frame later.
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace StandIns
 {
 	public static class AdFill
 	{
-		public static event Action<bool> Changed;
+		// The network whose switch has moved, and whether it has an ad now.
+		public static event Action<string, bool> Changed;
 
-		static bool last;
+		static string[] last = new string[0];
 		static int generation, lastFrame = -10;
 
 		// Starts the watch if it is not running (a frame loop that was reset stops it).
@@ -18,7 +20,7 @@ namespace StandIns
 		{
 			if (Time.frameCount >= lastFrame && Time.frameCount - lastFrame <= 1)
 				return;
-			last = Device.AdsOn;
+			last = Device.AdsOff.ToArray ();
 			Tick (++generation);
 		}
 
@@ -31,14 +33,14 @@ namespace StandIns
 			Device.Later (0.05f, () => Tick (g));
 		}
 
-		// Tells the networks at once when the switch has moved since the last look.
-		public static void Check ()
+		// Tells the networks at once when a switch has moved since the last look.
+		static void Check ()
 		{
-			if (Device.AdsOn == last)
-				return;
-			last = Device.AdsOn;
-			if (Changed != null)
-				PluginCalls.Run (() => Changed (last));
+			string[] was = last;
+			last = Device.AdsOff.ToArray ();
+			foreach (string network in Device.AdNetworks.Where (n => was.Contains (n) != last.Contains (n)))
+				if (Changed != null)
+					PluginCalls.Run (() => Changed (network, Device.AdsOn (network)));
 		}
 
 		public static void Reset ()

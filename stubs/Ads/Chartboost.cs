@@ -1,6 +1,6 @@
 // Stand-in for the Chartboost SDK (ChartboostSDK): a rewarded video is cached while the host's ads
-// switch is on; showing it reports a completed, rewarded view on the next frames (dismissed without the
-// reward while the host's ads are skipped), or a load failure.
+// switch for it is on; showing it reports a completed, rewarded view on the next frames (dismissed without the
+// reward while the host's ads for it are skipped), or a load failure.
 using System;
 using StandIns;
 using UnityEngine;
@@ -36,24 +36,24 @@ namespace ChartboostSDK
 
 		public static bool hasRewardedVideo (CBLocation location)
 		{
-			return Device.AdsOn;
+			return Device.AdsOn ("chartboost");
 		}
 
 		public static void cacheRewardedVideo (CBLocation location)
 		{
-			if (!Device.AdsOn)
+			if (!Device.AdsOn ("chartboost"))
 				PluginCalls.Later (() => Failed (location));
 		}
 
 		public static void showRewardedVideo (CBLocation location)
 		{
-			if (!Device.AdsOn) {
+			if (!Device.AdsOn ("chartboost")) {
 				PluginCalls.Later (() => Failed (location));
 				return;
 			}
 			Debug.Log ("[Chartboost] rewarded video shown at " + location);
 			PluginCalls.Later (() => {
-				if (didCompleteRewardedVideo != null && !Device.AdsSkipped)
+				if (didCompleteRewardedVideo != null && !Device.AdsSkipped.Contains ("chartboost"))
 					didCompleteRewardedVideo (location, 1);
 				if (didDismissRewardedVideo != null)
 					didDismissRewardedVideo (location);

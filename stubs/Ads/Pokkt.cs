@@ -1,7 +1,7 @@
-// Stand-in for the Pokkt SDK (Pokkt.PokktAds): a rewarded video caches while the host's ads switch is
+// Stand-in for the Pokkt SDK (Pokkt.PokktAds): a rewarded video caches while the host's ads switch for it is
 // on (a request made without fill waits for it); the cached ad expires when the switch goes off. Showing
 // reports a displayed, completed, gratified and closed view on the next frames (displayed, skipped and
-// closed while the host's ads are skipped), or a failure to show.
+// closed while the host's ads for it are skipped), or a failure to show.
 using System;
 using StandIns;
 using UnityEngine;
@@ -44,7 +44,9 @@ namespace Pokkt
 
 			static VideoAd ()
 			{
-				AdFill.Changed += on => {
+				AdFill.Changed += (network, on) => {
+					if (network != "pokkt")
+						return;
 					if (on && waiting != null) {
 						string screen = waiting;
 						waiting = null;
@@ -61,12 +63,12 @@ namespace Pokkt
 			public static void CacheRewarded (string screenName)
 			{
 				AdFill.Watch ();
-				if (!Device.AdsOn) {
+				if (!Device.AdsOn ("pokkt")) {
 					waiting = screenName;
 					return;
 				}
 				PluginCalls.Later (() => {
-					if (!Device.AdsOn) {
+					if (!Device.AdsOn ("pokkt")) {
 						waiting = screenName;
 						return;
 					}
@@ -79,7 +81,7 @@ namespace Pokkt
 			public static void ShowRewarded (string screenName)
 			{
 				AdFill.Watch ();
-				if (!Device.AdsOn) {
+				if (!Device.AdsOn ("pokkt")) {
 					PluginCalls.Later (() => {
 						if (AdFailedToShowEvent != null)
 							AdFailedToShowEvent (screenName, true, "No ad available.");
@@ -90,7 +92,7 @@ namespace Pokkt
 				Debug.Log ("[Pokkt] rewarded video shown for " + screenName);
 				PluginCalls.Later (() => Raise (AdDisplayedEvent, screenName));
 				PluginCalls.Later (() => {
-					if (Device.AdsSkipped)
+					if (Device.AdsSkipped.Contains ("pokkt"))
 						Raise (AdSkippedEvent, screenName);
 					else {
 						Raise (AdCompletedEvent, screenName);
@@ -103,7 +105,7 @@ namespace Pokkt
 
 			public static void CheckAdAvailability (string screenName, bool isRewarded)
 			{
-				bool available = Device.AdsOn && cached == screenName;
+				bool available = Device.AdsOn ("pokkt") && cached == screenName;
 				PluginCalls.Later (() => {
 					if (AdAvailabilityEvent != null)
 						AdAvailabilityEvent (screenName, isRewarded, available);

@@ -1,6 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): a placement is ready while the host's ads
-// switch is on; showing it reports a finished view on the next frames (skipped while the host's ads are
-// skipped), or a failure without fill.
+// switch for it is on; showing it reports a finished view on the next frames (skipped while the host's
+// ads for it are skipped), or a failure without fill.
 using System;
 using StandIns;
 using UnityEngine;
@@ -19,15 +19,15 @@ namespace UnityEngine.Advertisements
 	{
 		public static bool IsReady (string placementId)
 		{
-			return Device.AdsOn;
+			return Device.AdsOn ("unity");
 		}
 
 		public static void Show (string placementId, ShowOptions options)
 		{
-			bool fill = Device.AdsOn;
+			bool fill = Device.AdsOn ("unity");
 			Debug.Log ("[Unity Ads] " + placementId + (fill ? " shown" : " not ready"));
 			if (options != null && options.resultCallback != null)
-				PluginCalls.Later (() => options.resultCallback (!fill ? ShowResult.Failed : Device.AdsSkipped ? ShowResult.Skipped : ShowResult.Finished), fill ? 0.3f : 0.1f);
+				PluginCalls.Later (() => options.resultCallback (!fill ? ShowResult.Failed : Device.AdsSkipped.Contains ("unity") ? ShowResult.Skipped : ShowResult.Finished), fill ? 0.3f : 0.1f);
 		}
 	}
 }

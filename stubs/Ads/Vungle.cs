@@ -1,6 +1,6 @@
-// Stand-in for the Vungle SDK: tells the game an ad is playable while the host's ads switch is on (and
+// Stand-in for the Vungle SDK: tells the game an ad is playable while the host's ads switch for it is on (and
 // when that changes); a played ad reports a completed view on the next frames (an incomplete one while
-// the host's ads are skipped).
+// the host's ads for it are skipped).
 using System;
 using System.Collections.Generic;
 using StandIns;
@@ -23,7 +23,7 @@ public static class Vungle
 
 	static Vungle ()
 	{
-		AdFill.Changed += on => { if (started) Playable (on); };
+		AdFill.Changed += (network, on) => { if (network == "vungle" && started) Playable (on); };
 	}
 
 	static void Playable (bool on)
@@ -36,21 +36,21 @@ public static class Vungle
 	{
 		started = true;
 		AdFill.Watch ();
-		PluginCalls.Later (() => Playable (Device.AdsOn));
+		PluginCalls.Later (() => Playable (Device.AdsOn ("vungle")));
 	}
 
 	public static void playAdWithOptions (Dictionary<string, object> options)
 	{
 		AdFill.Watch ();
-		if (!Device.AdsOn) {
+		if (!Device.AdsOn ("vungle")) {
 			PluginCalls.Later (() => Playable (false));
 			return;
 		}
 		Debug.Log ("[Vungle] ad played");
 		PluginCalls.Later (() => {
 			if (onAdFinishedEvent != null)
-				onAdFinishedEvent (new AdFinishedEventArgs { IsCompletedView = !Device.AdsSkipped, TimeWatched = Device.AdsSkipped ? 5 : 30, TotalDuration = 30 });
-			Playable (Device.AdsOn);
+				onAdFinishedEvent (new AdFinishedEventArgs { IsCompletedView = !Device.AdsSkipped.Contains ("vungle"), TimeWatched = Device.AdsSkipped.Contains ("vungle") ? 5 : 30, TotalDuration = 30 });
+			Playable (Device.AdsOn ("vungle"));
 		}, 0.3f);
 	}
 

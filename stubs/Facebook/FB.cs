@@ -1,13 +1,14 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): FB.Init, log in with read or publish
 // permissions, log out, Graph API requests and app requests, each answered on the next frame (an error
 // while the phone's network is off). What Facebook knows is read from facebook.json in the data folder
-// (nothing when absent), and the app requests the game sends are appended to it:
-//   { "me": { "id": "1000", "name": "Player" },
-//     "friends": [ { "id": "1001", "name": "Asha" } ],
+// (nothing when absent); the log in is kept there until a log out, as the SDK keeps its access token on
+// the phone, and the app requests the game sends are appended to it:
+//   { "friends": [ { "id": "1001", "name": "Asha" } ],
 //     "gifts": [ { "id": "2001", "from": { "id": "1001", "name": "Asha" }, "message": "A gift", "data": "gift" } ],
+//     "login": [ "public_profile", "user_friends" ],
 //     "sent": [ { "id": "...", "to": [ "1001" ], "message": "...", "data": "gift", "title": "...", "time": "..." } ] }
-// Graph paths answered: me, me/friends and me/invitable_friends (the friends; with user_friends granted),
-// me/apprequests (the gifts), ID/picture (a blank texture), and DELETE of a gift's id (removed from the file).
+// Graph paths answered: me/friends (with user_friends granted), me/apprequests (the gifts), ID/picture
+// (a blank texture), and DELETE of a gift's id (removed from the file).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,46 +26,21 @@ namespace Facebook.Unity
 
 	public enum HttpMethod { GET, POST, DELETE }
 
-	public class AccessToken
-	{
-		public static AccessToken CurrentAccessToken { get; internal set; }
-
-		public string TokenString { get; private set; }
-		public string UserId { get; private set; }
-		public DateTime ExpirationTime { get; private set; }
-		public IEnumerable<string> Permissions { get; private set; }
-		public DateTime? LastRefresh { get; private set; }
-
-		public AccessToken (string tokenString, string userId, DateTime expirationTime, IEnumerable<string> permissions, DateTime? lastRefresh)
-		{
-			TokenString = tokenString;
-			UserId = userId;
-			ExpirationTime = expirationTime;
-			Permissions = permissions;
-			LastRefresh = lastRefresh;
-		}
-	}
-
 	public static class FB
 	{
 		static bool initCalled;
+		// The permissions granted by the log in; null while logged out.
+		static List<object> granted;
 
-		public static bool IsInitialized { get; private set; }
-		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
+		public static bool IsLoggedIn { get { return granted != null; } }
 
 		public static void Init (InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
 		{
 			initCalled = true;
 			PluginCalls.Later (() => {
-				IsInitialized = true;
 				if (onInitComplete != null)
 					onInitComplete ();
 			});
-		}
-
-		public static void ActivateApp ()
-		{
-			Loaded ();
 		}
 
 		public static void LogInWithReadPermissions (IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
@@ -80,16 +56,15 @@ namespace Facebook.Unity
 		static void LogIn (IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
 			Loaded ();
-			List<string> asked = permissions == null ? new List<string> () : permissions.ToList ();
+			List<object> asked = permissions == null ? new List<object> () : permissions.Cast<object> ().ToList ();
 			PluginCalls.Later (() => {
 				FBResult r = Network ();
 				if (r == null) {
-					AccessToken old = AccessToken.CurrentAccessToken;
-					List<string> granted = (old != null ? old.Permissions : new string[0]).Union (asked).ToList ();
-					string id = Me (Book ()) ["id"].ToString ();
-					AccessToken.CurrentAccessToken = new AccessToken ("stand-in-token-" + id, id, DateTime.UtcNow.AddDays (60), granted, DateTime.UtcNow);
-					r = FBResult.Ok (new Dictionary<string, object> { { "user_id", id }, { "access_token", AccessToken.CurrentAccessToken.TokenString }, { "permissions", string.Join (",", granted) } });
-					r.AccessToken = AccessToken.CurrentAccessToken;
+					granted = (granted ?? new List<object> ()).Union (asked).ToList ();
+					Dictionary<string, object> book = Book ();
+					book ["login"] = granted;
+					Keep (book);
+					r = FBResult.Ok (new Dictionary<string, object> { { "permissions", granted } });
 				}
 				if (callback != null)
 					callback (r);
@@ -99,7 +74,10 @@ namespace Facebook.Unity
 		public static void LogOut ()
 		{
 			Loaded ();
-			AccessToken.CurrentAccessToken = null;
+			granted = null;
+			Dictionary<string, object> book = Book ();
+			book.Remove ("login");
+			Keep (book);
 		}
 
 		public static void API (string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
@@ -118,11 +96,7 @@ namespace Facebook.Unity
 			List<object> toList = to == null ? new List<object> () : to.Cast<object> ().ToList ();
 			PluginCalls.Later (() => {
 				FBResult r = Network ();
-				if (r == null && toList.Count == 0) {
-					// Nobody to pick from the friend selector here: the player closes it.
-					r = FBResult.Ok (new Dictionary<string, object> { { "cancelled", true } });
-					r.Cancelled = true;
-				} else if (r == null) {
+				if (r == null) {
 					string id = DateTime.UtcNow.Ticks.ToString ();
 					Dictionary<string, object> book = Book ();
 					List (book, "sent").Add (new Dictionary<string, object> {
@@ -130,20 +104,18 @@ namespace Facebook.Unity
 					});
 					Keep (book);
 					r = FBResult.Ok (new Dictionary<string, object> { { "request", id }, { "to", toList } });
-					r.RequestID = id;
-					r.To = toList.Select (x => x.ToString ()).ToList ();
 				}
 				if (callback != null)
 					callback (r);
 			});
 		}
 
-		// A new player process: not initialised, nobody logged in.
+		// A new player process: not initialised; logged in as the last run left it.
 		public static void Reset ()
 		{
 			initCalled = false;
-			IsInitialized = false;
-			AccessToken.CurrentAccessToken = null;
+			object login;
+			granted = Book ().TryGetValue ("login", out login) ? login as List<object> : null;
 		}
 
 		static void Loaded ()
@@ -152,7 +124,7 @@ namespace Facebook.Unity
 				throw new NullReferenceException ("Facebook object is not yet loaded.  Did you call FB.Init()?");
 		}
 
-		// The error a request gets without the network or a log in; null when it can go.
+		// The error a request gets without the network; null when it can go.
 		static FBResult Network ()
 		{
 			return Device.NetworkOn ? null : FBResult.Failed ("A network error occurred (the phone is offline).");
@@ -160,8 +132,7 @@ namespace Facebook.Unity
 
 		static FBResult Graph (string query, HttpMethod method)
 		{
-			AccessToken token = AccessToken.CurrentAccessToken;
-			if (token == null)
+			if (granted == null)
 				return FBResult.Failed ("An active access token must be used to query information about the current user.");
 			string path = query.Split ('?') [0].Trim ('/');
 			Dictionary<string, object> book = Book ();
@@ -174,18 +145,14 @@ namespace Facebook.Unity
 				Keep (book);
 				return FBResult.Ok (new Dictionary<string, object> { { "success", true } });
 			}
-			if (path == "me")
-				return FBResult.Ok (Me (book));
-			if (path == "me/friends" || path == "me/invitable_friends")
-				return FBResult.Ok (new Dictionary<string, object> { { "data", token.Permissions.Contains ("user_friends") ? List (book, "friends") : new List<object> () } });
+			if (path == "me/friends")
+				return FBResult.Ok (new Dictionary<string, object> { { "data", granted.Contains ("user_friends") ? List (book, "friends") : new List<object> () } });
 			if (path == "me/apprequests")
 				return FBResult.Ok (new Dictionary<string, object> { { "data", List (book, "gifts") } });
 			if (path.EndsWith ("/picture")) {
 				Match w = Regex.Match (query, "width=(\\d+)"), h = Regex.Match (query, "height=(\\d+)");
 				FBResult r = FBResult.Ok (new Dictionary<string, object> ());
-				r.RawResult = string.Empty;
 				r.Texture = new Texture2D (w.Success ? int.Parse (w.Groups [1].Value) : 50, h.Success ? int.Parse (h.Groups [1].Value) : 50);
-				r.Texture.name = path;
 				return r;
 			}
 			return FBResult.Failed ("(#2500) Unknown path components: /" + path);
@@ -210,18 +177,6 @@ namespace Facebook.Unity
 			if (!book.TryGetValue (key, out v) || !(v is List<object>))
 				book [key] = v = new List<object> ();
 			return (List<object>)v;
-		}
-
-		static Dictionary<string, object> Me (Dictionary<string, object> book)
-		{
-			object v;
-			var me = new Dictionary<string, object> ((book.TryGetValue ("me", out v) ? v as Dictionary<string, object> : null) ?? new Dictionary<string, object> ());
-			if (!me.ContainsKey ("id"))
-				me ["id"] = "1000";
-			if (!me.ContainsKey ("name"))
-				me ["name"] = "Player";
-			me ["first_name"] = me ["name"].ToString ().Split (' ') [0];
-			return me;
 		}
 	}
 }

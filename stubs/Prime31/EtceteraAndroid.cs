@@ -1,8 +1,11 @@
 // Stand-in for Prime31's EtceteraAndroid plugin: the progress dialog, toasts and local notifications
 // print what the phone would show; scheduled notifications are kept in scheduledNotifications until a
-// cancel call removes them.
+// cancel call removes them, and in notifications.txt of the data folder, as the phone keeps them
+// between runs of the app.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace Prime31
 {
@@ -12,8 +15,7 @@ namespace Prime31
 		{
 			public int requestCode;
 			public long secondsFromNow;
-			public string title, subtitle, tickerText, extraData;
-			public DateTime fireTime;
+			public string title, subtitle;
 		}
 
 		public static readonly List<Notification> scheduledNotifications = new List<Notification> ();
@@ -44,10 +46,8 @@ namespace Prime31
 		public static int scheduleNotification (long secondsFromNow, string title, string subtitle, string tickerText, string extraData, int requestCode = -1)
 		{
 			scheduledNotifications.RemoveAll (n => n.requestCode == requestCode && requestCode != -1);
-			scheduledNotifications.Add (new Notification {
-				requestCode = requestCode, secondsFromNow = secondsFromNow, title = title, subtitle = subtitle,
-				tickerText = tickerText, extraData = extraData, fireTime = DateTime.Now.AddSeconds (secondsFromNow)
-			});
+			scheduledNotifications.Add (new Notification { requestCode = requestCode, secondsFromNow = secondsFromNow, title = title, subtitle = subtitle });
+			Keep ();
 			Console.WriteLine ("notification #" + requestCode + " in " + TimeSpan.FromSeconds (secondsFromNow) + ": " + title + ": " + subtitle);
 			return requestCode;
 		}
@@ -56,6 +56,7 @@ namespace Prime31
 		{
 			if (scheduledNotifications.RemoveAll (n => n.requestCode == requestCode) > 0)
 				Console.WriteLine ("notification #" + requestCode + " cancelled");
+			Keep ();
 		}
 
 		public static void cancelAllNotifications ()
@@ -63,12 +64,24 @@ namespace Prime31
 			if (scheduledNotifications.Count > 0)
 				Console.WriteLine ("notifications cancelled: " + scheduledNotifications.Count);
 			scheduledNotifications.Clear ();
+			Keep ();
+		}
+
+		static string FilePath { get { return Path.Combine (UnityEngine.Application.persistentDataPath, "notifications.txt"); } }
+
+		static void Keep ()
+		{
+			File.WriteAllLines (FilePath, scheduledNotifications.Select (n => n.requestCode + "\t" + n.secondsFromNow + "\t" + Uri.EscapeDataString (n.title) + "\t" + Uri.EscapeDataString (n.subtitle)));
 		}
 
 		// A new run of the app: the phone keeps the notifications it has scheduled.
 		public static void Reset ()
 		{
 			progressDialog = null;
+			scheduledNotifications.Clear ();
+			if (File.Exists (FilePath))
+				foreach (string[] f in File.ReadAllLines (FilePath).Select (l => l.Split ('\t')))
+					scheduledNotifications.Add (new Notification { requestCode = int.Parse (f [0]), secondsFromNow = long.Parse (f [1]), title = Uri.UnescapeDataString (f [2]), subtitle = Uri.UnescapeDataString (f [3]) });
 		}
 	}
 }

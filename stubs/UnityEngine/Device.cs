@@ -1,5 +1,5 @@
-// Stand-in for the phone and the Unity player's switches: the host sets the network and the ad fill here,
-// and the plugin stand-ins read them. Later() runs an action after some game time, from the frame loop.
+// Stand-in for the phone and the Unity player's switches: the host sets the network and each ad network's
+// fill here, and the plugin stand-ins read them. Later() runs an action after some game time, from the frame loop.
 using System;
 using System.Collections.Generic;
 
@@ -8,9 +8,11 @@ namespace UnityEngine
 	public static class Device
 	{
 		public static bool NetworkOn = true;
-		public static bool AdsOn = true;
-		// The player skips the videos shown (they close before the end).
-		public static bool AdsSkipped;
+		public static readonly string[] AdNetworks = { "unity", "pokkt", "vungle", "chartboost" };
+		// The ad networks that have no ad, and those whose videos the player skips (they close before the end).
+		public static readonly HashSet<string> AdsOff = new HashSet<string> (), AdsSkipped = new HashSet<string> ();
+
+		public static bool AdsOn (string network) { return !AdsOff.Contains (network); }
 
 		static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>> ();
 
@@ -36,8 +38,8 @@ namespace UnityEngine
 		{
 			later.Clear ();
 			NetworkOn = true;
-			AdsOn = true;
-			AdsSkipped = false;
+			AdsOff.Clear ();
+			AdsSkipped.Clear ();
 		}
 	}
 }
