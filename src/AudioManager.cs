@@ -33,114 +33,114 @@ public class AudioManager : MonoBehaviour
 	public AudioSource unlockPlotAudio;
 	public AudioSource upgradeAvailableAudio;
 
-	private void Awake()
+	void Awake ()
 	{
 		Instance = this;
 	}
 
-	private void Start()
+	void Start ()
 	{
-		if (PlayerPrefs.GetInt("Music") == 1)
+		if (PlayerPrefs.GetInt ("Music") == 1)
 		{
-			backgroundMusic.Play();
+			backgroundMusic.Play ();
 		}
 	}
 
-	private void PlaySound(AudioSource source)
+	private void PlaySound (AudioSource source)
 	{
-		if (PlayerPrefs.GetInt("Sound") == 1)
+		if (PlayerPrefs.GetInt ("Sound") == 1)
 		{
-			source.Play();
+			source.Play ();
 		}
 	}
 
-	public void PlayButtonAudio()
+	public void PlayButtonAudio ()
 	{
-		PlaySound(buttonAudio);
+		PlaySound (buttonAudio);
 	}
 
-	public void PlayGreenButtonAudio()
+	public void PlayGreenButtonAudio ()
 	{
-		PlaySound(greenButtonAudio);
+		PlaySound (greenButtonAudio);
 	}
 
-	public void PlayUpgradeButtonAudio()
+	public void PlayUpgradeButtonAudio ()
 	{
-		PlaySound(upgradeButtonAudio);
+		PlaySound (upgradeButtonAudio);
 	}
 
-	public void PlayCardFlipAudio()
+	public void PlayCardFlipAudio ()
 	{
-		PlaySound(cardFlipAudio);
+		PlaySound (cardFlipAudio);
 	}
 
-	public void PlayCardPopAudio()
+	public void PlayCardPopAudio ()
 	{
-		PlaySound(cardPopAudio);
+		PlaySound (cardPopAudio);
 	}
 
-	public void PlayChestDropAudio()
+	public void PlayChestDropAudio ()
 	{
-		PlaySound(chestDropAudio);
+		PlaySound (chestDropAudio);
 	}
 
-	public void PlayChestOpenAudio()
+	public void PlayChestOpenAudio ()
 	{
-		PlaySound(chestOpenAudio);
+		PlaySound (chestOpenAudio);
 	}
 
-	public void PlayCloudAudio()
+	public void PlayCloudAudio ()
 	{
-		PlaySound(cloudAudio);
+		PlaySound (cloudAudio);
 	}
 
-	public void PlayPlotSelectedAudio()
+	public void PlayPlotSelectedAudio ()
 	{
-		PlaySound(plotSelectedAudio);
+		PlaySound (plotSelectedAudio);
 	}
 
-	public void PlayPopupAppearAudio()
+	public void PlayPopupAppearAudio ()
 	{
-		PlaySound(popupAppearAudio);
+		PlaySound (popupAppearAudio);
 	}
 
-	public void PlayPopupDisappearAudio()
+	public void PlayPopupDisappearAudio ()
 	{
-		PlaySound(popupDisappearAudio);
+		PlaySound (popupDisappearAudio);
 	}
 
-	public void PlayRupeeAudio()
+	public void PlayRupeeAudio ()
 	{
-		PlaySound(rupeeAudio);
+		PlaySound (rupeeAudio);
 	}
 
-	public void PlayTitleAudio()
+	public void PlayTitleAudio ()
 	{
-		PlaySound(titleAudio);
+		PlaySound (titleAudio);
 	}
 
-	public void PlayTrainInAudio()
+	public void PlayTrainInAudio ()
 	{
-		PlaySound(trainInAudio);
+		PlaySound (trainInAudio);
 	}
 
-	public void PlayTrainVissleAudio()
+	public void PlayTrainVissleAudio ()
 	{
-		PlaySound(trainVissleAudio);
+		PlaySound (trainVissleAudio);
 	}
 
-	public void PlayTutorialBoardAudio()
+	public void PlayTutorialBoardAudio ()
 	{
-		PlaySound(tutorialBoardAudio);
+		PlaySound (tutorialBoardAudio);
 	}
 
-	public void PlayUnlockPlotAudio()
+	public void PlayUnlockPlotAudio ()
 	{
-		PlaySound(unlockPlotAudio);
+		PlaySound (unlockPlotAudio);
 	}
 
-	public void PlayUpgradeAvailableAudio()
+	public void PlayUpgradeAvailableAudio ()
 	{
-		PlaySound(upgradeAvailableAudio);
+		PlaySound (upgradeAvailableAudio);
 	}
 }

@@ -8,25 +8,25 @@ public class AutoStretch : MonoBehaviour
 {
 	public bool ExecuteOnUpdate = true;
 
-	private void Start()
+	void Start ()
 	{
-		Stretch();
+		Stretch ();
 	}
 
-	private void Update()
+	void Update ()
 	{
 		if (ExecuteOnUpdate)
 		{
-			Stretch();
+			Stretch ();
 		}
 	}
 
-	private void Stretch()
+	private void Stretch ()
 	{
 		transform.localScale = Vector3.one;
-		Vector3 spriteSize = GetComponent<SpriteRenderer>().bounds.size;
+		Vector3 spriteSize = GetComponent<SpriteRenderer> ().bounds.size;
 		float worldScreenHeight = Camera.main.orthographicSize * 2f;
 		float worldScreenWidth = worldScreenHeight / Screen.height * Screen.width;
-		transform.localScale = new Vector3(worldScreenWidth / spriteSize.x, worldScreenHeight / spriteSize.y, 1f);
+		transform.localScale = new Vector3 (worldScreenWidth / spriteSize.x, worldScreenHeight / spriteSize.y, 1f);
 	}
 }

@@ -10,20 +10,20 @@ public class BackKeyManager : MonoBehaviour
 
 	public bool isReady;
 
-	private void Awake()
+	void Awake ()
 	{
 		Instance = this;
 	}
 
-	private void Update()
+	void Update ()
 	{
-		if (!isReady || !Input.GetKeyDown(KeyCode.Escape))
+		if (!isReady || !Input.GetKeyDown (KeyCode.Escape))
 		{
 			return;
 		}
 
 		BackKeyPopup topPopup = null;
-		foreach (BackKeyPopup popup in FindObjectsOfType<BackKeyPopup>())
+		foreach (BackKeyPopup popup in FindObjectsOfType<BackKeyPopup> ())
 		{
 			if (popup.enabled && (topPopup == null || popup.openOrder > topPopup.openOrder))
 			{
@@ -33,11 +33,11 @@ public class BackKeyManager : MonoBehaviour
 
 		if (topPopup != null)
 		{
-			topPopup.ClosePopup();
+			topPopup.ClosePopup ();
 		}
 		else
 		{
-			UIControl.Instance.exitGamePopup.SetActive(true);
+			UIControl.Instance.exitGamePopup.SetActive (true);
 		}
 	}
 }

@@ -13,15 +13,15 @@ public class BackKeyPopup : MonoBehaviour
 	public string closeMethod;
 	public int openOrder;
 
-	private void OnEnable()
+	void OnEnable ()
 	{
 		openCount++;
 		openOrder = openCount;
 	}
 
-	public void ClosePopup()
+	public void ClosePopup ()
 	{
-		Debug.Log("back key closes " + gameObject.name);
-		closeTarget.SendMessage(closeMethod);
+		Debug.Log ("back key closes " + gameObject.name);
+		closeTarget.SendMessage (closeMethod);
 	}
 }

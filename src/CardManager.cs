@@ -38,11 +38,11 @@ public class CardManager : MonoBehaviour
 
 	public static CardManager Instance;
 
-	public List<CardManager.CardData> cardData = new List<CardManager.CardData>();
+	public List<CardManager.CardData> cardData = new List<CardManager.CardData> ();
 
-	public List<CardManager.SilloutCityCardData> sillOutCityCardData = new List<CardManager.SilloutCityCardData>();
+	public List<CardManager.SilloutCityCardData> sillOutCityCardData = new List<CardManager.SilloutCityCardData> ();
 
-	private void Awake()
+	void Awake ()
 	{
 		Instance = this;
 	}

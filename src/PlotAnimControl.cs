@@ -16,57 +16,57 @@ public class PlotAnimControl : MonoBehaviour
 	[Spine.Unity.SpineAnimation] public string outPlotAnim = "OutAnim";
 	[Spine.Unity.SpineAnimation] public string dancePlotAnim = "DanceAnim";
 
-	private void Start()
+	void Start ()
 	{
 		plotAnim.state.Complete += State_Complete;
 	}
 
-	public void UnlockAnimation()
+	public void UnlockAnimation ()
 	{
-		plotAnim.state.SetAnimation(0, unlockPlotAnim, false);
+		plotAnim.state.SetAnimation (0, unlockPlotAnim, false);
 	}
 
-	public void OutAnimation()
+	public void OutAnimation ()
 	{
-		CancelInvoke("PlayIdle");
-		plotAnim.state.SetAnimation(0, outPlotAnim, false);
+		CancelInvoke ("PlayIdle");
+		plotAnim.state.SetAnimation (0, outPlotAnim, false);
 	}
 
 	// The touch animation plays for touchTime seconds before idle resumes.
-	public void TouchAnimation(float touchTime)
+	public void TouchAnimation (float touchTime)
 	{
-		plotAnim.state.SetAnimation(0, touchPlotAnim, true);
-		Invoke("PlayIdle", touchTime);
+		plotAnim.state.SetAnimation (0, touchPlotAnim, true);
+		Invoke ("PlayIdle", touchTime);
 	}
 
-	public void DanceAnimation()
+	public void DanceAnimation ()
 	{
-		plotAnim.state.SetAnimation(0, dancePlotAnim, true);
+		plotAnim.state.SetAnimation (0, dancePlotAnim, true);
 	}
 
 	// After the bonus dance the crops return to idle one after another, plot by plot.
-	public void IdleAnimation(int plotNumber, float delay)
+	public void IdleAnimation (int plotNumber, float delay)
 	{
-		Invoke("PlayIdle", plotNumber * delay);
+		Invoke ("PlayIdle", plotNumber * delay);
 	}
 
-	private void PlayIdle()
+	private void PlayIdle ()
 	{
-		plotAnim.state.SetAnimation(0, idlePlotAnim, true);
+		plotAnim.state.SetAnimation (0, idlePlotAnim, true);
 	}
 
-	public void State_Complete(Spine.AnimationState state, int trackIndex, int loopCount)
+	public void State_Complete (Spine.AnimationState state, int trackIndex, int loopCount)
 	{
 		// The crop idles once it has grown in.
-		if (state.GetCurrent(trackIndex).Animation.Name == unlockPlotAnim)
+		if (state.GetCurrent (trackIndex).Animation.Name == unlockPlotAnim)
 		{
-			PlayIdle();
+			PlayIdle ();
 		}
-		else if (state.GetCurrent(trackIndex).Animation.Name == outPlotAnim && UIControl.Instance.isPlantModeActive)
+		else if (state.GetCurrent (trackIndex).Animation.Name == outPlotAnim && UIControl.Instance.isPlantModeActive)
 		{
-			TileManager tm = GetComponentInParent<TileManager>();
-			tm.tileGrp.SetActive(false);
-			FindObjectOfType<GameManager>().PlantList[tm.plotNumber - 1].SetActive(true);
+			TileManager tm = GetComponentInParent<TileManager> ();
+			tm.tileGrp.SetActive (false);
+			FindObjectOfType<GameManager> ().PlantList[tm.plotNumber - 1].SetActive (true);
 		}
 	}
 }

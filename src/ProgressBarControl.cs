@@ -12,14 +12,14 @@ public class ProgressBarControl : MonoBehaviour
 
 	private TileManager tileManager;
 
-	private void Awake()
+	void Awake ()
 	{
-		tileManager = GetComponentInParent<TileManager>();
+		tileManager = GetComponentInParent<TileManager> ();
 	}
 
-	private void Update()
+	void Update ()
 	{
-		float fill = Mathf.Clamp01(tileManager.timer / tileManager.coinGenTimer);
-		pbBar.transform.localScale = new Vector3(fill, pbBar.transform.localScale.y, pbBar.transform.localScale.z);
+		float fill = Mathf.Clamp01 (tileManager.timer / tileManager.coinGenTimer);
+		pbBar.transform.localScale = new Vector3 (fill, pbBar.transform.localScale.y, pbBar.transform.localScale.z);
 	}
 }

@@ -16,52 +16,52 @@ public class TrainAnimControl : MonoBehaviour
 	[Spine.Unity.SpineAnimation] public string outTrain = "OutAnim";
 	public GameObject trainSmokeEff;
 
-	private void Start()
+	void Start ()
 	{
-		InitializeTrainAnim();
+		InitializeTrainAnim ();
 	}
 
 	// Also called after the town's train skeleton is set, which makes a new animation state.
-	public void InitializeTrainAnim()
+	public void InitializeTrainAnim ()
 	{
 		trainAnim.state.Complete -= State_Complete;
 		trainAnim.state.Complete += State_Complete;
-		trainAnim.state.SetAnimation(0, idleTrain, true);
+		trainAnim.state.SetAnimation (0, idleTrain, true);
 	}
 
-	public void TrainTap()
+	public void TrainTap ()
 	{
-		trainAnim.state.SetAnimation(0, tapTrain, false);
+		trainAnim.state.SetAnimation (0, tapTrain, false);
 	}
 
-	public void TrainFillAnim()
+	public void TrainFillAnim ()
 	{
-		trainAnim.state.SetAnimation(0, fillTrain, false);
+		trainAnim.state.SetAnimation (0, fillTrain, false);
 	}
 
-	public void TrainOutEvent()
+	public void TrainOutEvent ()
 	{
-		AudioManager.Instance.PlayTrainVissleAudio();
-		trainAnim.state.SetAnimation(0, outTrain, false);
+		AudioManager.Instance.PlayTrainVissleAudio ();
+		trainAnim.state.SetAnimation (0, outTrain, false);
 	}
 
-	public void State_Complete(Spine.AnimationState state, int trackIndex, int loopCount)
+	public void State_Complete (Spine.AnimationState state, int trackIndex, int loopCount)
 	{
-		string animName = state.GetCurrent(trackIndex).Animation.Name;
+		string animName = state.GetCurrent (trackIndex).Animation.Name;
 		if (animName == tapTrain)
 		{
-			trainAnim.state.SetAnimation(0, idleTrain, true);
+			trainAnim.state.SetAnimation (0, idleTrain, true);
 		}
 		else if (animName == fillTrain)
 		{
-			Debug.Log("train filled, sell done...");
-			UIControl.Instance.harvestSuccessPopup.SetActive(true);
+			Debug.Log ("train filled, sell done...");
+			UIControl.Instance.harvestSuccessPopup.SetActive (true);
 		}
 		else if (animName == outTrain)
 		{
-			Debug.Log("train out, start again...");
-			FindObjectOfType<meGameController>().SaveData();
-			SceneManager.LoadScene(0);
+			Debug.Log ("train out, start again...");
+			FindObjectOfType<meGameController> ().SaveData ();
+			SceneManager.LoadScene (0);
 		}
 	}
 }

@@ -10,18 +10,18 @@ public class UIFlyToPos : MonoBehaviour
 
 	private GameObject target;
 
-	public void FlyToPos(Vector2 from, GameObject targetObj)
+	public void FlyToPos (Vector2 from, GameObject targetObj)
 	{
-		transform.position = new Vector3(from.x, from.y, transform.position.z);
+		transform.position = new Vector3 (from.x, from.y, transform.position.z);
 		target = targetObj;
 	}
 
-	private void Update()
+	void Update ()
 	{
-		transform.position = Vector3.MoveTowards(transform.position, target.transform.position, flySpeed * Time.deltaTime);
+		transform.position = Vector3.MoveTowards (transform.position, target.transform.position, flySpeed * Time.deltaTime);
 		if (transform.position == target.transform.position)
 		{
-			Destroy(gameObject);
+			Destroy (gameObject);
 		}
 	}
 }

@@ -13,26 +13,26 @@ public class wellAnimControl : MonoBehaviour
 	[Spine.Unity.SpineAnimation] public string tapWellAnim = "TapAnim";
 	[Spine.Unity.SpineAnimation] public string idleWellAnim = "IdleAnim";
 
-	private void Start()
+	void Start ()
 	{
 		wellAnim.state.Complete += State_Complete;
 	}
 
-	public void PumpAnim()
+	public void PumpAnim ()
 	{
-		wellAnim.state.SetAnimation(0, pumpWellAnim, true);
+		wellAnim.state.SetAnimation (0, pumpWellAnim, true);
 	}
 
-	public void PumpTapAnim()
+	public void PumpTapAnim ()
 	{
-		wellAnim.state.SetAnimation(0, tapWellAnim, false);
+		wellAnim.state.SetAnimation (0, tapWellAnim, false);
 	}
 
-	public void State_Complete(Spine.AnimationState state, int trackIndex, int loopCount)
+	public void State_Complete (Spine.AnimationState state, int trackIndex, int loopCount)
 	{
-		if (state.GetCurrent(trackIndex).Animation.Name == tapWellAnim)
+		if (state.GetCurrent (trackIndex).Animation.Name == tapWellAnim)
 		{
-			wellAnim.state.SetAnimation(0, idleWellAnim, true);
+			wellAnim.state.SetAnimation (0, idleWellAnim, true);
 		}
 	}
 }
