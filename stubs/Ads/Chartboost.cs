@@ -18,7 +18,7 @@ namespace ChartboostSDK
 		public override string ToString () { return name; }
 	}
 
-	public enum CBImpressionError { Internal, InternetUnavailable, NetworkFailure, NoAdFound, SessionNotStarted }
+	public enum CBImpressionError { InternetUnavailable, NoAdFound }
 
 	public static class Chartboost
 	{
@@ -27,11 +27,8 @@ namespace ChartboostSDK
 		public static event Action<CBLocation> didCloseRewardedVideo;
 		public static event Action<CBLocation, int> didCompleteRewardedVideo;
 
-		static bool autoCache;
-
 		public static void setAutoCacheAds (bool autoCacheAds)
 		{
-			autoCache = autoCacheAds;
 		}
 
 		public static bool hasRewardedVideo (CBLocation location)

@@ -12,7 +12,6 @@ namespace UnityEngine.Advertisements
 	public class ShowOptions
 	{
 		public Action<ShowResult> resultCallback;
-		public string gamerSid;
 	}
 
 	public static class Advertisement

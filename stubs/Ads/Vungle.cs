@@ -9,9 +9,6 @@ using UnityEngine;
 public class AdFinishedEventArgs
 {
 	public bool IsCompletedView;
-	public bool WasCallToActionClicked;
-	public double TimeWatched;
-	public double TotalDuration;
 }
 
 public static class Vungle
@@ -49,7 +46,7 @@ public static class Vungle
 		Debug.Log ("[Vungle] ad played");
 		PluginCalls.Later (() => {
 			if (onAdFinishedEvent != null)
-				onAdFinishedEvent (new AdFinishedEventArgs { IsCompletedView = !Device.AdsSkipped.Contains ("vungle"), TimeWatched = Device.AdsSkipped.Contains ("vungle") ? 5 : 30, TotalDuration = 30 });
+				onAdFinishedEvent (new AdFinishedEventArgs { IsCompletedView = !Device.AdsSkipped.Contains ("vungle") });
 			Playable (Device.AdsOn ("vungle"));
 		}, 0.3f);
 	}

@@ -1,27 +1,22 @@
 // Stand-in for the Google Play Games plugin's client types that its PlayGamesClientFactory (in src/)
 // names: the configuration, the client interface, the editor, native and Android clients, the logger.
-// The stand-in platform (PlayGamesPlatform) does the work itself; these clients hold only their setup.
+// The stand-in platform (PlayGamesPlatform) does the work itself; these clients hold nothing.
 using UnityEngine;
 
 namespace GooglePlayGames.BasicApi
 {
 	public class PlayGamesClientConfiguration
 	{
-		public bool EnableSavedGames;
-
 		public class Builder
 		{
-			bool savedGames;
-
 			public Builder EnableSavedGames ()
 			{
-				savedGames = true;
 				return this;
 			}
 
 			public PlayGamesClientConfiguration Build ()
 			{
-				return new PlayGamesClientConfiguration { EnableSavedGames = savedGames };
+				return new PlayGamesClientConfiguration ();
 			}
 		}
 	}
@@ -29,17 +24,12 @@ namespace GooglePlayGames.BasicApi
 	public enum CommonStatusCodes
 	{
 		Success = 0,
-		SignInRequired = 4,
-		NetworkError = 7,
-		InternalError = 8,
-		Timeout = 15,
-		Canceled = 16
+		SignInRequired = 4
 	}
 
 	public enum DataSource
 	{
-		ReadCacheOrNetwork,
-		ReadNetworkOnly
+		ReadCacheOrNetwork
 	}
 
 	public interface IPlayGamesClient
@@ -65,13 +55,8 @@ namespace GooglePlayGames.Native
 
 	public class NativeClient : IPlayGamesClient
 	{
-		public readonly PlayGamesClientConfiguration configuration;
-		public readonly AndroidClient client;
-
 		public NativeClient (PlayGamesClientConfiguration configuration, AndroidClient client)
 		{
-			this.configuration = configuration;
-			this.client = client;
 		}
 	}
 }

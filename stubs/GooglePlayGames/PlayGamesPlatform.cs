@@ -20,20 +20,18 @@ namespace GooglePlayGames
 
 		public static bool DebugLogEnabled;
 
-		readonly PlayGamesClientConfiguration configuration;
 		readonly PlayGamesLocalUser user = new PlayGamesLocalUser ();
 		readonly ISavedGameClient savedGames;
 
-		PlayGamesPlatform (PlayGamesClientConfiguration configuration)
+		PlayGamesPlatform ()
 		{
-			this.configuration = configuration;
 			savedGames = new CloudSavedGameClient (user);
 		}
 
 		public static PlayGamesPlatform Instance {
 			get {
 				if (instance == null)
-					InitializeInstance (new PlayGamesClientConfiguration ());
+					instance = new PlayGamesPlatform ();
 				return instance;
 			}
 		}
@@ -44,7 +42,7 @@ namespace GooglePlayGames
 				OurUtils.Logger.d ("PlayGamesPlatform already initialized. Ignoring this call.");
 				return;
 			}
-			instance = new PlayGamesPlatform (configuration);
+			instance = new PlayGamesPlatform ();
 		}
 
 		public static PlayGamesPlatform Activate ()

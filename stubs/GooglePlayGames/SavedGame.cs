@@ -17,7 +17,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 	{
 		Success = 1,
 		TimeoutError = -1,
-		InternalError = -2,
 		AuthenticationError = -3,
 		BadInputError = -4
 	}
@@ -25,21 +24,12 @@ namespace GooglePlayGames.BasicApi.SavedGame
 	public enum ConflictResolutionStrategy
 	{
 		UseLongestPlaytime,
-		UseOriginal,
-		UseUnmerged,
-		UseManual,
-		UseLastKnownGood,
-		UseMostRecentlySaved
+		UseUnmerged
 	}
 
 	public interface ISavedGameMetadata
 	{
-		bool IsOpen { get; }
 		string Filename { get; }
-		string Description { get; }
-		string CoverImageURL { get; }
-		TimeSpan TotalTimePlayed { get; }
-		DateTime LastModifiedTimestamp { get; }
 	}
 
 	public class SavedGameMetadataUpdate
@@ -83,9 +73,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 		[JsonIgnore] public bool IsOpen { get; internal set; }
 		[JsonIgnore] public string Filename { get; set; }
 		public string Description { get; set; }
-		[JsonIgnore] public string CoverImageURL { get { return string.Empty; } }
 		public double TotalTimePlayedSeconds { get; set; }
-		[JsonIgnore] public TimeSpan TotalTimePlayed { get { return TimeSpan.FromSeconds (TotalTimePlayedSeconds); } }
 		public DateTime LastModifiedTimestamp { get; set; }
 
 		internal static string PathOf (string filename, string ext)

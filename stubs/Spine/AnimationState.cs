@@ -1,7 +1,7 @@
 // Stand-in for Spine's runtime (namespace Spine) in the old 3.x form the game uses: AnimationState keeps
-// each track's current animation and queue, and raises Complete (the old delegate: state, track, loop
+// each track's current animation, and raises Complete (the old delegate: state, track, loop
 // count) when a non-looping animation ends and at each loop of a looping one. There is no skeleton data,
-// so every animation lasts Animation.DefaultDuration of game time; skeletons make slots as asked.
+// so every animation lasts one second of game time; skeletons make slots as asked.
 using System;
 using System.Collections.Generic;
 
@@ -9,10 +9,8 @@ namespace Spine
 {
 	public class Animation
 	{
-		public static float DefaultDuration = 1f;
-
 		public readonly string Name;
-		public float Duration = DefaultDuration;
+		public float Duration = 1f;
 
 		public Animation (string name) { Name = name; }
 	}
@@ -21,12 +19,9 @@ namespace Spine
 	{
 		public Animation Animation;
 		public bool Loop;
-		public float Time, Delay, TimeScale = 1;
-		internal TrackEntry next;
+		public float Time;
 		internal int loops;
 		internal bool completed;
-
-		public override string ToString () { return Animation.Name; }
 	}
 
 	public class AnimationState
@@ -34,8 +29,6 @@ namespace Spine
 		public delegate void CompleteDelegate (AnimationState state, int trackIndex, int loopCount);
 
 		public event CompleteDelegate Complete;
-
-		public float TimeScale = 1;
 
 		readonly List<TrackEntry> tracks = new List<TrackEntry> ();
 
@@ -48,22 +41,6 @@ namespace Spine
 		{
 			var entry = new TrackEntry { Animation = new Animation (animationName), Loop = loop };
 			SetCurrent (trackIndex, entry);
-			return entry;
-		}
-
-		// Queued after the track's last entry; a delay <= 0 counts from that entry's end.
-		public TrackEntry AddAnimation (int trackIndex, string animationName, bool loop, float delay)
-		{
-			var entry = new TrackEntry { Animation = new Animation (animationName), Loop = loop };
-			TrackEntry last = GetCurrent (trackIndex);
-			if (last == null) {
-				SetCurrent (trackIndex, entry);
-				return entry;
-			}
-			while (last.next != null)
-				last = last.next;
-			entry.Delay = delay <= 0 ? Math.Max (0, delay + last.Animation.Duration) : delay;
-			last.next = entry;
 			return entry;
 		}
 
@@ -87,7 +64,7 @@ namespace Spine
 				TrackEntry e = tracks [i];
 				if (e == null)
 					continue;
-				e.Time += delta * TimeScale * e.TimeScale;
+				e.Time += delta;
 				float length = e.Animation.Duration;
 				if (e.Loop && length > 0) {
 					while (e.loops < (int)(e.Time / length) && tracks [i] == e) {
@@ -100,27 +77,17 @@ namespace Spine
 					if (Complete != null)
 						Complete (this, i, 1);
 				}
-				if (tracks [i] == e && e.next != null && e.Time >= e.next.Delay) {
-					e.next.Time = e.Time - e.next.Delay;
-					SetCurrent (i, e.next);
-				}
 			}
 		}
 	}
 
 	public class Attachment
 	{
-		public readonly string Name;
-
-		public Attachment (string name) { Name = name; }
 	}
 
 	public class Slot
 	{
-		public readonly string Name;
 		public Attachment Attachment;
-
-		public Slot (string name) { Name = name; }
 	}
 
 	public class Skeleton
@@ -133,7 +100,7 @@ namespace Spine
 				throw new ArgumentNullException ("slotName", "slotName cannot be null.");
 			Slot slot;
 			if (!slots.TryGetValue (slotName, out slot))
-				slots [slotName] = slot = new Slot (slotName);
+				slots [slotName] = slot = new Slot ();
 			return slot;
 		}
 	}

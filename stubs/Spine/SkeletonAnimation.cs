@@ -1,5 +1,5 @@
 // Stand-in for Spine's Unity runtime (namespace Spine.Unity): SkeletonAnimation and SkeletonGraphic are
-// MonoBehaviours that hold an AnimationState (and SkeletonAnimation a skeleton), start their starting animation on Awake
+// MonoBehaviours that hold an AnimationState (and SkeletonAnimation a skeleton and its starting animation, started on Awake)
 // and move it on each Update; Initialize(true) makes a new state, as Spine does. Also SkeletonDataAsset
 // and the inspector attributes SpineAnimation, SpineSlot and SpineAttachment.
 using System;
@@ -35,12 +35,10 @@ namespace Spine.Unity
 	{
 		[SerializeField] string _animationName;
 		public bool loop;
-		public float timeScale = 1;
 
 		[NonSerialized] Spine.AnimationState _state;
 
 		public Spine.AnimationState state { get { Initialize (false); return _state; } }
-		public Spine.AnimationState AnimationState { get { return state; } }
 
 		public string AnimationName {
 			get {
@@ -71,17 +69,12 @@ namespace Spine.Unity
 		public virtual void Update ()
 		{
 			if (_state != null)
-				_state.Update (Time.deltaTime * timeScale);
+				_state.Update (Time.deltaTime);
 		}
 	}
 
 	public class SkeletonGraphic : MonoBehaviour
 	{
-		public SkeletonDataAsset skeletonDataAsset;
-		public string startingAnimation;
-		public bool startingLoop;
-		public float timeScale = 1;
-
 		[NonSerialized] Spine.AnimationState state;
 
 		public Spine.AnimationState AnimationState { get { Initialize (false); return state; } }
@@ -91,8 +84,6 @@ namespace Spine.Unity
 			if (state != null && !overwrite)
 				return;
 			state = new Spine.AnimationState ();
-			if (!string.IsNullOrEmpty (startingAnimation))
-				state.SetAnimation (0, startingAnimation, startingLoop);
 		}
 
 		public virtual void Awake ()
@@ -103,7 +94,7 @@ namespace Spine.Unity
 		public virtual void Update ()
 		{
 			if (state != null)
-				state.Update (Time.deltaTime * timeScale);
+				state.Update (Time.deltaTime);
 		}
 	}
 
@@ -124,12 +115,11 @@ namespace Spine.Unity
 	{
 		public SpineAttachment (bool currentSkinOnly = true, bool returnAttachmentPath = false, bool placeholdersOnly = false, string slotField = "", string dataField = "") { }
 
-		// An attachment path is "slot/attachment"; the attachment is named after its last part.
 		public static Attachment GetAttachment (string attachmentPath, SkeletonDataAsset skeletonDataAsset)
 		{
 			if (string.IsNullOrEmpty (attachmentPath))
 				return null;
-			return new Attachment (attachmentPath.Substring (attachmentPath.LastIndexOf ('/') + 1));
+			return new Attachment ();
 		}
 	}
 }
