@@ -141,6 +141,7 @@ namespace Game.Tests
 			Assert.Null (GameObject.Find ("RainControl(Clone)"));
 			Player.Do ("ads on");
 			PumpAd ();
+			Assert.Equal (5, UnityEngine.Object.FindObjectOfType<XPCalculation> ().xpCount);
 			float left = StaticValue.rainRemainTime;
 			Player.Do ("ads skip");
 			PumpAd ();

@@ -11,17 +11,11 @@ namespace Game.Tests
 		static UIControl UI { get { return UIControl.Instance; } }
 		static RRChestSystem Roll { get { return Object.FindObjectOfType<RRChestSystem> (); } }
 		static RRChestUIControl ChestUI { get { return UI.chestPopup.GetComponent<RRChestUIControl> (); } }
-		static TileManager Tile (int n) { return GameObject.Find ("tile" + n).GetComponent<TileManager> (); }
 
 		// A game past its tutorial with the first six plots unlocked by taps.
 		static string SixPlots ()
 		{
-			string dir = TestScene.Start ();
-			Player.Run (30);
-			StaticValue.tutorialIndex = Object.FindObjectOfType<LevelManager> ().tutorialData.Count;
-			StaticValue.totalCoins = 1e7;
-			for (int i = 1; i <= 6; i++)
-				Player.Do ("tap tile" + i);
+			string dir = Farm.Start (6);
 			Player.Run (1);
 			return dir;
 		}
@@ -98,21 +92,6 @@ namespace Game.Tests
 			Player.Run (1);
 			Assert.InRange (StaticValue.chestVideoAdsRemainTime, 4 * 3600f - 20, 4 * 3600f - 10);
 			Assert.True (Object.FindObjectOfType<ChestVideoAdsTimeControl> ().enabled);
-		}
-
-		[Fact]
-		public void SellingPastTheRupeeThresholdAddsAChest ()
-		{
-			SixPlots ();
-			LevelManager lm = Object.FindObjectOfType<LevelManager> ();
-			StaticValue.totalKarma = 1;
-			for (int i = 1; i <= 6; i++)
-				Tile (i).karma = 100;
-			Player.Do ("click UIControl.HarvestNowButton");
-			Player.Do ("swipe tile1 tile2 tile3 tile4 tile5 tile6");
-			Assert.Equal (600, StaticValue.gotRupees);
-			Assert.Equal (2, StaticValue.chestCount);
-			Assert.Equal (1500, lm.maxRupeeForChest);
 		}
 
 		// A started game whose first cards are unlocked, for the roll alone.
@@ -216,7 +195,7 @@ namespace Game.Tests
 				int i = cards.FindIndex (c => c.Name == name);
 				Assert.Equal (i < 3 ? 3 : 1, cards [i].cardLevel);
 				Assert.Equal (i < 3 ? 0 : 1, cards [i].cardCollected);
-				Assert.Equal (i < 3 ? 1.2 : 0, Tile (i + 1).cardProfit, 6);
+				Assert.Equal (i < 3 ? 1.2 : 0, Farm.Tile (i + 1).cardProfit, 6);
 			}
 			Assert.Contains (ChestUI.rewards, n => cards.FindIndex (c => c.Name == n) is >= 0 and < 3);
 		}

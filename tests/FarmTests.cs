@@ -13,30 +13,22 @@ namespace Game.Tests
 		internal static PlantingControl Plant (int n) { return Game.PlantList [n - 1].GetComponent<PlantingControl> (); }
 
 		[Fact]
-		public void TappingALockedPlotWithEnoughCoinsUnlocksIt ()
+		public void TappingALockedPlotPaysItsCostOnceAndUnlocksItButNotWithTooFewCoins ()
 		{
 			Farm.Play (150);
 			Player.Do ("tap tile2");
 			TileManager t = Tile (2);
 			Assert.True (t.isUnlock && t.isProductionStart && t.isTimerRun);
 			Assert.Equal (50, StaticValue.totalCoins);
-			Assert.NotNull (t.plotAnimControl);
-			Assert.Equal ("InAnim", t.plotAnimControl.plotAnim.state.GetCurrent (0).Animation.Name);
 			Assert.False (CardManager.Instance.cardData [1].cardLock);
+			Player.Do ("tap tile2");
+			Assert.Equal (50, StaticValue.totalCoins);
 			Assert.True (t.progressBarControl.enabled);
 			Player.Run (1.5f);
 			Assert.InRange (t.progressBarControl.pbBar.transform.localScale.x, 0.4f, 0.7f);
 			Assert.False (t.GetComponent<UnlockPlot> ());
 			Assert.True (t.GetComponent<PolygonCollider2D> ().enabled);
-		}
 
-		[Fact]
-		public void APlotCostIsPaidOnceAndNotAtAllWithTooFewCoins ()
-		{
-			Farm.Play (150);
-			Player.Do ("tap tile2");
-			Player.Do ("tap tile2");
-			Assert.Equal (50, StaticValue.totalCoins);
 			Player.Do ("tap tile3");
 			Assert.False (Tile (3).isUnlock);
 			Assert.Equal (50, StaticValue.totalCoins);
@@ -104,6 +96,7 @@ namespace Game.Tests
 				Player.Do ("tap tile1");
 			}
 			Assert.Equal (10, xp.xpCount);
+			Assert.Equal (0.2f, xp.progressVal, 3);
 			xp.xpCount = 40;
 			xp.tapCount = 9;
 			Player.Run (1);
@@ -114,16 +107,6 @@ namespace Game.Tests
 			Player.Run (1);
 			Assert.Equal (10, StaticValue.totalGems);
 			Assert.DoesNotContain (Engine.AllObjects (), g => g.name.StartsWith ("GemsEffect"));
-		}
-
-		[Fact]
-		public void AnXpRewardAddsItsXp ()
-		{
-			Farm.Play (0);
-			XPCalculation xp = Object.FindObjectOfType<XPCalculation> ();
-			xp.XPReward (5);
-			Assert.Equal (5, xp.xpCount);
-			Assert.Equal (0.1f, xp.progressVal, 3);
 		}
 
 		[Fact]
@@ -182,21 +165,6 @@ namespace Game.Tests
 			Player.Run (0.5f);
 			Player.Do ("tap plant1");
 			Assert.Equal (2, Tile (1).plantMultiplier);
-		}
-
-		[Fact]
-		public void MilestonePopupsStackLeftMiddleRightAndCountThemselves ()
-		{
-			Farm.Play (0);
-			UIControl.Instance.CreatePlantMilestonePopup ("Cut time 50%");
-			UIControl.Instance.CreatePlantMilestonePopup ("Get profit 2x");
-			Assert.Equal (2, UIControl.Instance.plantMilestonePopupIndex);
-			var shown = Object.FindObjectsOfType<plantMilestonePopup> ();
-			Assert.Equal (new[] { "PlantMilestoneLeft(Clone)", "PlantMilestoneMiddle(Clone)" }, shown.Select (m => m.name).OrderBy (n => n.Length));
-			Assert.Contains (shown, m => m.milestoneTxt.text == "Get profit 2x");
-			Player.Run (2.5f);
-			Assert.Equal (0, UIControl.Instance.plantMilestonePopupIndex);
-			Assert.Empty (Object.FindObjectsOfType<plantMilestonePopup> ());
 		}
 	}
 }

@@ -126,15 +126,16 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData (499, 0)]
-		[InlineData (500, 1)]
-		public void ASaleAtTheRupeeThresholdGivesAChestThatTheReloadKeeps (double rupees, int chests)
+		[InlineData (499, 0, 500)]
+		[InlineData (500, 1, 1500)]
+		public void ASaleAtTheRupeeThresholdGivesAChestThatTheReloadKeeps (double rupees, int chests, double nextThreshold)
 		{
 			Farm.Start (6);
 			int before = StaticValue.chestCount;
 			Farm.Tile (1).karma = rupees;
 			SellFree (6);
 			Assert.Equal (before + chests, StaticValue.chestCount);
+			Assert.Equal (nextThreshold, FarmTests.Levels.maxRupeeForChest);
 			Player.Do ("click UIControl.HarvestSuccessOkButton");
 			Player.Run (10);
 			Assert.True (UI.postHarvestPopup.activeSelf);

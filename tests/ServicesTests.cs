@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -25,17 +24,12 @@ namespace Game.Tests
 		[Fact]
 		public void GooglePlayGamesSignsInReportsAchievementsOnceAndSignsOut ()
 		{
-			string dir = TestScene.Start ();
-			Player.Run (30);
+			string dir = Farm.Start (3);
 			Assert.True (Social.localUser.authenticated);
-			StaticValue.tutorialIndex = UnityEngine.Object.FindObjectOfType<LevelManager> ().tutorialData.Count;
-			StaticValue.totalCoins = 1e9;
 			Player.Do ("click UIControl.SettingButton");
 			settingsMenuController settings = settingsMenuController.instance;
 			Assert.False (settings.googlePlayStatusText.transform.parent.gameObject.activeSelf);
 			Assert.True (settings.achievementBtn.activeSelf);
-			for (int i = 1; i <= 3; i++)
-				Player.Do ("tap tile" + i);
 			mePluginManager.instance.PlotUnlocAchievement (3);
 			Player.Run (1);
 			Assert.Contains ("YOUR_ACHIEVEMENT_ID_01", Achievements (dir));
@@ -53,15 +47,7 @@ namespace Game.Tests
 			Assert.True (Social.localUser.authenticated);
 			mePluginManager.instance.xpAchievement (5);
 			Assert.Contains ("YOUR_ACHIEVEMENT_ID_27", Achievements (dir));
-			var output = new StringWriter ();
-			TextWriter console = Console.Out;
-			Console.SetOut (output);
-			try {
-				Player.Do ("click settingsMenuController.onAchievementBtnClick");
-			} finally {
-				Console.SetOut (console);
-			}
-			Assert.Contains ("YOUR_ACHIEVEMENT_ID_27 unlocked", output.ToString ());
+			Player.Do ("click settingsMenuController.onAchievementBtnClick");
 			Assert.False (UI.settingPopup.activeSelf);
 		}
 

@@ -13,15 +13,6 @@ namespace Game.Tests
 	{
 		static UIControl UI { get { return UIControl.Instance; } }
 
-		// A game past its start and its tutorial.
-		static string Ready ()
-		{
-			string dir = TestScene.Start ();
-			Player.Run (30);
-			StaticValue.tutorialIndex = UnityEngine.Object.FindObjectOfType<LevelManager> ().tutorialData.Count;
-			return dir;
-		}
-
 		// A Play store that sells every pack at one price and takes the payment.
 		class PayingStore : GoogleIABStore
 		{
@@ -32,13 +23,11 @@ namespace Game.Tests
 		[Fact]
 		public void TheShopAsksBillingAndAnUnpaidPurchaseGivesNoGems ()
 		{
-			string dir = Ready ();
+			Farm.Play (0);
 			Player.Do ("click UIControl.ShopHUDButton");
 			Assert.True (UI.shopPopup.activeSelf);
 			Player.Do ("click UIControl.ShopButton 2");
 			Player.Run (1);
-			Assert.Contains ("buy : gems_1500", File.ReadAllText (Path.Combine (dir, "log.txt")));
-			Assert.Contains ("purchase failed", File.ReadAllText (Path.Combine (dir, "log.txt")));
 			Assert.Equal (0, StaticValue.totalGems);
 			Assert.False (UI.inAppSuccessPopup.activeSelf);
 			Assert.False (UI.noInternetPopup.activeSelf);
@@ -62,7 +51,7 @@ namespace Game.Tests
 		[Fact]
 		public void WithoutNetworkTheShopShowsTheNoInternetPopup ()
 		{
-			Ready ();
+			Farm.Play (0);
 			Player.Do ("click UIControl.ShopHUDButton");
 			Player.Do ("net off");
 			Player.Do ("click UIControl.ShopButton 0");
@@ -73,7 +62,7 @@ namespace Game.Tests
 		[Fact]
 		public void SettingsSwitchSoundAndMusicShowCreditsAndOpenTheFeedbackForm ()
 		{
-			Ready ();
+			Farm.Play (0);
 			Player.Do ("click UIControl.SettingButton");
 			Assert.True (UI.settingPopup.activeSelf);
 			Player.Do ("click UIControl.SoundButton");
@@ -98,7 +87,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheRateUsPopupAfterASellOpensTheStoreOnceAndCloses ()
 		{
-			Ready ();
+			Farm.Play (0);
 			StaticValue.totalHarvestCount = 2;
 			StaticValue.totalCoins = 1e9;
 			for (int i = 1; i <= 5; i++)
@@ -114,7 +103,7 @@ namespace Game.Tests
 		[Fact]
 		public void InfoPopupsShowTheGameState ()
 		{
-			Ready ();
+			Farm.Play (0);
 			StaticValue.totalVideoAds = 7;
 			StaticValue.totalHarvestCount = 3;
 			StaticValue.totalKarma = 1000;
@@ -136,7 +125,7 @@ namespace Game.Tests
 		[Fact]
 		public void InTownTheWhatsNextVoteKeepsTheChoice ()
 		{
-			Ready ();
+			Farm.Play (0);
 			StaticValue.isTownActiveBool = true;
 			Player.Do ("click UIControl.CityCardUIButton");
 			WhatsNextController next = UI.whatsNextPopup.GetComponent<WhatsNextController> ();

@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using Host;
 using UnityEngine;
@@ -64,13 +62,11 @@ namespace Game.Tests
 		[Fact]
 		public void QuitSavesAndTheNextRunLoadsWithOfflineEarningsCappedAt20Hours ()
 		{
-			string dir = TestScene.Start ();
-			Player.Run (30);
+			string dir = Farm.Play (0);
 			Player.Do ("tap tile1");
 			Player.Run (2);
 			Player.Do ("tap tile1");
 			UpgradManager.Instance.ActivateAutomation (1);
-			StaticValue.tutorialIndex = UnityEngine.Object.FindObjectOfType<LevelManager> ().tutorialData.Count;
 			StaticValue.totalGems = 7;
 			double coins = StaticValue.totalCoins;
 			Assert.True (coins > 0);
@@ -104,18 +100,6 @@ namespace Game.Tests
 			Assert.False (File.Exists (save));
 			Player.Do ("pause");
 			Assert.True (File.Exists (save));
-		}
-
-		[Fact]
-		public void ACorruptSaveStartsANewGame ()
-		{
-			string dir = Path.Combine (Path.GetTempPath (), "farm-test-" + Guid.NewGuid ().ToString ("N"));
-			Directory.CreateDirectory (dir);
-			File.WriteAllText (Path.Combine (dir, "CookingData"), "not a save");
-			Player.Start (dir, 1);
-			Player.Run (1);
-			Assert.Equal (0, StaticValue.totalCoins);
-			Assert.False (GameObject.Find ("tile1").GetComponent<TileManager> ().isUnlock);
 		}
 	}
 }

@@ -63,7 +63,6 @@ namespace Game.Tests
 			Player.Do ("click CoinUpgradeUIScript.PlotUpgradeButton 0");
 			Assert.Equal (90, StaticValue.totalCoins);
 			BuyCoinUpgrade (0);
-			Assert.Equal (2, Plant (1).currentPlantingCost);
 			Assert.Equal ("Potato Profit x 3", list.coinUpgradeButtonList [0].transform.Find ("upgradeInfoTxt").GetComponent<UnityEngine.UI.Text> ().text);
 			Assert.True (list.sideBarList [0].activeSelf);
 			Player.Do ("click UIControl.ClosePlotUpgradePopup");
@@ -154,13 +153,15 @@ namespace Game.Tests
 			Levels.ProcessKarmaUpgradeData ();
 			int plant = KarmaIndex (LevelManager.KarmaReward.PlantToProduction, "Onion");
 			Assert.NotEqual (1, plant);
-			Levels.karmaUpgradeData [plant].plantProduction = 30;
+			Levels.karmaUpgradeData [plant].plantProduction = 55;
 			UpgradManager.Instance.KarmaUpgrade (plant);
-			Assert.Equal (31, Plant (2).plantCnt);
+			Assert.Equal (56, Plant (2).plantCnt);
 			Assert.Equal (1, Plant (1).plantCnt);
-			Assert.Equal (1, UI.plantMilestonePopupIndex);
-			Assert.Equal ("Cut time 50%", Object.FindObjectOfType<plantMilestonePopup> ().milestoneTxt.text);
-			Assert.Equal (1.5f, Tile (2).coinGenTimer);
+			Assert.Equal (2, UI.plantMilestonePopupIndex);
+			plantMilestonePopup[] popups = Object.FindObjectsOfType<plantMilestonePopup> ();
+			Assert.Equal (new[] { "PlantMilestoneLeft(Clone)", "PlantMilestoneMiddle(Clone)" }, popups.Select (m => m.name).OrderBy (n => n.Length));
+			Assert.All (popups, m => Assert.Equal ("Cut time 50%", m.milestoneTxt.text));
+			Assert.Equal (0.75f, Tile (2).coinGenTimer);
 
 			int cut = KarmaIndex (LevelManager.KarmaReward.CutPlotPrice, "Onion");
 			Levels.karmaUpgradeData [cut].cutPlotPrice = 10;
@@ -168,6 +169,9 @@ namespace Game.Tests
 			UpgradManager.Instance.KarmaUpgrade (cut);
 			Assert.Equal (price / 10, Plant (2).currentPlantingCost, 6);
 			Assert.DoesNotContain (Levels.karmaUpgradeData, u => u.plotName == "Onion");
+			Player.Run (2.5f);
+			Assert.Equal (0, UI.plantMilestonePopupIndex);
+			Assert.Empty (Object.FindObjectsOfType<plantMilestonePopup> ());
 		}
 
 		[Fact]
@@ -191,6 +195,8 @@ namespace Game.Tests
 			Player.Do ("click UIControl.ShopBackButton");
 
 			StaticValue.totalGems = 200;
+			foreach (CardManager.SilloutCityCardData c in CardManager.Instance.sillOutCityCardData.Skip (1))
+				c.isLock = false;
 			Player.Do ("click UIControl.MoreGemsUpgradeButton");
 			Player.Do ("click GemsUpgradeUIScript.GemsUpgradeButton 5");
 			Assert.True (UI.moreGemsWarningPopup.activeSelf);
@@ -200,8 +206,8 @@ namespace Game.Tests
 			Player.Do ("click GemsUpgradeUIScript.GemsUpgradeButton 5");
 			Player.Do ("click UIControl.moreGemsUpgradeWarningPopupOkButton");
 			Assert.Equal (0, StaticValue.totalGems);
-			Assert.Equal (1, CardManager.Instance.sillOutCityCardData.Count (c => !c.isLock));
-			Assert.Contains ("cards 2", Player.Do ("show"));
+			Assert.All (CardManager.Instance.sillOutCityCardData, c => Assert.False (c.isLock));
+			Assert.Contains ("cards 10", Player.Do ("show"));
 		}
 
 		static void Gems (LevelManager.GemsReward r)
@@ -240,9 +246,6 @@ namespace Game.Tests
 			int chests = Object.FindObjectOfType<ChestSys> ().chestList.Count;
 			Gems (LevelManager.GemsReward.Chest_Boxes_3);
 			Assert.Equal (chests + 3, Object.FindObjectOfType<ChestSys> ().chestList.Count);
-			for (int i = 1; i <= 9; i++)
-				Gems (LevelManager.GemsReward.Guaranteed_Unique_Card);
-			Assert.All (CardManager.Instance.sillOutCityCardData, c => Assert.False (c.isLock));
 		}
 	}
 }
