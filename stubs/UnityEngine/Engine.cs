@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's loop: the scene's objects, the lifecycle messages (Awake, OnEnable,
-// Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause/Focus/Quit), invokes, coroutines,
+// Start, Update, LateUpdate, OnDisable, OnApplicationPause/Focus/Quit), invokes, coroutines,
 // destroy at the end of the frame and the scene load that SceneManager.LoadScene asks for.
 using System;
 using System.Collections;
@@ -219,22 +219,20 @@ namespace UnityEngine
 						i.at += Math.Max (i.rate, dt);
 					CallResult (m, i.method, null, false);
 				}
-				StepCoroutines (m, false);
+				StepCoroutines (m);
 			}
 			foreach (MonoBehaviour m in running)
 				if (m.started && Live (m))
 					Message (m, "LateUpdate");
 			Device.RunDue ();
-			foreach (MonoBehaviour m in tracked.ToList ())
-				StepCoroutines (m, true);
 			Input.EndFrame ();
 			EndFrame ();
 		}
 
-		static void StepCoroutines (MonoBehaviour m, bool endOfFrame)
+		static void StepCoroutines (MonoBehaviour m)
 		{
 			foreach (Coroutine c in m.coroutines.ToList ()) {
-				if (c.Ready (endOfFrame))
+				if (c.Ready ())
 					c.Step ();
 				if (c.done)
 					m.coroutines.Remove (c);
@@ -290,8 +288,6 @@ namespace UnityEngine
 				c.onCalled = false;
 				Message (c, "OnDisable");
 			}
-			if (c.awoken)
-				Message (c, "OnDestroy");
 			c.destroyed = true;
 			if (c is MonoBehaviour) {
 				((MonoBehaviour)c).StopAllCoroutines ();

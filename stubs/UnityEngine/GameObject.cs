@@ -18,8 +18,6 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform { get; private set; }
 
-		public GameObject () : this ("New Game Object") { }
-
 		public GameObject (string name) : this (name, false) { }
 
 		internal GameObject (string name, bool detached)
@@ -36,7 +34,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelf_; } }
 		public bool activeInHierarchy { get { return activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool isStatic;
 		internal bool InScene { get { return transform.root.gameObject.inScene; } }
 
 		internal void Attach (Component c)
@@ -65,7 +62,6 @@ namespace UnityEngine
 
 		public T GetComponent<T> () { return (T)(object)GetComponent (typeof(T)); }
 		public Component GetComponent (Type t) { return components.FirstOrDefault (c => t.IsInstanceOfType (c) && !c.destroyed); }
-		public Component GetComponent (string type) { return components.FirstOrDefault (c => c.GetType ().Name == type && !c.destroyed); }
 		public T[] GetComponents<T> () { return components.Where (c => c is T && !c.destroyed).Cast<T> ().ToArray (); }
 
 		public T GetComponentInChildren<T> () { return GetComponentInChildren<T> (false); }
@@ -101,7 +97,6 @@ namespace UnityEngine
 		public bool CompareTag (string t) { return tag == t; }
 
 		public void SendMessage (string method) { SendMessage (method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage (string method, object value) { SendMessage (method, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage (string method, SendMessageOptions options) { SendMessage (method, null, options); }
 
 		public void SendMessage (string method, object value, SendMessageOptions options)
@@ -127,10 +122,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
-		public static GameObject FindGameObjectWithTag (string tag) { return FindGameObjectsWithTag (tag).FirstOrDefault (); }
-		public static GameObject[] FindGameObjectsWithTag (string tag) { return Engine.AllObjects ().Where (g => g.tag == tag && g.activeInHierarchy).ToArray (); }
 	}
 
 	public class Component : Object
@@ -144,19 +135,10 @@ namespace UnityEngine
 		public string tag { get { return gameObject_.tag; } set { gameObject_.tag = value; } }
 
 		public T GetComponent<T> () { return gameObject_.GetComponent<T> (); }
-		public Component GetComponent (Type t) { return gameObject_.GetComponent (t); }
-		public Component GetComponent (string t) { return gameObject_.GetComponent (t); }
-		public T[] GetComponents<T> () { return gameObject_.GetComponents<T> (); }
 		public T GetComponentInChildren<T> () { return gameObject_.GetComponentInChildren<T> (); }
-		public T GetComponentInChildren<T> (bool includeInactive) { return gameObject_.GetComponentInChildren<T> (includeInactive); }
 		public T[] GetComponentsInChildren<T> () { return gameObject_.GetComponentsInChildren<T> (); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive) { return gameObject_.GetComponentsInChildren<T> (includeInactive); }
 		public T GetComponentInParent<T> () { return gameObject_.GetComponentInParent<T> (); }
 		public bool CompareTag (string t) { return gameObject_.CompareTag (t); }
-		public void SendMessage (string method) { gameObject_.SendMessage (method); }
-		public void SendMessage (string method, object value) { gameObject_.SendMessage (method, value); }
-		public void SendMessage (string method, object value, SendMessageOptions o) { gameObject_.SendMessage (method, value, o); }
-		public void SendMessage (string method, SendMessageOptions o) { gameObject_.SendMessage (method, o); }
 	}
 
 	public class Behaviour : Component

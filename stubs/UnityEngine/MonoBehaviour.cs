@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.MonoBehaviour: Invoke/InvokeRepeating/CancelInvoke, coroutines (by IEnumerator
-// or by method name, void or IEnumerator, as Unity does), yield null / WaitForSeconds / WaitForEndOfFrame.
+// or by method name, void or IEnumerator, as Unity does), yield null / WaitForSeconds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,34 +15,13 @@ namespace UnityEngine
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction { }
-
-	public class WaitForFixedUpdate : YieldInstruction { }
-
-	public class CustomYieldInstruction : IEnumerator
-	{
-		public virtual bool keepWaiting { get { return false; } }
-		public object Current { get { return null; } }
-		public bool MoveNext () { return keepWaiting; }
-		public void Reset () { }
-	}
-
-	public class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> test;
-		public WaitUntil (Func<bool> test) { this.test = test; }
-		public override bool keepWaiting { get { return !test (); } }
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string method;
 		internal float resumeAt;
-		internal bool endOfFrame, done;
+		internal bool done;
 		internal Coroutine waitFor;
-		internal IEnumerator waitOn;
 
 		// Runs the routine to its next yield; false once it has ended.
 		internal void Step ()
@@ -62,28 +41,20 @@ namespace UnityEngine
 			}
 			object y = routine.Current;
 			resumeAt = 0;
-			endOfFrame = false;
 			waitFor = null;
-			waitOn = null;
 			if (y is WaitForSeconds)
 				resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-			else if (y is WaitForEndOfFrame)
-				endOfFrame = true;
 			else if (y is Coroutine)
 				waitFor = (Coroutine)y;
-			else if (y is CustomYieldInstruction)
-				waitOn = (IEnumerator)y;
 			else if (y is IEnumerator)
 				waitFor = owner.StartCoroutine ((IEnumerator)y);
 		}
 
-		internal bool Ready (bool atEndOfFrame)
+		internal bool Ready ()
 		{
-			if (done || endOfFrame != atEndOfFrame)
+			if (done)
 				return false;
 			if (waitFor != null && !waitFor.done)
-				return false;
-			if (waitOn != null && waitOn.MoveNext ())
 				return false;
 			return Time.time >= resumeAt;
 		}
@@ -99,8 +70,6 @@ namespace UnityEngine
 			public string method;
 			public float at, rate;
 		}
-
-		public bool useGUILayout;
 
 		public static void print (object message) { Debug.Log (message); }
 
@@ -118,23 +87,21 @@ namespace UnityEngine
 
 		public void CancelInvoke () { invokes.Clear (); }
 		public void CancelInvoke (string method) { invokes.RemoveAll (i => i.method == method); }
-		public bool IsInvoking () { return invokes.Count > 0; }
-		public bool IsInvoking (string method) { return invokes.Any (i => i.method == method); }
 
-		public Coroutine StartCoroutine (IEnumerator routine) { return Begin (routine, null); }
+		public Coroutine StartCoroutine (IEnumerator routine) { return Begin (routine); }
 		public Coroutine StartCoroutine (string method) { return StartCoroutine (method, null); }
 
 		public Coroutine StartCoroutine (string method, object value)
 		{
 			object r = Engine.CallResult (this, method, value, value != null);
-			return Begin (r as IEnumerator ?? Empty (), method);
+			return Begin (r as IEnumerator ?? Empty ());
 		}
 
 		static IEnumerator Empty () { yield break; }
 
-		Coroutine Begin (IEnumerator routine, string method)
+		Coroutine Begin (IEnumerator routine)
 		{
-			var c = new Coroutine { owner = this, routine = routine, method = method };
+			var c = new Coroutine { owner = this, routine = routine };
 			if (!gameObject.activeInHierarchy) {
 				Debug.LogError ("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				c.done = true;
@@ -147,8 +114,6 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine (Coroutine c) { if (c != null) { c.done = true; coroutines.Remove (c); } }
-		public void StopCoroutine (IEnumerator routine) { foreach (Coroutine c in coroutines.Where (c => c.routine == routine).ToList ()) StopCoroutine (c); }
-		public void StopCoroutine (string method) { foreach (Coroutine c in coroutines.Where (c => c.method == method).ToList ()) StopCoroutine (c); }
 		public void StopAllCoroutines () { foreach (Coroutine c in coroutines.ToList ()) StopCoroutine (c); }
 	}
 }

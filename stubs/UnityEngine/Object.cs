@@ -9,8 +9,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int nextId = 1;
@@ -20,9 +18,6 @@ namespace UnityEngine
 		string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public HideFlags hideFlags;
-
-		public int GetInstanceID () { return id; }
 
 		static bool Dead (Object o) { return (object)o == null || o.destroyed; }
 
@@ -54,8 +49,6 @@ namespace UnityEngine
 			Engine.toDestroy.Add (o);
 		}
 
-		public static void DestroyImmediate (Object o) { if (!Dead (o)) Engine.DestroyNow (o); }
-
 		public static void DontDestroyOnLoad (Object o)
 		{
 			GameObject go = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
@@ -69,11 +62,7 @@ namespace UnityEngine
 		public static Object[] FindObjectsOfType (Type t) { return Engine.FindAll (t).ToArray (); }
 
 		public static T Instantiate<T> (T original) where T : Object { return (T)Cloner.Clone (original, null, null, null); }
-		public static T Instantiate<T> (T original, Transform parent) where T : Object { return (T)Cloner.Clone (original, parent, null, null); }
-		public static T Instantiate<T> (T original, Transform parent, bool worldStays) where T : Object { return (T)Cloner.Clone (original, parent, null, null); }
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone (original, null, position, rotation); }
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Cloner.Clone (original, parent, position, rotation); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone (original, null, position, rotation); }
 	}
 
 	// Deep copy for Instantiate.
@@ -170,28 +159,4 @@ namespace UnityEngine
 	public class SerializeField : Attribute { }
 	[AttributeUsage (AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
-	[AttributeUsage (AttributeTargets.Field)]
-	public class HeaderAttribute : Attribute { public HeaderAttribute (string h) { } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public class RangeAttribute : Attribute { public RangeAttribute (float a, float b) { } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public class TooltipAttribute : Attribute { public TooltipAttribute (string h) { } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public class TextAreaAttribute : Attribute { public TextAreaAttribute () { } public TextAreaAttribute (int a, int b) { } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public class SpaceAttribute : Attribute { public SpaceAttribute () { } public SpaceAttribute (float h) { } }
-	[AttributeUsage (AttributeTargets.Field)]
-	public class MultilineAttribute : Attribute { }
-	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
-	public class RequireComponent : Attribute { public RequireComponent (Type t) { } }
-	[AttributeUsage (AttributeTargets.Class)]
-	public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage (AttributeTargets.Class)]
-	public class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage (AttributeTargets.Class)]
-	public class AddComponentMenu : Attribute { public AddComponentMenu (string m) { } }
-	[AttributeUsage (AttributeTargets.Class)]
-	public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-	[AttributeUsage (AttributeTargets.Method)]
-	public class ContextMenu : Attribute { public ContextMenu (string m) { } }
 }

@@ -10,15 +10,11 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time, deltaTime = 0.1f, timeScale = 1;
+		public static float time, deltaTime = 0.1f;
 		public static int frameCount;
-		public static float unscaledDeltaTime { get { return deltaTime; } }
-		public static float realtimeSinceStartup { get { return time; } }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float fixedDeltaTime = 0.02f;
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Menu = 319, Mouse0 = 323 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
@@ -48,13 +44,9 @@ namespace UnityEngine
 		public static float GetAxis (string axis) { return axis == "Mouse X" ? axisX : 0; }
 		public static float GetAxisRaw (string axis) { return GetAxis (axis); }
 		public static bool GetKeyDown (KeyCode k) { return k == KeyCode.Escape && escape; }
-		public static bool GetKey (KeyCode k) { return false; }
 		public static bool GetButtonDown (string b) { return b == "Fire1" && down; }
 		public static bool GetButton (string b) { return b == "Fire1" && held; }
-		public static int touchCount { get { return held ? 1 : 0; } }
 	}
-
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Debug
 	{
@@ -76,31 +68,17 @@ namespace UnityEngine
 		}
 
 		public static void Log (object message) { Write ("", message); }
-		public static void Log (object message, Object context) { Write ("", message); }
-		public static void LogFormat (string format, params object[] args) { Write ("", string.Format (format, args)); }
 		public static void LogWarning (object message) { Write ("WARNING: ", message); }
-		public static void LogWarning (object message, Object context) { Write ("WARNING: ", message); }
 		public static void LogError (object message) { Write ("ERROR: ", message); }
-		public static void LogError (object message, Object context) { Write ("ERROR: ", message); }
-		public static void LogException (Exception e) { Write ("ERROR: ", e); }
-		public static void DrawLine (Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay (Vector3 a, Vector3 b, Color c) { }
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { Android = 11, IPhonePlayer = 8, WindowsEditor = 7 }
 
 	public static class Application
 	{
 		public static string persistentDataPath = "save";
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string bundleIdentifier = "com.game.farm";
-		public static string identifier { get { return bundleIdentifier; } }
-		public static string version = "1.0";
-		public static int targetFrameRate = 30;
-		public static bool runInBackground;
 		public static bool quitRequested;
 		public static readonly List<string> openedUrls = new List<string> ();
 
@@ -112,12 +90,6 @@ namespace UnityEngine
 		{
 			openedUrls.Add (url);
 			Console.WriteLine ("open url: " + url);
-		}
-
-		public static void Quit ()
-		{
-			quitRequested = true;
-			Engine.Quit ();
 		}
 	}
 
@@ -147,25 +119,15 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey (string key) { return prefs.ContainsKey (key); }
-		public static void DeleteKey (string key) { prefs.Remove (key); }
-		public static void DeleteAll () { prefs.Clear (); }
 		public static void SetInt (string key, int v) { prefs [key] = v.ToString (CultureInfo.InvariantCulture); }
-		public static void SetFloat (string key, float v) { prefs [key] = v.ToString ("R", CultureInfo.InvariantCulture); }
 		public static void SetString (string key, string v) { prefs [key] = v ?? ""; }
 		public static int GetInt (string key) { return GetInt (key, 0); }
-		public static float GetFloat (string key) { return GetFloat (key, 0); }
 		public static string GetString (string key) { return GetString (key, ""); }
 
 		public static int GetInt (string key, int def)
 		{
 			int v;
 			return prefs.ContainsKey (key) && int.TryParse (prefs [key], NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : def;
-		}
-
-		public static float GetFloat (string key, float def)
-		{
-			float v;
-			return prefs.ContainsKey (key) && float.TryParse (prefs [key], NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : def;
 		}
 
 		public static string GetString (string key, string def) { return prefs.ContainsKey (key) ? prefs [key] : def; }
@@ -176,22 +138,12 @@ namespace UnityEngine
 		static System.Random rng = new System.Random (1);
 
 		public static void InitState (int seed) { rng = new System.Random (seed); }
-		public static int seed { set { InitState (value); } }
 		public static float Range (float min, float max) { return min + (float)rng.NextDouble () * (max - min); }
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next (min, max); }
-		public static float value { get { return (float)rng.NextDouble (); } }
 	}
 
 	public static class Screen
 	{
 		public static int width = 720, height = 1280;
-		public static int sleepTimeout;
-		public static bool fullScreen = true;
-	}
-
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 }

@@ -11,19 +11,9 @@ using System.Text.Json.Nodes;
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public int buildIndex;
-		public string name;
-	}
-
-	public enum LoadSceneMode { Single, Additive }
-
 	public static class SceneManager
 	{
 		public static void LoadScene (int index) { Engine.RequestLoad (); }
-		public static void LoadScene (string name) { Engine.RequestLoad (); }
-		public static Scene GetActiveScene () { return new Scene { buildIndex = 0, name = "Main" }; }
 	}
 }
 
@@ -33,15 +23,6 @@ namespace UnityEngine
 	{
 		// Sets the public (and [SerializeField]) fields that the JSON names, leaving the others as they are.
 		public static void FromJsonOverwrite (string json, object target) { Fill (target, JsonNode.Parse (json)); }
-
-		public static T FromJson<T> (string json) { return (T)Read (typeof(T), JsonNode.Parse (json), null); }
-
-		public static string ToJson (object o) { return ToJson (o, false); }
-
-		public static string ToJson (object o, bool pretty)
-		{
-			return Write (o, 0).ToJsonString (new JsonSerializerOptions { WriteIndented = pretty });
-		}
 
 		static IEnumerable<FieldInfo> Fields (Type t)
 		{
@@ -99,39 +80,16 @@ namespace UnityEngine
 			IList l = list as IList;
 			return l != null && i < l.Count ? l [i] : null;
 		}
-
-		static JsonNode Write (object o, int depth)
-		{
-			if (o == null || depth > 10)
-				return null;
-			Type t = o.GetType ();
-			if (o is string || t.IsPrimitive || t.IsEnum)
-				return JsonValue.Create (t.IsEnum ? (object)Convert.ToInt32 (o) : o).DeepClone ();
-			if (o is Object)
-				return JsonValue.Create (((Object)o).name);
-			if (o is IEnumerable) {
-				var a = new JsonArray ();
-				foreach (object e in (IEnumerable)o)
-					a.Add (Write (e, depth + 1));
-				return a;
-			}
-			var obj = new JsonObject ();
-			foreach (FieldInfo f in Fields (t))
-				obj [f.Name] = Write (f.GetValue (o), depth + 1);
-			return obj;
-		}
 	}
 }
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled }
+	public enum AnalyticsResult { Ok }
 
 	public static class Analytics
 	{
 		public static readonly List<string> events = new List<string> ();
-
-		public static AnalyticsResult CustomEvent (string name) { return CustomEvent (name, null); }
 
 		public static AnalyticsResult CustomEvent (string name, IDictionary<string, object> data)
 		{

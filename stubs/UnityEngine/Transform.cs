@@ -1,14 +1,11 @@
 // Stand-in for UnityEngine.Transform and RectTransform: parents and children, Find/FindChild by name or path,
 // positions (a child's position is its parent's plus its local one; no rotation or scale is applied).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform> ();
@@ -19,8 +16,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parent_; } set { SetParent (value); } }
 		public Transform root { get { Transform t = this; while (t.parent_ != null) t = t.parent_; return t; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int i) { return children [i]; }
 		public IEnumerator GetEnumerator () { return children.ToList ().GetEnumerator (); }
 
 		public Vector3 position {
@@ -30,9 +25,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 		public Quaternion rotation { get { return Quaternion.Euler (localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
-		public Vector3 lossyScale { get { return localScale; } }
-		public Vector3 up { get { return Vector3.up; } }
 
 		public void SetParent (Transform p) { SetParent (p, true); }
 
@@ -70,43 +62,10 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild (string path) { return Find (path); }
-
-		public bool IsChildOf (Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parent_)
-				if (t == p)
-					return true;
-			return false;
-		}
-
-		public int GetSiblingIndex () { return parent_ == null ? 0 : parent_.children.IndexOf (this); }
-
-		public void SetSiblingIndex (int i)
-		{
-			if (parent_ == null)
-				return;
-			parent_.children.Remove (this);
-			parent_.children.Insert (Math.Max (0, Math.Min (i, parent_.children.Count)), this);
-		}
-
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
-		public void Translate (Vector3 v) { localPosition += v; }
-		public void Translate (float x, float y, float z) { localPosition += new Vector3 (x, y, z); }
-		public void Rotate (Vector3 e) { localEulerAngles += e; }
-		public void Rotate (float x, float y, float z) { localEulerAngles += new Vector3 (x, y, z); }
-		public void DetachChildren () { foreach (Transform c in children.ToList ()) c.SetParent (null); }
 	}
 
 	public class RectTransform : Transform
 	{
-		public Vector2 sizeDelta = new Vector2 (100, 100);
-		public Vector2 pivot = new Vector2 (0.5f, 0.5f);
-		public Vector2 anchorMin = new Vector2 (0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2 (0.5f, 0.5f);
-		public Vector2 offsetMin, offsetMax;
-
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3 (value.x, value.y, localPosition.z); } }
-		public Rect rect { get { return new Rect (-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }
