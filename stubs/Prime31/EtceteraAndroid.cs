@@ -15,7 +15,7 @@ namespace Prime31
 		{
 			public int requestCode;
 			public long secondsFromNow;
-			public string title, subtitle;
+			public string subtitle;
 		}
 
 		public static readonly List<Notification> scheduledNotifications = new List<Notification> ();
@@ -46,7 +46,7 @@ namespace Prime31
 		public static int scheduleNotification (long secondsFromNow, string title, string subtitle, string tickerText, string extraData, int requestCode = -1)
 		{
 			scheduledNotifications.RemoveAll (n => n.requestCode == requestCode && requestCode != -1);
-			scheduledNotifications.Add (new Notification { requestCode = requestCode, secondsFromNow = secondsFromNow, title = title, subtitle = subtitle });
+			scheduledNotifications.Add (new Notification { requestCode = requestCode, secondsFromNow = secondsFromNow, subtitle = subtitle });
 			Keep ();
 			Console.WriteLine ("notification #" + requestCode + " in " + TimeSpan.FromSeconds (secondsFromNow) + ": " + title + ": " + subtitle);
 			return requestCode;
@@ -71,7 +71,7 @@ namespace Prime31
 
 		static void Keep ()
 		{
-			File.WriteAllLines (FilePath, scheduledNotifications.Select (n => n.requestCode + "\t" + n.secondsFromNow + "\t" + Uri.EscapeDataString (n.title) + "\t" + Uri.EscapeDataString (n.subtitle)));
+			File.WriteAllLines (FilePath, scheduledNotifications.Select (n => n.requestCode + "\t" + n.secondsFromNow + "\t" + Uri.EscapeDataString (n.subtitle)));
 		}
 
 		// A new run of the app: the phone keeps the notifications it has scheduled.
@@ -81,7 +81,7 @@ namespace Prime31
 			scheduledNotifications.Clear ();
 			if (File.Exists (FilePath))
 				foreach (string[] f in File.ReadAllLines (FilePath).Select (l => l.Split ('\t')))
-					scheduledNotifications.Add (new Notification { requestCode = int.Parse (f [0]), secondsFromNow = long.Parse (f [1]), title = Uri.UnescapeDataString (f [2]), subtitle = Uri.UnescapeDataString (f [3]) });
+					scheduledNotifications.Add (new Notification { requestCode = int.Parse (f [0]), secondsFromNow = long.Parse (f [1]), subtitle = Uri.UnescapeDataString (f [2]) });
 		}
 	}
 }

@@ -325,7 +325,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour m in Running ())
 				Message (m, "OnApplicationQuit");
 			PlayerPrefs.Save ();
-			Application.quitRequested = true;
 		}
 
 		// Clears the engine's state (a new player process, for tests).
@@ -344,7 +343,6 @@ namespace UnityEngine
 			Input.EndFrame ();
 			Device.Reset ();
 			StandIns.Plugins.Reset ();
-			Application.quitRequested = false;
 			PlayerPrefs.Load ();
 		}
 	}

@@ -61,14 +61,14 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T> () where T : Object { return Engine.FindAll (typeof(T)).Cast<T> ().ToArray (); }
 		public static Object[] FindObjectsOfType (Type t) { return Engine.FindAll (t).ToArray (); }
 
-		public static T Instantiate<T> (T original) where T : Object { return (T)Cloner.Clone (original, null, null, null); }
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone (original, null, position, rotation); }
+		public static T Instantiate<T> (T original) where T : Object { return (T)Cloner.Clone (original, null, null); }
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone (original, position, rotation); }
 	}
 
 	// Deep copy for Instantiate.
 	static class Cloner
 	{
-		public static Object Clone (Object original, Transform parent, Vector3? position, Quaternion? rotation)
+		public static Object Clone (Object original, Vector3? position, Quaternion? rotation)
 		{
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object> ();
@@ -77,14 +77,12 @@ namespace UnityEngine
 				if (pair.Key is Component)
 					CopyFields ((Component)pair.Key, (Component)pair.Value, map);
 			copy.name = src.name + "(Clone)";
-			copy.transform.SetParent (parent, false);
 			if (position.HasValue)
 				copy.transform.position = position.Value;
 			if (rotation.HasValue)
 				copy.transform.rotation = rotation.Value;
 			copy.inScene = true;
-			if (parent == null)
-				Engine.Adopt (copy);
+			Engine.Adopt (copy);
 			Engine.Refresh (copy);
 			return original is GameObject ? (Object)copy : (Object)map [original];
 		}

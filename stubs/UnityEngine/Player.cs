@@ -79,7 +79,6 @@ namespace UnityEngine
 		public static string persistentDataPath = "save";
 		public static bool isEditor { get { return false; } }
 		public static string bundleIdentifier = "com.game.farm";
-		public static bool quitRequested;
 		public static readonly List<string> openedUrls = new List<string> ();
 
 		public static NetworkReachability internetReachability {
