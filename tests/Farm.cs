@@ -51,7 +51,7 @@ namespace Game.Tests
 				p.StandardInput.Write (commands);
 				p.StandardInput.Close ();
 				string output = p.StandardOutput.ReadToEnd ();
-				p.WaitForExit (60000);
+				Xunit.Assert.True (p.WaitForExit (60000));
 				return output;
 			}
 		}
