@@ -59,6 +59,11 @@ public class GameButton : MonoBehaviour
 
                 uiControl.StartCoroutine(methodeName);
             }
+            else
+            {
+                isButtonActive = false;
+                this.transform.localScale = new Vector3(oldScaleX, oldScaleX, 1.0f);
+            }
         }
     }
 }
