@@ -144,16 +144,23 @@ public class DiscoSystem : MonoBehaviour {
             TileManager tileMan = gameManager.PlotList [i].GetComponent<TileManager> ();
             if (tileMan.isProductionStart) {
                 rand += plotProbList [i];
-                tempPlotProb.Add(rand);
             }
+            tempPlotProb.Add(rand);
         }
 
-        int maxNumber = UnityEngine.Random.Range (0, rand + 1);
+        int maxNumber = UnityEngine.Random.Range (1, rand + 1);
         Debug.Log ("max number : " + maxNumber);
         if (maxNumber <= tempPlotProb [0]) {
             Debug.Log ("plot 1 reward---> ");
 
             TileManager t1 = gameManager.PlotList [0].GetComponent<TileManager> ();
+            if (t1.generatedCoin == 0) {
+                double coinCost = GameCalculations.Instance.RainbowCoinCalculation (t1.coinGenTimer, t1.timer, t1.currentEarning); 
+                t1.generatedCoin = (coinCost +
+                                     t1.cardProfit) * StaticValue.earningMultiplier * StaticValue.allProfit *
+                                     StaticValue.rainProfit * t1.plotProfit * t1.plantMultiplier * t1.plotMultiplier *
+                                     StaticValue.gemsProfit + StaticValue.earnOffset;
+            }
             t1.generatedCoin = t1.generatedCoin * RewardProbability ();
             t1.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t1.generatedCoin, t1.plotName, 0);

@@ -46,13 +46,20 @@ public class RainbowDanceControl : MonoBehaviour {
 			TileManager temp = gameManager.PlotList[i].GetComponent<TileManager>();
 			if (temp.isProductionStart) {
 				totalValue += plotProbList [i];
-				tempPlotProb.Add (totalValue);
 			}
+			tempPlotProb.Add (totalValue);
 		}
-		int prob = Random.Range(0,totalValue+1);
+		int prob = Random.Range(1,totalValue+1);
 		if (prob <= tempPlotProb[0]) {
 			Debug.Log("plot 1 reward---> ");
 			TileManager temp1 = gameManager.PlotList[0].GetComponent<TileManager>();
+			if(temp1.generatedCoin == 0) {
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
+					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
+					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
+			}
+			temp1.generatedCoin *= RewardProbability ();
 			temp1.UpdatePlotCoins ();
 			ShowRainbowRewardPopup (temp1.generatedCoin,"Potato");
 		}else if (prob > tempPlotProb[0] && prob <= tempPlotProb[1]) {
