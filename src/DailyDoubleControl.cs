@@ -44,8 +44,6 @@ public class DailyDoubleControl : MonoBehaviour {
     }
 
     public void LoadDailyDouble() {
-        maxSeconds = maxSeconds + offsetSeconds;
-
         hourSec = DateTime.Now.Hour * 3600;
         minSec = DateTime.Now.Minute * 60;
         totalSeconds = hourSec + minSec + DateTime.Now.Second + offsetSeconds;
@@ -68,13 +66,13 @@ public class DailyDoubleControl : MonoBehaviour {
     }
 
     void LoadDailyDoubleCollectPopup() {
+        CalculateTotalCoinForDailyDouble ();
+
         if (dailyDoublTotalCoins == 0)
             return;
 
         UIControl.Instance.dailyDoubleCollectPopup.SetActive (true);
         Text collectionTxt = UIControl.Instance.dailyDoubleCollectPopup.transform.FindChild ("dailyDoubleCollectionTxt").GetComponent<Text> ();
-
-        CalculateTotalCoinForDailyDouble ();
 
         collectionTxt.text = "" + gameManager.currencyControl.myCalc (dailyDoublTotalCoins);
     }
@@ -89,6 +87,7 @@ public class DailyDoubleControl : MonoBehaviour {
     }
 
     public void CalculateTotalCoinForDailyDouble() {
+        dailyDoublTotalCoins = 0;
         for (int i = 0; i < gameManager.PlotList.Count; i++) {
             TileManager tileMan = gameManager.PlotList [i].GetComponent<TileManager> ();
 
