@@ -105,7 +105,6 @@ public class TutorialController : MonoBehaviour
         {
             string t = "Not to Worry! you can activate the pump later on.";
             typingEffect = StartCoroutine(type(t));
-            bPumpStatus = false;
         }
         else
         {
@@ -124,6 +123,7 @@ public class TutorialController : MonoBehaviour
             yield return new WaitForSeconds(typingSpeed);
         }
         bIsTyping = false;
+        bPumpStatus = false;
         canSkip = true;
     }
 
@@ -264,6 +264,7 @@ public class TutorialController : MonoBehaviour
             targetMsg.show(getCurrentTutorialMsg());
             gTip.SetActive(true);
             updateCoinsProgressbar();
+            gGameHandObject.SetActive(true);
             gGameHandObject.transform.position = new Vector3(positions[0].position.x, positions[0].position.y, -5);
             gGameHandObject.transform.localEulerAngles = positions[0].transform.localEulerAngles;
         }
