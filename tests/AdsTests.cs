@@ -22,6 +22,11 @@ namespace Game.Tests
 		public void PumpItUpDoublesProfitForFourHoursAndGoesOnAfterALoad ()
 		{
 			string dir = Farm.Start (3);
+			// A press on the well let go elsewhere, then a press elsewhere let go on the well: no tap.
+			Player.Do ("swipe well_Normal Background");
+			Assert.Equal (1, GameObject.Find ("well_Normal").transform.localScale.x);
+			Player.Do ("swipe Background well_Normal");
+			Assert.False (UI.pumpItUpPopup.activeSelf);
 			Player.Do ("tap well_Normal");
 			Assert.True (UI.pumpItUpPopup.activeSelf);
 			PumpAd ();
@@ -78,6 +83,25 @@ namespace Game.Tests
 			Assert.False (UI.rainbowDanceRewardPopup.activeSelf);
 		}
 
+		// After a sale the bonus is on offer from the first plot bought: it goes to that plot, with the coins
+		// its timer has made so far.
+		[Fact]
+		public void TheBonusGoesToAProducingPlotAndPaysTheCoinsItHasMadeSoFar ()
+		{
+			foreach (int plot in new[] { 3, 1 }) {
+				Farm.Play (1e7);
+				StaticValue.unlockPlotIndex = 5;
+				Player.Do ("tap tile" + plot);
+				Assert.True (UI.rainbowButtonObj.activeSelf);
+				Player.Do ("click UIControl.RainbowButton");
+				Player.Do ("click UIControl.RainbowPopupOkButton");
+				Player.Run (1);
+				Assert.Equal (plot - 1, UnityEngine.Object.FindObjectOfType<DiscoSystem> ().rewardPlotID);
+				Player.Run (6);
+				Assert.NotEqual ("0", UI.rainbowDanceRewardPopup.transform.Find ("Root/rainbowRewardTxt").GetComponent<UnityEngine.UI.Text> ().text);
+			}
+		}
+
 		[Fact]
 		public void TheDailyDoubleComesOnceADayAndItsAdDoublesEveryPlotsCoins ()
 		{
@@ -93,6 +117,11 @@ namespace Game.Tests
 			Player.Do ("click UIControl.DailyDoublePopupOkButton");
 			Player.Run (1);
 			Assert.True (UI.dailyDoubleOkPopup.activeSelf);
+			UnityEngine.UI.Text shown = UI.dailyDoubleOkPopup.transform.Find ("dailyDoubleCollectionTxt").GetComponent<UnityEngine.UI.Text> ();
+			for (int i = 0; i < 2; i++) {
+				Player.Do ("click UIControl.DailyDoubleVideAdsCloseButton");
+				Assert.Equal (UnityEngine.Object.FindObjectOfType<GameManager> ().currencyControl.myCalc (coins.Sum ()), shown.text);
+			}
 			Player.Do ("click UIControl.DailyDoubleOkButton");
 			Assert.Equal (coins.Select (c => 2 * c), Enumerable.Range (1, 3).Select (i => Farm.Tile (i).generatedCoin));
 			Assert.Equal (DateTime.Now.Date, DateTime.FromBinary (long.Parse (PlayerPrefs.GetString ("StoreDate"))).Date);

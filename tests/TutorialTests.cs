@@ -239,5 +239,19 @@ namespace Game.Tests
 			StartAt (tutorial.onionAutomation, 0);
 			Assert.Equal (Step (tutorial.onionAutomation) + 1, StaticValue.tutorialIndex);
 		}
+
+		[Fact]
+		public void WithoutAnAdThePumpStepSaysItCanWaitAndNextShowsThatMessageWhole ()
+		{
+			StartAt (tutorial.pumpItUp, 1000);
+			Player.Do ("ads off");
+			Player.Do ("tap well_Normal");
+			Player.Do ("click UIControl.PumpItUpButton");
+			Player.Do ("click UIControl.hideAdNotAvailable");
+			Player.Run (2);
+			Assert.StartsWith ("Not to", Tc.tTutorialMessage.text);
+			Next ();
+			Assert.Equal ("Not to Worry! you can activate the pump later on.", Tc.tTutorialMessage.text);
+		}
 	}
 }
