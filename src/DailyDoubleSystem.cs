@@ -23,6 +23,7 @@ public class DailyDoubleSystem : MonoBehaviour {
             StaticValue.isDailyDoubleAvailable = true;
         } else {
             gameObject.SetActive (false);
+            return;
         }
 
         StartCoroutine (dailydoubleTimer ());
@@ -30,7 +31,7 @@ public class DailyDoubleSystem : MonoBehaviour {
     }
 
     IEnumerator dailydoubleTimer() {
-        while (true) {
+        while (secondsRemainingSecondsForNextReward >= 0) {
             float h1 = (secondsRemainingSecondsForNextReward / 3600.0f);
             float m1 = (secondsRemainingSecondsForNextReward % 3600.0f / 60.0f);
             float s1 = (secondsRemainingSecondsForNextReward % 3600.0f % 60.0f);

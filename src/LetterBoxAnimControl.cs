@@ -41,8 +41,8 @@ public class LetterBoxAnimControl : MonoBehaviour
 			RaycastHit2D hitInfo1 = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
 			if (hitInfo1.collider != null && hitInfo1.collider.gameObject == this.gameObject) {
 				
-				// Remembered on press so that a release elsewhere does not open the popup. It
-				// stays set until a release lands on the mailbox.
+				// Remembered on press so that a release elsewhere does not open the popup. Any
+				// release clears it.
 				checkObj=hitInfo1.collider.gameObject.transform;
 				Debug.Log ("lettor box...");
 				AudioManager.Instance.PlayButtonAudio ();
@@ -60,9 +60,9 @@ public class LetterBoxAnimControl : MonoBehaviour
 			if (hitInfo1.collider != null && hitInfo1.collider.gameObject == checkObj.gameObject) {
 				
 				UIControl.Instance.letterboxPopup.SetActive (true);
-				checkObj=null;
 
 			}
+			checkObj=null;
 
 		}
 

@@ -38,8 +38,8 @@ public class PlantButtonAnimControl : MonoBehaviour
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			RaycastHit2D hitInfo1 = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
 			if (hitInfo1.collider != null && hitInfo1.collider.gameObject == this.gameObject) {
-				// Both press and release must hit this button before PlantingButton runs. After a
-				// release elsewhere, checkObj stays set until a release lands on the button.
+				// Both press and release must hit this button before PlantingButton runs; any
+				// release clears checkObj.
 				checkObj=this.gameObject;
 				PloughButtonTapAnimation ();
 				AudioManager.Instance.PlayButtonAudio ();
@@ -56,8 +56,8 @@ public class PlantButtonAnimControl : MonoBehaviour
 			if (hitInfo.collider != null && hitInfo.collider.gameObject == checkObj) {
 
 				UIControl.Instance.PlantingButton ();
-				checkObj = null;
 			}
+			checkObj = null;
 		}
 	}
 

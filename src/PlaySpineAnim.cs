@@ -32,8 +32,8 @@ public class PlaySpineAnim : MonoBehaviour {
         sAnimation.loop = true;
         sAnimation.AnimationName = touchAnim;
 
-        // touchAnim plays for 0.3 seconds before idle resumes. Rapid taps queue extra PlayIdle
-        // calls.
+        // touchAnim plays for 0.3 seconds before idle resumes; a new tap restarts the 0.3 seconds.
+        CancelInvoke("PlayIdle");
         Invoke("PlayIdle", 0.3f);
     }
 

@@ -71,6 +71,11 @@ public class ShopButton : MonoBehaviour {
                 uiControl.StartCoroutine(methodeName);
                 checkObj = null;
             }
+            else
+            {
+                transform.localScale = new Vector3(oldScaleX, oldScaleX, 1);
+                checkObj = null;
+            }
         }
     }
 
