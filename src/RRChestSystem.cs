@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class RRChestSystem : MonoBehaviour
@@ -274,7 +275,7 @@ public class RRChestSystem : MonoBehaviour
                 break;
             }
         }
-        if (isMatch)
+        if (isMatch && Enumerable.Range(1, max - 1).Any(k => !collectedCards.Contains(k)))
         {
             return FindRandomCard(max);
         }

@@ -139,6 +139,12 @@ namespace Game.Tests
 				Assert.All (ids, id => Assert.False (CardManager.Instance.cardData [id - 1].cardLock));
 			}
 			Assert.Equal (new[] { 2, 3, 5 }, amounts.OrderBy (a => a));
+
+			// Chests of one session that keep their drawn cards: with every card drawn, the roll still gives one.
+			r.collectedCards.AddRange (Enumerable.Range (1, 6));
+			r.isActivateGemsCard = true;
+			r.OpenChest ();
+			Assert.InRange (r.rewardCardId, 1, 6);
 		}
 
 		[Fact]
