@@ -136,6 +136,12 @@ public class ChestSys : MonoBehaviour {
 		}
 		else if( rnd >= 50 && rnd < 80 ) {  // 2 common and 1 rare 
 
+			// With no unlocked rare, the whole roll is redone, as the epic band does.
+			if( rareIDs.Count == 0 ){
+				Unlock_Farm_Card () ;
+				return ;
+			}
+
 			Debug.Log ("Get 2 common , 1 rare card <----------------------") ;
 			tempList.Clear () ;
 			for( int i = 0 ; i < 2 ; i++ ){
@@ -228,13 +234,17 @@ public class ChestSys : MonoBehaviour {
 				int r = Random.Range ( 0 , 100) ;
 
 				if( r < 50 ){ // get 3 common card
-					// Reads commonCardList entries 0 to 2 directly, so this path needs three
-					// common plots producing.
-					chestList.Add (commonCardList[0].GetComponent<TileManager>().plotNumber) ;
-					chestList.Add (commonCardList[1].GetComponent<TileManager>().plotNumber) ;
-					chestList.Add (commonCardList[2].GetComponent<TileManager>().plotNumber) ;
+					// Takes the producing common plots in turn, so with fewer than three one
+					// repeats, and with none the roll adds nothing.
+					for( int i = 0 ; i < 3 && commonCardList.Count > 0 ; i++ ){
+						chestList.Add (commonCardList[i % commonCardList.Count].GetComponent<TileManager>().plotNumber) ;
+					}
 				}
 				else if( r >= 50 && r < 80 ) {  // 2 common and 1 rare 
+					if( rareCardList.Count == 0 ){
+						UnlockFarmCard () ;
+						return ;
+					}
 					int ra = Random.Range( 0 ,rareCardList.Count ) ;
 					chestList.Add (rareCardList[ra].GetComponent<TileManager>().plotNumber) ;
 
@@ -245,6 +255,10 @@ public class ChestSys : MonoBehaviour {
 				}
 				else{
 					
+					if( epicCardList.Count == 0 ){
+						UnlockFarmCard () ;
+						return ;
+					}
 					int c = Random.Range( 0 ,commonCardList.Count ) ;
 					chestList.Add (commonCardList[c].GetComponent<TileManager>().plotNumber) ;
 
@@ -305,7 +319,7 @@ public class ChestSys : MonoBehaviour {
 					chestList.Add (commonCardList[0].GetComponent<TileManager>().plotNumber) ;
 					chestList.Add (commonCardList[1].GetComponent<TileManager>().plotNumber) ;
 				}
-				else{
+				else if( commonCardList.Count == 1 ){
 					chestList.Add (commonCardList[0].GetComponent<TileManager>().plotNumber) ;
 					chestList.Add (commonCardList[0].GetComponent<TileManager>().plotNumber) ;
 					chestList.Add (commonCardList[0].GetComponent<TileManager>().plotNumber) ;
@@ -358,6 +372,10 @@ public class ChestSys : MonoBehaviour {
 	/// </summary>
 	public void SingleFarmCard () {
 
+		commonCardList.Clear () ;
+		rareCardList.Clear () ;
+		epicCardList.Clear () ;
+
 		Debug.Log ("single cards : " + StaticValue.unlockCards ) ;
 
 		for( int i = 0 ; i < gameManager.PlotList.Count ; i++ ){
@@ -392,18 +410,28 @@ public class ChestSys : MonoBehaviour {
 
 				if( r < 50 ){
 					
-					int c = Random.Range ( 0 , commonCardList.Count ) ;
-					chestList.Add (commonCardList[c].GetComponent<TileManager>().plotNumber) ;
+					if( commonCardList.Count > 0 ){
+						int c = Random.Range ( 0 , commonCardList.Count ) ;
+						chestList.Add (commonCardList[c].GetComponent<TileManager>().plotNumber) ;
+					}
 
 				}
 				else if( r >= 50 && r < 80 ) {
 
+					if( rareCardList.Count == 0 ){
+						SingleFarmCard () ;
+						return ;
+					}
 					int ra = Random.Range( 0 ,rareCardList.Count ) ;
 					chestList.Add (rareCardList[ra].GetComponent<TileManager>().plotNumber) ;
 
 				}
 				else{
 
+					if( epicCardList.Count == 0 ){
+						SingleFarmCard () ;
+						return ;
+					}
 					int e = Random.Range ( 0 , epicCardList.Count ) ;
 					chestList.Add (epicCardList[e].GetComponent<TileManager>().plotNumber) ;
 
@@ -425,7 +453,11 @@ public class ChestSys : MonoBehaviour {
 				}
 
 				// Uses cardID - 1 as an index into sillOutCityCardData, so the city card with id n
-				// must sit at index n - 1. For example, id 4 reads index 3.
+				// must sit at index n - 1. For example, id 4 reads index 3. With every city card
+				// unlocked there is none to give.
+				if( tempCityCard.Count == 0 ){
+					return ;
+				}
 				int g = Random.Range (0 , tempCityCard.Count) ;
 
 				Debug.Log ("got city card -====> " + cardManager.sillOutCityCardData[tempCityCard[g]-1].Name ) ;
@@ -443,14 +475,14 @@ public class ChestSys : MonoBehaviour {
 			if( rndPercentage >= 90 && rndPercentage < 100 ){
 				if( epicCardList.Count == 0 ){
 					Debug.Log ("===> return from epic list...") ;
-					UnlockFarmCard () ;
+					SingleFarmCard () ;
 					return ;
 				}
 			}
 			else if( rndPercentage >= 70 && rndPercentage < 90 ) {
 				if( rareCardList.Count == 0 ){
 					Debug.Log ("===> return from rare list...") ;
-					UnlockFarmCard () ;
+					SingleFarmCard () ;
 					return ;
 				}
 			}
@@ -458,8 +490,10 @@ public class ChestSys : MonoBehaviour {
 			if( rndPercentage < 70 ){
 
 				Debug.Log ("got 3 common card... " + rndPercentage ) ;
-				int c = Random.Range ( 0 , commonCardList.Count ) ;
-				chestList.Add (commonCardList[c].GetComponent<TileManager>().plotNumber) ;
+				if( commonCardList.Count > 0 ){
+					int c = Random.Range ( 0 , commonCardList.Count ) ;
+					chestList.Add (commonCardList[c].GetComponent<TileManager>().plotNumber) ;
+				}
 
 			}
 			else if( rndPercentage >= 70 && rndPercentage < 90 ) {

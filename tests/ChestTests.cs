@@ -206,6 +206,32 @@ namespace Game.Tests
 			Assert.Contains (ChestUI.rewards, n => cards.FindIndex (c => c.Name == n) is >= 0 and < 3);
 		}
 
+		// The harvest chest's one card and the gem chest's three come from the producing plots: two here.
+		[Fact]
+		public void AHarvestChestAddsOneCardAndTheGemChestItsCardsFromTheProducingPlotsAlone ()
+		{
+			Farm.Start (2);
+			ChestSys chests = Object.FindObjectOfType<ChestSys> ();
+			LevelManager lm = Object.FindObjectOfType<LevelManager> ();
+			int gemChest = lm.gemsUpgradeData.FindIndex (u => u.gemsReward == LevelManager.GemsReward.Chest_Boxes_3);
+			for (int n = 0; n < 20; n++) {
+				int count = chests.chestList.Count;
+				chests.HarvestChestReward ();
+				Assert.Equal (count + 1, chests.chestList.Count);
+			}
+
+			// Nine cards and every city card unlocked before, as after a sale; two plots bought again.
+			StaticValue.unlockCards = 9;
+			foreach (CardManager.SilloutCityCardData c in CardManager.Instance.sillOutCityCardData)
+				c.isLock = false;
+			for (int n = 0; n < 20; n++) {
+				chests.HarvestChestReward ();
+				StaticValue.totalGems = lm.gemsUpgradeData [gemChest].gemCost;
+				UpgradManager.Instance.GemsUpgrade (gemChest);
+			}
+			Assert.All (chests.chestList, id => Assert.True (id is 1 or 2 or 10 or 11, "" + id));
+		}
+
 		static string Text (GameObject slot, string path) { return slot.transform.Find ("Card/CardFront/" + path).GetComponent<Text> ().text; }
 
 		[Fact]

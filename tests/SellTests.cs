@@ -125,6 +125,27 @@ namespace Game.Tests
 			Assert.Null (GameObject.Find ("HarvestTimer(Clone)"));
 		}
 
+		// Past the raised threshold the sale adds a harvest chest's card, and a gem chest after the
+		// sale draws its cards, while no plot produces: neither has a card to give, and neither throws.
+		[Fact]
+		public void ASalePastTheRaisedThresholdAndAGemChestAfterItGiveNoCardOfTheSoldPlots ()
+		{
+			Farm.Start (6);
+			Farm.Tile (1).karma = 2000;
+			SellFree (6);
+			Assert.Equal (1500, FarmTests.Levels.maxRupeeForChest);
+			Player.Do ("click UIControl.HarvestSuccessOkButton");
+			Player.Run (10);
+			Assert.True (UI.postHarvestPopup.activeSelf);
+			ChestSys chests = Object.FindObjectOfType<ChestSys> ();
+			Assert.DoesNotContain (chests.chestList, id => id < 10);
+			int gemChest = FarmTests.Levels.gemsUpgradeData.FindIndex (u => u.gemsReward == LevelManager.GemsReward.Chest_Boxes_3);
+			StaticValue.totalGems = FarmTests.Levels.gemsUpgradeData [gemChest].gemCost;
+			UpgradManager.Instance.GemsUpgrade (gemChest);
+			Assert.DoesNotContain (chests.chestList, id => id < 10);
+			Assert.DoesNotContain (Engine.Exceptions, e => !e.StackTrace.Contains ("meGpsController"));
+		}
+
 		[Theory]
 		[InlineData (499, 0, 500)]
 		[InlineData (500, 1, 1500)]
