@@ -143,7 +143,7 @@ public class CardScript : MonoBehaviour {
         int lev = cardManager.cardData[index].cardLevel;
         int nextLev = (lev + 1) * (lev + 1);
         if  (cardManager.cardData[index].cardCollected >= nextLev){
-			profit = cardManager.cardData [index].cardLevel * (30 * cardManager.cardData[index].cardLevel);
+			profit = cardManager.cardData [index].cardLevel * (cardManager.cardData [index].cardType == CardManager.CardType.Common ? 30 : cardManager.cardData [index].cardType == CardManager.CardType.Rare ? 50 : 100);
 			tm.cardProfit = profit / 100;
 			cardManager.cardData [index].cardLevel += 1;
 			cardManager.cardData [index].cardCollected = 0;

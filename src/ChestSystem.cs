@@ -319,12 +319,12 @@ public class ChestSystem : MonoBehaviour
     {
         Debug.Log("card calculation upgrades...");
         double _profit = 0;
+        int _prf = 0;
         int id = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel;
         int levelUpNo = (id + 1) * (id + 1);
         Debug.Log("=== " + cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + " === " + levelUpNo);
         if (cardManager.cardData[chestSys.chestList[0] - 1].cardCollected >= levelUpNo)
         {
-            int _prf = 0;
             if (cardManager.cardData[chestSys.chestList[0] - 1].cardType == CardManager.CardType.Common)
             {
                 _prf = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel * 30; //30*level
@@ -350,7 +350,7 @@ public class ChestSystem : MonoBehaviour
         }
         if (cardManager.cardData[chestSys.chestList[0] - 1].cardCollected >= levelUpNo)
         {
-            _profit = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel * (30 * cardManager.cardData[chestSys.chestList[0] - 1].cardLevel);
+            _profit = _prf;
 
             cardManager.cardData[chestSys.chestList[0] - 1].cardLevel += 1;
             cardManager.cardData[chestSys.chestList[0] - 1].cardCollected = 0;

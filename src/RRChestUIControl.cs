@@ -488,7 +488,7 @@ public class RRChestUIControl : MonoBehaviour
 
         if (CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected >= requireCard)
         {
-            increaseAmount = CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel * (30 * CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel);
+            increaseAmount = CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel * (CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardType == CardManager.CardType.Common ? 30 : CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardType == CardManager.CardType.Rare ? 50 : 100);
             CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel++;
             CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected = 0;
 

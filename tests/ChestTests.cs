@@ -192,18 +192,20 @@ namespace Game.Tests
 			var cards = CardManager.Instance.cardData;
 			for (int i = 0; i < 6; i++) {
 				cards [i].cardLevel = i < 3 ? 2 : 1;
-				cards [i].cardCollected = i < 3 ? 8 : 0;
+				cards [i].cardCollected = i < 3 ? 8 : i < 5 ? 3 : 0;
 			}
 			Player.Do ("tap ChestBoxButton");
 			Player.Do ("click UIControl.FreeChestButton");
 			RevealThree ();
 			foreach (string name in ChestUI.rewards.Where (n => n != "Diamonds")) {
 				int i = cards.FindIndex (c => c.Name == name);
-				Assert.Equal (i < 3 ? 3 : 1, cards [i].cardLevel);
-				Assert.Equal (i < 3 ? 0 : 1, cards [i].cardCollected);
-				Assert.Equal (i < 3 ? 1.2 : 0, Farm.Tile (i + 1).cardProfit, 6);
+				Assert.Equal (i < 3 ? 3 : i < 5 ? 2 : 1, cards [i].cardLevel);
+				Assert.Equal (i < 5 ? 0 : 1, cards [i].cardCollected);
+				// The profit the card then shows: a common card 30% a level, a rare one 50%.
+				Assert.Equal (i < 3 ? 0.6 : i < 5 ? 0.5 : 0, Farm.Tile (i + 1).cardProfit, 6);
 			}
 			Assert.Contains (ChestUI.rewards, n => cards.FindIndex (c => c.Name == n) is >= 0 and < 3);
+			Assert.Contains (ChestUI.rewards, n => cards.FindIndex (c => c.Name == n) is 3 or 4);
 		}
 
 		// The harvest chest's one card and the gem chest's three come from the producing plots: two here.
