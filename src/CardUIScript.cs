@@ -35,7 +35,7 @@ public class CardUIScript : MonoBehaviour {
     void UpdateCardUI()
     {
         int cardUnlockCount = 0;
-        for (int i = 0; i < 18; i++)
+        for (int i = 0; i < (StaticValue.isTownActiveBool ? 18 : 9); i++)
         {
             Transform card = cardList[i].transform.FindChild("Card");
             Transform cardFrontTrans = card.FindChild("CardFront");

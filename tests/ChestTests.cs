@@ -255,6 +255,8 @@ namespace Game.Tests
 			Assert.Equal ("Profit + 30%", Text (onion, "cardProfitTxt"));
 			Assert.Null (onion.transform.Find ("Card/Lock"));
 			Assert.NotNull (ui.cardList [6].transform.Find ("Card/Lock"));
+			Assert.Equal (CardManager.Instance.sillOutCityCardData [1].Name, Text (ui.cardList [10], "cardTitle"));
+			Assert.Null (ui.cardList [10].transform.Find ("Card/Lock"));
 
 			Player.Do ("click CardFlipControler.onCardTap");
 			CardFlipControler potato = ui.cardList [0].GetComponentInChildren<CardFlipControler> ();
