@@ -487,21 +487,21 @@ public class ChestSystem : MonoBehaviour
         {
             cityCardIndex = 0;
             List<int> cityCardID = new List<int>();
-            for (int i = 8; i < cardManager.cardData.Count; i++)
+            for (int i = 9; i < cardManager.cardData.Count; i++)
             {
                 if (cardManager.cardData[i].cardLock == true)
                 {
                     cityCardID.Add(cardManager.cardData[i].cardID);
 
                 }
-
-                int _index = UnityEngine.Random.Range(9, cityCardID.Count);
-                Debug.Log("got town card ------> " + cardManager.cardData[cityCardID[_index] - 1].Name + " == "+ cityCardID.Count);
-                cityCardTitle.text = cardManager.sillOutCityCardData[cityCardID[_index] - 1].Name;
-                cityCardInfoTitle.text = cardManager.sillOutCityCardData[cityCardID[_index] - 1].Name;
-                cityCardIcon.sprite = cardManager.sillOutCityCardData[cityCardID[_index] - 1].silloutCityCard;
-                cardManager.sillOutCityCardData[cityCardID[_index] - 1].isLock = false;
             }
+
+            int _index = UnityEngine.Random.Range(0, cityCardID.Count);
+            Debug.Log("got town card ------> " + cardManager.cardData[cityCardID[_index] - 1].Name + " == "+ cityCardID.Count);
+            cityCardTitle.text = cardManager.cardData[cityCardID[_index] - 1].Name;
+            cityCardInfoTitle.text = cardManager.cardData[cityCardID[_index] - 1].Name;
+            cityCardIcon.sprite = cardManager.cardData[cityCardID[_index] - 1].cardIcon;
+            cardManager.cardData[cityCardID[_index] - 1].cardLock = false;
         }
     }
 
