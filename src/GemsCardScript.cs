@@ -25,7 +25,7 @@ public class GemsCardScript : MonoBehaviour
         }
         if (Input.GetMouseButtonDown(0))
         {
-            runOnce = true;
+            runOnce = false;
             animator.SetTrigger("chestCardExit");
         }
     }
