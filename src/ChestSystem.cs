@@ -136,6 +136,7 @@ public class ChestSystem : MonoBehaviour
 
     private void OnDisable()
     {
+        chestBoxAnim.AnimationState.Complete -= State_Complete;
         cardAnimator.gameObject.SetActive(false);
         GemsObj.SetActive(false);
         cityCardObj.SetActive(false);
