@@ -111,6 +111,9 @@ public class ChestManager : MonoBehaviour
     {
         int index = Random.Range(0, 100);
         CardManager cm = GameObject.FindObjectOfType<CardManager>();
+        commonCardIndex = 0;
+        rareCardIndex = 0;
+        epicCardIndex = 0;
         for (int i = 0; i < cm.cardData.Count; i++)
         {
             if (cm.cardData[i].cardType == CardManager.CardType.Common && cm.cardData[i].cardLock == false)
