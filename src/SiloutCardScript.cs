@@ -50,7 +50,7 @@ public class SiloutCardScript : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            runOnce = true;
+            runOnce = false;
             animator.SetTrigger("chestCardExit");
         }
     }
