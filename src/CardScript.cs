@@ -59,7 +59,7 @@ public class CardScript : MonoBehaviour {
 
         if (commonCardList.Count > 0)
         {
-            int number = Random.Range(0, commonCardList.Count - 1);
+            int number = Random.Range(0, commonCardList.Count);
             PlotSpriteData plotspritedata = GameObject.FindObjectOfType<PlotSpriteData>();
             Debug.Log("random number ===> " + number);
             for (int i = 0; i < cardManager.cardData.Count; i++)
@@ -84,7 +84,7 @@ public class CardScript : MonoBehaviour {
         }
         else if (rareCardList.Count > 0)
         {
-            int number = Random.Range(0, rareCardList.Count - 1);
+            int number = Random.Range(0, rareCardList.Count);
             PlotSpriteData plotspritedata = GameObject.FindObjectOfType<PlotSpriteData>();
             Debug.Log("random number ===> " + number);
             for (int i = 0; i < cardManager.cardData.Count; i++)
@@ -109,7 +109,7 @@ public class CardScript : MonoBehaviour {
         }
         else if (epicCardList.Count > 0)
         {
-            int number = Random.Range(0, epicCardList.Count - 1);
+            int number = Random.Range(0, epicCardList.Count);
             PlotSpriteData plotspritedata = GameObject.FindObjectOfType<PlotSpriteData>();
             Debug.Log("random number ===> " + number);
             for (int i = 0; i < cardManager.cardData.Count; i++)
