@@ -59,7 +59,7 @@ public class CardScript : MonoBehaviour {
 
         if (commonCardList.Count > 0)
         {
-            int number = Random.Range(0, commonCardList.Count - 1);
+            int number = Random.Range(0, commonCardList.Count);
             PlotSpriteData plotspritedata = GameObject.FindObjectOfType<PlotSpriteData>();
             Debug.Log("random number ===> " + number);
             for (int i = 0; i < cardManager.cardData.Count; i++)
@@ -84,7 +84,7 @@ public class CardScript : MonoBehaviour {
         }
         else if (rareCardList.Count > 0)
         {
-            int number = Random.Range(0, rareCardList.Count - 1);
+            int number = Random.Range(0, rareCardList.Count);
             PlotSpriteData plotspritedata = GameObject.FindObjectOfType<PlotSpriteData>();
             Debug.Log("random number ===> " + number);
             for (int i = 0; i < cardManager.cardData.Count; i++)
@@ -109,7 +109,7 @@ public class CardScript : MonoBehaviour {
         }
         else if (epicCardList.Count > 0)
         {
-            int number = Random.Range(0, epicCardList.Count - 1);
+            int number = Random.Range(0, epicCardList.Count);
             PlotSpriteData plotspritedata = GameObject.FindObjectOfType<PlotSpriteData>();
             Debug.Log("random number ===> " + number);
             for (int i = 0; i < cardManager.cardData.Count; i++)
@@ -143,7 +143,7 @@ public class CardScript : MonoBehaviour {
         int lev = cardManager.cardData[index].cardLevel;
         int nextLev = (lev + 1) * (lev + 1);
         if  (cardManager.cardData[index].cardCollected >= nextLev){
-			profit = cardManager.cardData [index].cardLevel * (30 * cardManager.cardData[index].cardLevel);
+			profit = cardManager.cardData [index].cardLevel * (cardManager.cardData [index].cardType == CardManager.CardType.Common ? 30 : cardManager.cardData [index].cardType == CardManager.CardType.Rare ? 50 : 100);
 			tm.cardProfit = profit / 100;
 			cardManager.cardData [index].cardLevel += 1;
 			cardManager.cardData [index].cardCollected = 0;

@@ -136,6 +136,7 @@ public class ChestSystem : MonoBehaviour
 
     private void OnDisable()
     {
+        chestBoxAnim.AnimationState.Complete -= State_Complete;
         cardAnimator.gameObject.SetActive(false);
         GemsObj.SetActive(false);
         cityCardObj.SetActive(false);
@@ -319,12 +320,12 @@ public class ChestSystem : MonoBehaviour
     {
         Debug.Log("card calculation upgrades...");
         double _profit = 0;
+        int _prf = 0;
         int id = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel;
         int levelUpNo = (id + 1) * (id + 1);
         Debug.Log("=== " + cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + " === " + levelUpNo);
         if (cardManager.cardData[chestSys.chestList[0] - 1].cardCollected >= levelUpNo)
         {
-            int _prf = 0;
             if (cardManager.cardData[chestSys.chestList[0] - 1].cardType == CardManager.CardType.Common)
             {
                 _prf = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel * 30; //30*level
@@ -350,7 +351,7 @@ public class ChestSystem : MonoBehaviour
         }
         if (cardManager.cardData[chestSys.chestList[0] - 1].cardCollected >= levelUpNo)
         {
-            _profit = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel * (30 * cardManager.cardData[chestSys.chestList[0] - 1].cardLevel);
+            _profit = _prf;
 
             cardManager.cardData[chestSys.chestList[0] - 1].cardLevel += 1;
             cardManager.cardData[chestSys.chestList[0] - 1].cardCollected = 0;
@@ -487,21 +488,21 @@ public class ChestSystem : MonoBehaviour
         {
             cityCardIndex = 0;
             List<int> cityCardID = new List<int>();
-            for (int i = 8; i < cardManager.cardData.Count; i++)
+            for (int i = 9; i < cardManager.cardData.Count; i++)
             {
                 if (cardManager.cardData[i].cardLock == true)
                 {
                     cityCardID.Add(cardManager.cardData[i].cardID);
 
                 }
-
-                int _index = UnityEngine.Random.Range(9, cityCardID.Count);
-                Debug.Log("got town card ------> " + cardManager.cardData[cityCardID[_index] - 1].Name + " == "+ cityCardID.Count);
-                cityCardTitle.text = cardManager.sillOutCityCardData[cityCardID[_index] - 1].Name;
-                cityCardInfoTitle.text = cardManager.sillOutCityCardData[cityCardID[_index] - 1].Name;
-                cityCardIcon.sprite = cardManager.sillOutCityCardData[cityCardID[_index] - 1].silloutCityCard;
-                cardManager.sillOutCityCardData[cityCardID[_index] - 1].isLock = false;
             }
+
+            int _index = UnityEngine.Random.Range(0, cityCardID.Count);
+            Debug.Log("got town card ------> " + cardManager.cardData[cityCardID[_index] - 1].Name + " == "+ cityCardID.Count);
+            cityCardTitle.text = cardManager.cardData[cityCardID[_index] - 1].Name;
+            cityCardInfoTitle.text = cardManager.cardData[cityCardID[_index] - 1].Name;
+            cityCardIcon.sprite = cardManager.cardData[cityCardID[_index] - 1].cardIcon;
+            cardManager.cardData[cityCardID[_index] - 1].cardLock = false;
         }
     }
 

@@ -139,6 +139,12 @@ namespace Game.Tests
 				Assert.All (ids, id => Assert.False (CardManager.Instance.cardData [id - 1].cardLock));
 			}
 			Assert.Equal (new[] { 2, 3, 5 }, amounts.OrderBy (a => a));
+
+			// Chests of one session that keep their drawn cards: with every card drawn, the roll still gives one.
+			r.collectedCards.AddRange (Enumerable.Range (1, 6));
+			r.isActivateGemsCard = true;
+			r.OpenChest ();
+			Assert.InRange (r.rewardCardId, 1, 6);
 		}
 
 		[Fact]
@@ -186,18 +192,46 @@ namespace Game.Tests
 			var cards = CardManager.Instance.cardData;
 			for (int i = 0; i < 6; i++) {
 				cards [i].cardLevel = i < 3 ? 2 : 1;
-				cards [i].cardCollected = i < 3 ? 8 : 0;
+				cards [i].cardCollected = i < 3 ? 8 : i < 5 ? 3 : 0;
 			}
 			Player.Do ("tap ChestBoxButton");
 			Player.Do ("click UIControl.FreeChestButton");
 			RevealThree ();
 			foreach (string name in ChestUI.rewards.Where (n => n != "Diamonds")) {
 				int i = cards.FindIndex (c => c.Name == name);
-				Assert.Equal (i < 3 ? 3 : 1, cards [i].cardLevel);
-				Assert.Equal (i < 3 ? 0 : 1, cards [i].cardCollected);
-				Assert.Equal (i < 3 ? 1.2 : 0, Farm.Tile (i + 1).cardProfit, 6);
+				Assert.Equal (i < 3 ? 3 : i < 5 ? 2 : 1, cards [i].cardLevel);
+				Assert.Equal (i < 5 ? 0 : 1, cards [i].cardCollected);
+				// The profit the card then shows: a common card 30% a level, a rare one 50%.
+				Assert.Equal (i < 3 ? 0.6 : i < 5 ? 0.5 : 0, Farm.Tile (i + 1).cardProfit, 6);
 			}
 			Assert.Contains (ChestUI.rewards, n => cards.FindIndex (c => c.Name == n) is >= 0 and < 3);
+			Assert.Contains (ChestUI.rewards, n => cards.FindIndex (c => c.Name == n) is 3 or 4);
+		}
+
+		// The harvest chest's one card and the gem chest's three come from the producing plots: two here.
+		[Fact]
+		public void AHarvestChestAddsOneCardAndTheGemChestItsCardsFromTheProducingPlotsAlone ()
+		{
+			Farm.Start (2);
+			ChestSys chests = Object.FindObjectOfType<ChestSys> ();
+			LevelManager lm = Object.FindObjectOfType<LevelManager> ();
+			int gemChest = lm.gemsUpgradeData.FindIndex (u => u.gemsReward == LevelManager.GemsReward.Chest_Boxes_3);
+			for (int n = 0; n < 20; n++) {
+				int count = chests.chestList.Count;
+				chests.HarvestChestReward ();
+				Assert.Equal (count + 1, chests.chestList.Count);
+			}
+
+			// Nine cards and every city card unlocked before, as after a sale; two plots bought again.
+			StaticValue.unlockCards = 9;
+			foreach (CardManager.SilloutCityCardData c in CardManager.Instance.sillOutCityCardData)
+				c.isLock = false;
+			for (int n = 0; n < 20; n++) {
+				chests.HarvestChestReward ();
+				StaticValue.totalGems = lm.gemsUpgradeData [gemChest].gemCost;
+				UpgradManager.Instance.GemsUpgrade (gemChest);
+			}
+			Assert.All (chests.chestList, id => Assert.True (id is 1 or 2 or 10 or 11, "" + id));
 		}
 
 		static string Text (GameObject slot, string path) { return slot.transform.Find ("Card/CardFront/" + path).GetComponent<Text> ().text; }
@@ -221,6 +255,8 @@ namespace Game.Tests
 			Assert.Equal ("Profit + 30%", Text (onion, "cardProfitTxt"));
 			Assert.Null (onion.transform.Find ("Card/Lock"));
 			Assert.NotNull (ui.cardList [6].transform.Find ("Card/Lock"));
+			Assert.Equal (CardManager.Instance.sillOutCityCardData [1].Name, Text (ui.cardList [10], "cardTitle"));
+			Assert.Null (ui.cardList [10].transform.Find ("Card/Lock"));
 
 			Player.Do ("click CardFlipControler.onCardTap");
 			CardFlipControler potato = ui.cardList [0].GetComponentInChildren<CardFlipControler> ();
