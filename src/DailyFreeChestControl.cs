@@ -24,8 +24,6 @@ public class DailyFreeChestControl : MonoBehaviour {
 
     public void LoadDailyChest ()
     {
-        maxSeconds = maxSeconds + offsetSeconds;
-
         hourSec = DateTime.Now.Hour * 3600;
         minSec = DateTime.Now.Minute * 60;
         totalSeconds = hourSec + minSec + DateTime.Now.Second + offsetSeconds;
