@@ -228,13 +228,15 @@ public class UIControl : MonoBehaviour {
 		int plotLockCount = 0;
 		for (int i = 0; i < gameManager.PlotList.Count; i++) {
 			TileManager tile = gameManager.PlotList[i].GetComponent<TileManager>();
-			tile.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
 			if (tile.isProductionStart) {
 				plotLockCount++;
 			}
 		}
 		if (plotLockCount == 0) {
 			return;
+		}
+		for (int i = 0; i < gameManager.PlotList.Count; i++) {
+			gameManager.PlotList[i].GetComponent<PolygonCollider2D>().enabled = false;
 		}
 		GameManager manager = FindObjectOfType<GameManager>();
 		TileManager temp = manager.PlotList[0].GetComponent<TileManager>();

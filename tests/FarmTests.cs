@@ -113,7 +113,11 @@ namespace Game.Tests
 		public void PlantModeBuysPlantsAndLeavingItRestoresThePlots ()
 		{
 			Farm.Play (100);
+			Player.Do ("tap plough");
+			Player.Run (1);
+			Assert.False (UIControl.Instance.isPlantModeActive);
 			Player.Do ("tap tile1");
+			Assert.True (Tile (1).isUnlock);
 			Player.Do ("tap plough");
 			Player.Run (1.5f);
 			Assert.True (UIControl.Instance.isPlantModeActive);
