@@ -208,9 +208,9 @@ public class PlantingControl : MonoBehaviour {
             plantCntTxt.text = string.Empty + plantCnt;
             plantCostTxt.text = string.Empty + currencyControl.myCalc(System.Math.Round(nextPlantingCost));
 
-            // Only element 0 is checked, so the list must be non-empty here, and at most one
-            // milestone is consumed per purchase.
-            if (plantCnt >= plantingMilestone.plantMilestoneList[0].plantCnt)
+            // Only element 0 is checked, so at most one milestone is consumed per purchase, and
+            // none once the list is used up.
+            if (plantingMilestone.plantMilestoneList.Count > 0 && plantCnt >= plantingMilestone.plantMilestoneList[0].plantCnt)
             {
                 progressBarIndex = 0f;
                 plantLevelIndex++;
@@ -293,7 +293,7 @@ public class PlantingControl : MonoBehaviour {
             plantCntTxt.text = string.Empty + plantCnt;
             plantCostTxt.text = string.Empty + currencyControl.myCalc(System.Math.Round(nextPlantingCost));
 
-            if (plantCnt >= plantingMilestone.plantMilestoneList[0].plantCnt)
+            if (plantingMilestone.plantMilestoneList.Count > 0 && plantCnt >= plantingMilestone.plantMilestoneList[0].plantCnt)
             {
                 Debug.Log("plant mile stone is happing here...");
                

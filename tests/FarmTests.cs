@@ -169,6 +169,12 @@ namespace Game.Tests
 			Player.Run (0.5f);
 			Player.Do ("tap plant1");
 			Assert.Equal (2, Tile (1).plantMultiplier);
+
+			p.plantingMilestone.plantMilestoneList.Clear ();
+			Player.Run (0.5f);
+			Player.Do ("tap plant1");
+			Assert.Equal (77, p.plantCnt);
+			Assert.Equal (1 / 25f, p.plantProgressBarPov.transform.localScale.x, 4);
 		}
 	}
 }
