@@ -480,7 +480,7 @@ public class meGameController : MonoBehaviour
 
 			tmpPlantControl.plantCostTxt.text = tmpPlantControl.nextPlantingCost.ToString();
 			tmpTileManager.plantNumber = tmpPlantControl.plantCnt;
-			for (int j = 0; j < tmpPlantControl.plantingMilestone.plantMilestoneList.Count; j++)
+			for (int j = tmpPlantControl.plantingMilestone.plantMilestoneList.Count; j > 0; j--)
 			{
 				if (tmpPlantControl.plantCnt >= tmpPlantControl.plantingMilestone.plantMilestoneList[0].plantCnt)
 				{

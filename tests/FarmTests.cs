@@ -176,5 +176,19 @@ namespace Game.Tests
 			Assert.Equal (77, p.plantCnt);
 			Assert.Equal (1 / 25f, p.plantProgressBarPov.transform.localScale.x, 4);
 		}
+
+		[Fact]
+		public void ALoadSkipsEveryPlantMilestoneTheSavedPlantsReached ()
+		{
+			string dir = Farm.Play (1000);
+			Player.Do ("tap tile1");
+			Plant (1).plantCnt = 610;
+			Player.Do ("quit");
+			Player.Start (dir, 1);
+			Player.Run (0.2f);
+			Assert.Equal (25, Plant (1).plantLevelIndex);
+			Assert.Equal (10, Plant (1).progressBarIndex);
+			Assert.Equal (625, Plant (1).plantingMilestone.plantMilestoneList [0].plantCnt);
+		}
 	}
 }
