@@ -557,12 +557,12 @@ public class UpgradManager : MonoBehaviour
             {
                 if (tileManager.generatedCoin != 0)
                 {
-                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 604800f) / 4f;
+                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 14400f) / 4f;
                 }
                 else
                 {
                     tileManager.CoinGenerationCalculation();
-                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 604800f) / 4f;
+                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 14400f) / 4f;
                 }
 
                 tileManager.TileCoinEnable();
@@ -657,12 +657,12 @@ public class UpgradManager : MonoBehaviour
                 
                 if (tileManager.generatedCoin != 0)
                 {
-                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 604800f) / 4f;
+                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 86400f) / 4f;
                 }
                 else
                 {
                     tileManager.CoinGenerationCalculation();
-                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 604800f) / 4f;
+                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 86400f) / 4f;
                 }
 
                 tileManager.TileCoinEnable();
@@ -709,12 +709,12 @@ public class UpgradManager : MonoBehaviour
 
                 if (tileManager.generatedCoin != 0)
                 {
-                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 86400f) / 4f;
+                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 3600f) / 4f;
                 }
                 else
                 {
                     tileManager.CoinGenerationCalculation();
-                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 86400f) / 4f;
+                    tileManager.generatedCoin = tileManager.generatedCoin + (tileManager.generatedCoin * 3600f) / 4f;
                 }
 
                 tileManager.TileCoinEnable();

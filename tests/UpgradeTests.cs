@@ -239,9 +239,15 @@ namespace Game.Tests
 
 			double auto = Tile (1).generatedCoin;
 			Gems (LevelManager.GemsReward.Add_4_Hours_to_Time);
-			Assert.Equal (auto + auto * 604800f / 4f, Tile (1).generatedCoin);
+			Assert.Equal (auto + auto * 14400f / 4f, Tile (1).generatedCoin);
 			Assert.Equal (8 * 3 + StaticValue.earnOffset, Tile (2).generatedCoin);
 			Assert.False (Tile (2).isTimerRun);
+			auto = Tile (1).generatedCoin;
+			Gems (LevelManager.GemsReward.Add_24_Hours_to_Time);
+			Assert.Equal (auto + auto * 86400f / 4f, Tile (1).generatedCoin);
+			auto = Tile (1).generatedCoin;
+			Gems (LevelManager.GemsReward.Add_1_Hours_to_Time);
+			Assert.Equal (auto + auto * 3600f / 4f, Tile (1).generatedCoin);
 
 			int chests = Object.FindObjectOfType<ChestSys> ().chestList.Count;
 			Gems (LevelManager.GemsReward.Chest_Boxes_3);
