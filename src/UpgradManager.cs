@@ -395,6 +395,7 @@ public class UpgradManager : MonoBehaviour
             else
             {
                 Debug.Log("notenoughgems...");
+                return;
             }
         }
 
@@ -409,6 +410,7 @@ public class UpgradManager : MonoBehaviour
             else
             {
                 Debug.Log("notenoughgems...");
+                return;
             }
         }
 
@@ -424,6 +426,7 @@ public class UpgradManager : MonoBehaviour
             else
             {
                 Debug.Log("notenoughgems...");
+                return;
             }
         }
 
@@ -440,6 +443,7 @@ public class UpgradManager : MonoBehaviour
             else
             {
                 Debug.Log("notenoughgems...");
+                return;
             }
         }
 
@@ -456,6 +460,7 @@ public class UpgradManager : MonoBehaviour
             else
             {
                 Debug.Log("notenoughgems...");
+                return;
             }
         }
         else if (levelManager.gemsUpgradeData[index].gemsReward == LevelManager.GemsReward.Chest_Boxes_3)
@@ -471,6 +476,7 @@ public class UpgradManager : MonoBehaviour
             else
             {
                 Debug.Log("notenoughgems...");
+                return;
             }
         }
 
@@ -485,6 +491,7 @@ public class UpgradManager : MonoBehaviour
             else
             {
                 Debug.Log("notenoughgems...");
+                return;
             }
         }
         else if (levelManager.gemsUpgradeData[index].gemsReward == LevelManager.GemsReward.Add_1_Hours_to_Time)
@@ -500,6 +507,7 @@ public class UpgradManager : MonoBehaviour
             else
             {
                 Debug.Log("notenoughgems...");
+                return;
             }
         }
 

@@ -177,7 +177,7 @@ namespace Game.Tests
 		[Fact]
 		public void GemUpgradesAskFirstAndOpenTheShopWhenGemsAreShort ()
 		{
-			Farm.Play (0);
+			string dir = Farm.Play (0);
 			Player.Do ("tap tile1");
 			StaticValue.totalGems = 25;
 			Player.Do ("click UIControl.UpgradeButton");
@@ -192,6 +192,9 @@ namespace Game.Tests
 			Player.Do ("click UIControl.GemsUpgradeButton");
 			Assert.True (UI.shopPopup.activeSelf);
 			Assert.False (UI.gemsWaringPopup.activeSelf);
+			UpgradManager.Instance.GemsUpgrade (0);
+			Assert.Equal (5, StaticValue.totalGems);
+			Assert.Equal (1, Farm.Logged (dir, "currency=Diamonds"));
 			Player.Do ("click UIControl.ShopBackButton");
 
 			StaticValue.totalGems = 200;
