@@ -39,6 +39,7 @@ public class harvestButtonCheck : MonoBehaviour
 	public void ActiveHarvestButton()
 	{
 		base.GetComponent<Button>().enabled = true;
+		base.GetComponent<Image>().enabled = true;
 		this.buttonTxt.enabled = true;
 	}
 }
