@@ -43,6 +43,7 @@ public class PlayerData  {
 
 
     public double maxCoinForChest;
+    public double maxRupeeForChest;
     public int pumpitChestIndex;
     public int discoChestIndex;
 

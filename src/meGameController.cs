@@ -68,6 +68,7 @@ public class meGameController : MonoBehaviour
 		playerData.xpRequire = tmpXPCalculation.xpRequire;
 
 		playerData.maxCoinForChest = levelManager.maxCoinForChest;
+		playerData.maxRupeeForChest = levelManager.maxRupeeForChest;
 		playerData.pumpitChestIndex = levelManager.pumpitChestIndex;
 		playerData.discoChestIndex = levelManager.discoChestIndex;
 		playerData.tutorialIndex = StaticValue.tutorialIndex;
@@ -209,6 +210,7 @@ public class meGameController : MonoBehaviour
 		playerData.xpRequire = tmpXPCalculation.xpRequire;
 
 		playerData.maxCoinForChest = levelManager.maxCoinForChest;
+		playerData.maxRupeeForChest = levelManager.maxRupeeForChest;
 		playerData.pumpitChestIndex = levelManager.pumpitChestIndex;
 		playerData.discoChestIndex = levelManager.discoChestIndex;
 		playerData.tutorialIndex = StaticValue.tutorialIndex;
@@ -412,6 +414,11 @@ public class meGameController : MonoBehaviour
 
 		StaticValue.unlockPlotIndex = 0;
 		levelManager.maxCoinForChest = playerData.maxCoinForChest;
+		// A save written before the rupee threshold was kept has 0 there: the scene's value stays.
+		if (playerData.maxRupeeForChest > 0)
+		{
+			levelManager.maxRupeeForChest = playerData.maxRupeeForChest;
+		}
 		
 		
 		UIControl.Instance.UpdateGems();

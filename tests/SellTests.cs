@@ -140,6 +140,7 @@ namespace Game.Tests
 			Player.Run (10);
 			Assert.True (UI.postHarvestPopup.activeSelf);
 			Assert.Equal (before + chests, StaticValue.chestCount);
+			Assert.Equal (nextThreshold, FarmTests.Levels.maxRupeeForChest);
 		}
 	}
 }
