@@ -52,7 +52,7 @@ public class CoinUpgradeUIScript : MonoBehaviour
 
         double upgradePrice = levelManager.coinUpgradeData[index].prefixCost * System.Math.Pow(levelManager.coinUpgradeData[index].costMultiplier, levelManager.coinUpgradeData[index].multiplierPow);
 
-        if (StaticValue.totalCoins > upgradePrice)
+        if (StaticValue.totalCoins >= upgradePrice)
         {
             UpgradManager.Instance.PlotUpgrade(index);
             UpdateCoinButton();
