@@ -599,8 +599,8 @@ public class GameManager : MonoBehaviour
 
             for (int i = 0; i < PlotList.Count; i++)
             {
-                tm.plotCostTxt.gameObject.SetActive(false);
-                tm.plotCostShadowTxt.gameObject.SetActive(false);
+                PlotList[i].GetComponent<TileManager>().plotCostTxt.gameObject.SetActive(false);
+                PlotList[i].GetComponent<TileManager>().plotCostShadowTxt.gameObject.SetActive(false);
             }
 
             StaticValue.gotRupees = collectedSeed;
