@@ -72,7 +72,7 @@ public class HarvestNow : MonoBehaviour
 				"  <<-->>  ",
 				StaticValue.currnetGameSeeds
 			}));
-			this.karmaMultiplierTxt.text = this.gameManager.currencyControl.myCalc(StaticValue.totalKarma * 2.0) + "%";
+			this.karmaMultiplierTxt.text = this.gameManager.currencyControl.myCalc(StaticValue.totalKarma * StaticValue.powerfulSeed) + "%";
 			this.gotKarmaTxt.text = string.Empty + this.gameManager.currencyControl.myCalc(StaticValue.gotRupees);
 		}
 		else if (this.isPostHarvestPopup)
