@@ -341,10 +341,10 @@ public class meGameController : MonoBehaviour
 			levelManager.Init();
 			return;
 		}
-		FileStream file = File.Open(dataPath, FileMode.Open);
-
-		playerData = (PlayerData)bf.Deserialize(file);
-		file.Close();
+		using (FileStream file = File.Open(dataPath, FileMode.Open))
+		{
+			playerData = (PlayerData)bf.Deserialize(file);
+		}
 
 		TimeManager tmpTimeManager = FindObjectOfType<TimeManager>();
 		tmpTimeManager.oldTime = playerData.quitTime;
