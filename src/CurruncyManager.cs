@@ -70,7 +70,7 @@ public class CurruncyManager : MonoBehaviour
             tempCurrency = splitRemove + "." + splitRemain + "lc";
             Debug.Log("1 lac");
         }
-        else if (cost >= 999999.5 && (cost < 1e+07))
+        else if (cost >= 999999.5 && (cost < 9999999.5))
         {
             String costString = String.Empty + Math.Round(cost);
             String splitRemove = costString.Remove(2, costString.Length - 2);
@@ -78,7 +78,7 @@ public class CurruncyManager : MonoBehaviour
             tempCurrency = splitRemove + "." + splitRemain + "lc";
             Debug.Log("10 lac");
         }
-        else if (cost >= 1e+07 && (cost < 1e+08))
+        else if (cost >= 9999999.5 && (cost < 99999999.5))
         {
             String costString = String.Empty + Math.Round(cost);
             String splitRemove = costString.Remove(1, costString.Length - 1);
@@ -86,7 +86,7 @@ public class CurruncyManager : MonoBehaviour
             tempCurrency = splitRemove + "." + splitRemain + "cr";
             Debug.Log("1 cr");
         }
-        else if (cost >= 1e+08 && (cost < 1e+09))
+        else if (cost >= 99999999.5 && (cost < 999999999.5))
         {
             String costString = String.Empty + Math.Round(cost);
             String splitRemove = costString.Remove(2, costString.Length - 2);
@@ -94,7 +94,7 @@ public class CurruncyManager : MonoBehaviour
             tempCurrency = splitRemove + "." + splitRemain + "cr";
             Debug.Log("10 cr");
         }
-        else if (cost >= 1e+09 && (cost < 1e+10))
+        else if (cost >= 999999999.5 && (cost < 9999999999.5))
         {
             String costString = String.Empty + Math.Round(cost);
             String splitRemove = costString.Remove(1, costString.Length - 1);
@@ -102,35 +102,35 @@ public class CurruncyManager : MonoBehaviour
             // Past crore the units become letter suffixes, with the same one-or-two-digit split.
             tempCurrency = splitRemove + "." + splitRemain + "a";
         }
-        else if (cost >= 1e+10 && (cost < 9.9999997952e+10))
+        else if (cost >= 9999999999.5 && (cost < 99999999999.5))
         {
             String costString = String.Empty + Math.Round(cost);
             String splitRemove = costString.Remove(2, costString.Length - 2);
             String splitRemain = costString.Substring(2, 1);
             tempCurrency = splitRemove + "." + splitRemain + "a";
         }
-        else if (cost >= 9.9999997952e+10 && (cost < 9.99999995904e+11))
+        else if (cost >= 99999999999.5 && (cost < 999999999999.5))
         {
             String costString = String.Empty + Math.Round(cost);
             String splitRemove = costString.Remove(1, costString.Length - 1);
             String splitRemain = costString.Substring(1, 2);
             tempCurrency = splitRemove + "." + splitRemain + "b";
         }
-        else if (cost >= 9.99999995904e+11 && (cost < 9.999999827968e+12))
+        else if (cost >= 999999999999.5 && (cost < 9999999999999.5))
         {
             String costString = String.Empty + Math.Round(cost);
             String splitRemove = costString.Remove(2, costString.Length - 2);
             String splitRemain = costString.Substring(2, 1);
             tempCurrency = splitRemove + "." + splitRemain + "b";
         }
-        else if (cost >= 9.999999827968e+12 && (cost < 1.00000000376832e+14))
+        else if (cost >= 9999999999999.5 && (cost < 99999999999999.5))
         {
             String costString = String.Empty + Math.Round(cost);
             String splitRemove = costString.Remove(1, costString.Length - 1);
             String splitRemain = costString.Substring(1, 2);
             tempCurrency = splitRemove + "." + splitRemain + "c";
         }
-        else if (cost >= 1.00000000376832e+14 && (cost < 9.99999986991104e+14))
+        else if (cost >= 99999999999999.5 && (cost < 999999999999999.5))
         {
             String costString = String.Empty + Math.Round(cost);
             String splitRemove = costString.Remove(2, costString.Length - 2);
