@@ -68,6 +68,7 @@ public class meGameController : MonoBehaviour
 		playerData.xpRequire = tmpXPCalculation.xpRequire;
 
 		playerData.maxCoinForChest = levelManager.maxCoinForChest;
+		playerData.maxRupeeForChest = levelManager.maxRupeeForChest;
 		playerData.pumpitChestIndex = levelManager.pumpitChestIndex;
 		playerData.discoChestIndex = levelManager.discoChestIndex;
 		playerData.tutorialIndex = StaticValue.tutorialIndex;
@@ -209,6 +210,7 @@ public class meGameController : MonoBehaviour
 		playerData.xpRequire = tmpXPCalculation.xpRequire;
 
 		playerData.maxCoinForChest = levelManager.maxCoinForChest;
+		playerData.maxRupeeForChest = levelManager.maxRupeeForChest;
 		playerData.pumpitChestIndex = levelManager.pumpitChestIndex;
 		playerData.discoChestIndex = levelManager.discoChestIndex;
 		playerData.tutorialIndex = StaticValue.tutorialIndex;
@@ -339,10 +341,10 @@ public class meGameController : MonoBehaviour
 			levelManager.Init();
 			return;
 		}
-		FileStream file = File.Open(dataPath, FileMode.Open);
-
-		playerData = (PlayerData)bf.Deserialize(file);
-		file.Close();
+		using (FileStream file = File.Open(dataPath, FileMode.Open))
+		{
+			playerData = (PlayerData)bf.Deserialize(file);
+		}
 
 		TimeManager tmpTimeManager = FindObjectOfType<TimeManager>();
 		tmpTimeManager.oldTime = playerData.quitTime;
@@ -412,6 +414,11 @@ public class meGameController : MonoBehaviour
 
 		StaticValue.unlockPlotIndex = 0;
 		levelManager.maxCoinForChest = playerData.maxCoinForChest;
+		// A save written before the rupee threshold was kept has 0 there: the scene's value stays.
+		if (playerData.maxRupeeForChest > 0)
+		{
+			levelManager.maxRupeeForChest = playerData.maxRupeeForChest;
+		}
 		
 		
 		UIControl.Instance.UpdateGems();
@@ -480,7 +487,7 @@ public class meGameController : MonoBehaviour
 
 			tmpPlantControl.plantCostTxt.text = tmpPlantControl.nextPlantingCost.ToString();
 			tmpTileManager.plantNumber = tmpPlantControl.plantCnt;
-			for (int j = 0; j < tmpPlantControl.plantingMilestone.plantMilestoneList.Count; j++)
+			for (int j = tmpPlantControl.plantingMilestone.plantMilestoneList.Count; j > 0; j--)
 			{
 				if (tmpPlantControl.plantCnt >= tmpPlantControl.plantingMilestone.plantMilestoneList[0].plantCnt)
 				{

@@ -113,7 +113,11 @@ namespace Game.Tests
 		public void PlantModeBuysPlantsAndLeavingItRestoresThePlots ()
 		{
 			Farm.Play (100);
+			Player.Do ("tap plough");
+			Player.Run (1);
+			Assert.False (UIControl.Instance.isPlantModeActive);
 			Player.Do ("tap tile1");
+			Assert.True (Tile (1).isUnlock);
 			Player.Do ("tap plough");
 			Player.Run (1.5f);
 			Assert.True (UIControl.Instance.isPlantModeActive);
@@ -165,6 +169,26 @@ namespace Game.Tests
 			Player.Run (0.5f);
 			Player.Do ("tap plant1");
 			Assert.Equal (2, Tile (1).plantMultiplier);
+
+			p.plantingMilestone.plantMilestoneList.Clear ();
+			Player.Run (0.5f);
+			Player.Do ("tap plant1");
+			Assert.Equal (77, p.plantCnt);
+			Assert.Equal (1 / 25f, p.plantProgressBarPov.transform.localScale.x, 4);
+		}
+
+		[Fact]
+		public void ALoadSkipsEveryPlantMilestoneTheSavedPlantsReached ()
+		{
+			string dir = Farm.Play (1000);
+			Player.Do ("tap tile1");
+			Plant (1).plantCnt = 610;
+			Player.Do ("quit");
+			Player.Start (dir, 1);
+			Player.Run (0.2f);
+			Assert.Equal (25, Plant (1).plantLevelIndex);
+			Assert.Equal (10, Plant (1).progressBarIndex);
+			Assert.Equal (625, Plant (1).plantingMilestone.plantMilestoneList [0].plantCnt);
 		}
 	}
 }

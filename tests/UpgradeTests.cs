@@ -177,7 +177,7 @@ namespace Game.Tests
 		[Fact]
 		public void GemUpgradesAskFirstAndOpenTheShopWhenGemsAreShort ()
 		{
-			Farm.Play (0);
+			string dir = Farm.Play (0);
 			Player.Do ("tap tile1");
 			StaticValue.totalGems = 25;
 			Player.Do ("click UIControl.UpgradeButton");
@@ -192,6 +192,9 @@ namespace Game.Tests
 			Player.Do ("click UIControl.GemsUpgradeButton");
 			Assert.True (UI.shopPopup.activeSelf);
 			Assert.False (UI.gemsWaringPopup.activeSelf);
+			UpgradManager.Instance.GemsUpgrade (0);
+			Assert.Equal (5, StaticValue.totalGems);
+			Assert.Equal (1, Farm.Logged (dir, "currency=Diamonds"));
 			Player.Do ("click UIControl.ShopBackButton");
 
 			StaticValue.totalGems = 200;
@@ -239,9 +242,15 @@ namespace Game.Tests
 
 			double auto = Tile (1).generatedCoin;
 			Gems (LevelManager.GemsReward.Add_4_Hours_to_Time);
-			Assert.Equal (auto + auto * 604800f / 4f, Tile (1).generatedCoin);
+			Assert.Equal (auto + auto * 14400f / 4f, Tile (1).generatedCoin);
 			Assert.Equal (8 * 3 + StaticValue.earnOffset, Tile (2).generatedCoin);
 			Assert.False (Tile (2).isTimerRun);
+			auto = Tile (1).generatedCoin;
+			Gems (LevelManager.GemsReward.Add_24_Hours_to_Time);
+			Assert.Equal (auto + auto * 86400f / 4f, Tile (1).generatedCoin);
+			auto = Tile (1).generatedCoin;
+			Gems (LevelManager.GemsReward.Add_1_Hours_to_Time);
+			Assert.Equal (auto + auto * 3600f / 4f, Tile (1).generatedCoin);
 
 			int chests = Object.FindObjectOfType<ChestSys> ().chestList.Count;
 			Gems (LevelManager.GemsReward.Chest_Boxes_3);
