@@ -298,10 +298,11 @@ public class meGpsController
 	public void SyncCloudDataToLocal()
 	{
 		Debug.Log("syncclouddatatolocal");
-		if (byteArrFromCloud != null)
+		if (byteArrFromCloud != null && byteArrFromCloud.Length > 0)
 		{
 
-			ByteToObject(byteArrFromCloud);
+			cloudData = ByteToObject(byteArrFromCloud);
+			loadCloudDataToLocal();
 		}
 	}
 	public void SavedGameWritten(SavedGameRequestStatus status, ISavedGameMetadata game)
@@ -375,12 +376,13 @@ public class meGpsController
 	{
 		Debug.Log("GPS :: CompareLocalandCloudData conflict resolver ");
 
-		if (byteArr != null)
+		if (byteArr != null && byteArr.Length > 0)
 		{
 			cloudData = ByteToObject(byteArr);
 
+			string localUserID = meGameController.playerData.userID;
 			meGameController.playerData.userID = getUserID();
-			if (!meGameController.playerData.userID.Equals("User01") && !meGameController.playerData.userID.Equals(getUserID()))
+			if (!localUserID.Equals("User01") && !localUserID.Equals(getUserID()))
 			{
 				meGameController.playerData.userID = getUserID();
 				loadCloudDataToLocal();
@@ -418,6 +420,10 @@ public class meGpsController
 			meGameController.controller.save();
 			isSyncCompleted = true;
 			UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+		}
+		else
+		{
+			isSyncCompleted = true;
 		}
 	}
 

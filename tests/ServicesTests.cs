@@ -51,9 +51,21 @@ namespace Game.Tests
 			Assert.False (UI.settingPopup.activeSelf);
 		}
 
+		static void Rewrite (string path, System.Action<PlayerData> change)
+		{
+			var bf = new BinaryFormatter ();
+			PlayerData data;
+			using (FileStream f = File.OpenRead (path))
+				data = (PlayerData)bf.Deserialize (f);
+			change (data);
+			using (FileStream f = File.Create (path))
+				bf.Serialize (f, data);
+		}
+
 		// A first run that plays and quits, signed in (its save goes to the cloud too); then the cloud
 		// save's file number is moved by the given step and its coins set, as if another phone had saved it.
-		static string CloudSaved (int step)
+		// With an owner, the phone's own save was last signed in to that other account.
+		static string CloudSaved (int step, string owner = null)
 		{
 			string dir = TestScene.Start ();
 			Player.Run (30);
@@ -61,15 +73,12 @@ namespace Game.Tests
 			StaticValue.totalCoins = 500;
 			UnityEngine.Object.FindObjectOfType<XPCalculation> ().xpLevel = 2;
 			Player.Do ("quit");
-			string path = Path.Combine (dir, "cloud", "saves", "RupeeRace.bin");
-			var bf = new BinaryFormatter ();
-			PlayerData data;
-			using (FileStream f = File.OpenRead (path))
-				data = (PlayerData)bf.Deserialize (f);
-			data.fileID += step;
-			data.totalCoins = 9000;
-			using (FileStream f = File.Create (path))
-				bf.Serialize (f, data);
+			Rewrite (Path.Combine (dir, "cloud", "saves", "RupeeRace.bin"), data => {
+				data.fileID += step;
+				data.totalCoins = 9000;
+			});
+			if (owner != null)
+				Rewrite (Path.Combine (dir, "CookingData"), data => data.userID = owner);
 			Player.Start (dir, 1);
 			Player.Run (10);
 			return dir;
@@ -107,6 +116,38 @@ namespace Game.Tests
 			Assert.True (Social.localUser.authenticated);
 			Assert.False (UI.chooseSavePopup.activeSelf);
 			Assert.Equal (500, StaticValue.totalCoins);
+			mePluginManager.instance.gpsController.SyncCloudDataToLocal ();
+			Player.Run (1);
+			Assert.Equal (9000, StaticValue.totalCoins);
+		}
+
+		[Fact]
+		public void SigningInToAnotherAccountLoadsItsCloudSave ()
+		{
+			CloudSaved (-5, "g98765432109876543210");
+			Assert.False (UI.chooseSavePopup.activeSelf);
+			Assert.Equal (9000, StaticValue.totalCoins);
+		}
+
+		// The first sign-in finds no cloud save: the phone's play is kept and goes to the cloud; a play that
+		// another account signed in to starts afresh for this one.
+		[Fact]
+		public void AFirstSignInWithoutACloudSaveKeepsThePlayOrStartsAfresh ()
+		{
+			string dir = TestScene.Start ();
+			Player.Run (30);
+			Assert.True (Social.localUser.authenticated);
+			Assert.Empty (Engine.Exceptions);
+			StaticValue.totalCoins = 500;
+			Player.Do ("quit");
+			Assert.True (File.Exists (Path.Combine (dir, "cloud", "saves", "RupeeRace.bin")));
+
+			Directory.Delete (Path.Combine (dir, "cloud"), true);
+			Rewrite (Path.Combine (dir, "CookingData"), data => data.userID = "g98765432109876543210");
+			Player.Start (dir, 1);
+			Player.Run (10);
+			Assert.Equal (Social.localUser.id, meGameController.playerData.userID);
+			Assert.Equal (0, StaticValue.totalCoins);
 		}
 
 		[Fact]
