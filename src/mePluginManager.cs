@@ -124,6 +124,8 @@ public class mePluginManager : MonoBehaviour {
                 TileManager tile = gm.PlotList[i].GetComponent<TileManager>();
                 if (!tile.isProductionStart)
                     return;
+                if (i > 0 && plant.plantCnt >= mcount)
+                    continue;
                 if (plant.plantCnt < 25)
                     return;
                 else if (plant.plantCnt >= 25 && plant.plantCnt < 50)

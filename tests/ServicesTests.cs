@@ -62,6 +62,21 @@ namespace Game.Tests
 				bf.Serialize (f, data);
 		}
 
+		// Every plot must have the plants: eight plots of 30 and a last one of 100 reach only the 25 tier.
+		[Fact]
+		public void ThePlantAchievementsGoByThePlotWithTheFewestPlants ()
+		{
+			string dir = Farm.Play (1e12);
+			for (int i = 1; i <= 9; i++)
+				Player.Do ("tap tile" + i);
+			GameManager gm = UnityEngine.Object.FindObjectOfType<GameManager> ();
+			for (int i = 0; i < gm.PlantList.Count; i++)
+				gm.PlantList [i].GetComponent<PlantingControl> ().plantCnt = i == gm.PlantList.Count - 1 ? 100 : 30;
+			mePluginManager.instance.PlantAchievement ();
+			Assert.Contains ("YOUR_ACHIEVEMENT_ID_10", Achievements (dir));
+			Assert.DoesNotContain ("YOUR_ACHIEVEMENT_ID_11", Achievements (dir));
+		}
+
 		// A first run that plays and quits, signed in (its save goes to the cloud too); then the cloud
 		// save's file number is moved by the given step and its coins set, as if another phone had saved it.
 		// With an owner, the phone's own save was last signed in to that other account.
