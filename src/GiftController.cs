@@ -52,6 +52,10 @@ public class GiftController : MonoBehaviour
             GiftcontaintBase t = receivedFriedsSprites[id];
             t.setImg();
         }
+        if (sendFriedsSprites.ContainsKey(id))
+        {
+            sendFriedsSprites[id].setImg();
+        }
     }
     public void onSendTabClicked()
     {
