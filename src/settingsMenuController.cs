@@ -47,6 +47,7 @@ public class settingsMenuController : MonoBehaviour {
 		if (mePluginManager.instance.gpsController.islocalLogin) {
 			googlePlayStatusText.transform.parent.gameObject.SetActive (false);
 			achievementBtn.SetActive (true);
+			leaderboardBtn.SetActive (true);
 		}else{
 			googlePlayStatusText.transform.parent.gameObject.SetActive(true);
 			googlePlayStatusText.text = "Sign In";
