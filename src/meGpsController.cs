@@ -412,7 +412,7 @@ public class meGpsController
 
 		}
 		
-		else if (meGameController.playerData.userID.Equals("User01")==false)
+		else if (byteArr == null && meGameController.playerData.userID.Equals("User01")==false)
 		{
 			Debug.Log("GPS :: user loged in with two diffrent ids ");
 			meGameController.playerData = new PlayerData();

@@ -144,10 +144,10 @@ namespace Game.Tests
 			Assert.Equal (9000, StaticValue.totalCoins);
 		}
 
-		// The first sign-in finds no cloud save: the phone's play is kept and goes to the cloud; a play that
-		// another account signed in to starts afresh for this one.
+		// The first sign-in finds no cloud save: the phone's play is kept and goes to the cloud, and so is a
+		// play that another account signed in to.
 		[Fact]
-		public void AFirstSignInWithoutACloudSaveKeepsThePlayOrStartsAfresh ()
+		public void AFirstSignInWithoutACloudSaveKeepsThePlay ()
 		{
 			string dir = TestScene.Start ();
 			Player.Run (30);
@@ -161,8 +161,8 @@ namespace Game.Tests
 			Rewrite (Path.Combine (dir, "CookingData"), data => data.userID = "g98765432109876543210");
 			Player.Start (dir, 1);
 			Player.Run (10);
-			Assert.Equal (Social.localUser.id, meGameController.playerData.userID);
-			Assert.Equal (0, StaticValue.totalCoins);
+			Assert.Equal (500, StaticValue.totalCoins);
+			Assert.Empty (Engine.Exceptions);
 		}
 
 		[Fact]
