@@ -85,25 +85,25 @@ public class mePluginManager : MonoBehaviour {
                 gpsController.UnlockAchievement("YOUR_ACHIEVEMENT_ID_05", 5);
             }
 
-            if (!meGameController.playerData.Achievement_Earn1a && StaticValue.totalCoins >= 1e5f)
+            if (!meGameController.playerData.Achievement_Earn1a && StaticValue.totalCoins >= 1e9f)
             {
                 meGameController.playerData.Achievement_Earn1a = true;
                 gpsController.UnlockAchievement("YOUR_ACHIEVEMENT_ID_06", 5);
             }
 
-            if (!meGameController.playerData.Achievement_Earn1b && StaticValue.totalCoins >= 1e5f)
+            if (!meGameController.playerData.Achievement_Earn1b && StaticValue.totalCoins >= 1e11f)
             {
                 meGameController.playerData.Achievement_Earn1b = true;
                 gpsController.UnlockAchievement("YOUR_ACHIEVEMENT_ID_07", 10);
             }
 
-            if (!meGameController.playerData.Achievement_Earn1d && StaticValue.totalCoins >= 1e5f)
+            if (!meGameController.playerData.Achievement_Earn1d && StaticValue.totalCoins >= 1e15f)
             {
                 meGameController.playerData.Achievement_Earn1d = true;
                 gpsController.UnlockAchievement("YOUR_ACHIEVEMENT_ID_08", 10);
             }
 
-            if (!meGameController.playerData.Achievement_Earn1f && StaticValue.totalCoins >= 1e5f)
+            if (!meGameController.playerData.Achievement_Earn1f && StaticValue.totalCoins >= 1e19f)
             {
                 meGameController.playerData.Achievement_Earn1f = true;
                 gpsController.UnlockAchievement("YOUR_ACHIEVEMENT_ID_09", 10);
