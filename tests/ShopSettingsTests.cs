@@ -31,7 +31,7 @@ namespace Game.Tests
 			Assert.Equal (0, StaticValue.totalGems);
 			Assert.False (UI.inAppSuccessPopup.activeSelf);
 			Assert.False (UI.noInternetPopup.activeSelf);
-			Assert.DoesNotContain (Engine.Exceptions, e => !e.StackTrace.Contains ("ByteToObject"));
+			Assert.Empty (Engine.Exceptions);
 		}
 
 		[Fact]

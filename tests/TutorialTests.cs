@@ -146,7 +146,7 @@ namespace Game.Tests
 			Player.Run (3);
 			Assert.Equal (gems + 50 + "", UIControl.Instance.gemTxt.text);
 			Assert.True (Tc.lHudObjects.All (g => g.activeSelf));
-			Assert.DoesNotContain (Engine.Exceptions, e => !e.StackTrace.Contains ("ByteToObject"));
+			Assert.Empty (Engine.Exceptions);
 			Player.Do ("quit");
 			Player.Start (dir, 1);
 			Player.Run (30);
