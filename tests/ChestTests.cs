@@ -65,7 +65,7 @@ namespace Game.Tests
 			Player.Do ("tap chestPopup");
 			Assert.False (UI.chestPopup.activeSelf);
 			Assert.True (UI.chestMainPopup.activeSelf);
-			Assert.DoesNotContain (Engine.Exceptions, e => !e.StackTrace.Contains ("meGpsController"));
+			Assert.Empty (Engine.Exceptions);
 		}
 
 		[Fact]
@@ -280,7 +280,7 @@ namespace Game.Tests
 			Assert.Equal (9, city.Length);
 			Assert.True (city [1].citySiloutIcon.activeSelf && !city [1].citySiloutLock.activeSelf);
 			Assert.True (city [0].citySiloutLock.activeSelf && !city [0].citySiloutIcon.activeSelf);
-			Assert.DoesNotContain (Engine.Exceptions, e => !e.StackTrace.Contains ("meGpsController"));
+			Assert.Empty (Engine.Exceptions);
 		}
 	}
 }

@@ -143,7 +143,7 @@ namespace Game.Tests
 			StaticValue.totalGems = FarmTests.Levels.gemsUpgradeData [gemChest].gemCost;
 			UpgradManager.Instance.GemsUpgrade (gemChest);
 			Assert.DoesNotContain (chests.chestList, id => id < 10);
-			Assert.DoesNotContain (Engine.Exceptions, e => !e.StackTrace.Contains ("meGpsController"));
+			Assert.Empty (Engine.Exceptions);
 		}
 
 		[Theory]

@@ -78,7 +78,7 @@ namespace Game.Tests
 			Assert.True (StaticValue.isTownActiveBool);
 			Assert.Contains ("tile9 Marigold: locked", Player.Do ("show"));
 			Assert.Equal (3, StaticValue.activeRainProfit);
-			Assert.DoesNotContain (Engine.Exceptions, e => !e.StackTrace.Contains ("meGpsController"));
+			Assert.Empty (Engine.Exceptions);
 		}
 
 		[Fact]
@@ -113,7 +113,7 @@ namespace Game.Tests
 			Player.Run (10);
 			Assert.Contains ("tile2 Onion: unlocked, producing", Player.Do ("show"));
 			Assert.Equal ("PlotAnim12(Clone)", Farm.Tile (3).plotObj.name);
-			Assert.DoesNotContain (Engine.Exceptions, e => !e.StackTrace.Contains ("meGpsController"));
+			Assert.Empty (Engine.Exceptions);
 		}
 
 		[Fact]
