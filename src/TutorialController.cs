@@ -103,8 +103,7 @@ public class TutorialController : MonoBehaviour
         playChintaAnim();
         if (bPumpStatus)
         {
-            string t = "Not to Worry! you can activate the pump later on.";
-            typingEffect = StartCoroutine(type(t));
+            typingEffect = StartCoroutine(type("Not to Worry! you can activate the pump later on."));
         }
         else
         {
@@ -443,8 +442,7 @@ public class TutorialController : MonoBehaviour
         {
             s = "Thats it " + StaticValue.userName + ", ";
         }
-        string g = s + levelManager.tutorialData[StaticValue.tutorialIndex].tutorialInfo;
-        return g;
+        return s + levelManager.tutorialData[StaticValue.tutorialIndex].tutorialInfo;
     }
 
     public void onNextButton()

@@ -474,16 +474,12 @@ public class UIControl : MonoBehaviour {
 	}
 
 	string UpgradeCostText(int index) {
-		string returnTxt = null;
 		double realCost = levelManager.coinUpgradeData [index].prefixCost * System.Math.Pow (levelManager.coinUpgradeData [index].costMultiplier, levelManager.coinUpgradeData [index].multiplierPow);
-		returnTxt = currencyControl.myCalc (realCost);
-		return returnTxt;
+		return currencyControl.myCalc (realCost);
 	}
 	string KarmaUpgradeCostText(int index) {
-		string returnTxt = null;
 		double realCost = levelManager.karmaUpgradeData [index].prefixCost * System.Math.Pow (levelManager.karmaUpgradeData [index].costMultiplier, levelManager.karmaUpgradeData [index].multiplierPow);
-		returnTxt = currencyControl.myCalc (realCost);
-		return returnTxt;
+		return currencyControl.myCalc (realCost);
 	}
 	public void plotUpgradeButton() {
 		if (StaticValue.messageIndex == 5) {
@@ -503,9 +499,8 @@ public class UIControl : MonoBehaviour {
 			plotUpgradeCostTxt.text = UpgradeCostText (0);
 			plotUpgradeIcon.sprite = UpgradeIconSprite (0);
 			UpgradeUIScript uiRef = upgradePopup.GetComponent<UpgradeUIScript> ();
-			int indexingIndex = barIndex;
-			uiRef.sideBarList [indexingIndex].GetComponent<sideInfoBarScript> ().sideBarTitle.text = "COIN";
-			uiRef.sideBarList [indexingIndex].SetActive (true);
+			uiRef.sideBarList [barIndex].GetComponent<sideInfoBarScript> ().sideBarTitle.text = "COIN";
+			uiRef.sideBarList [barIndex].SetActive (true);
 			if (TutorialController.instance.currentTutorial == tutorial.potatoAutomation) {
 				TutorialController.instance.iTutoPhase = 2;
 				TutorialController.instance.startTutorial();
@@ -542,9 +537,8 @@ public class UIControl : MonoBehaviour {
 			karmaUpgradeIcon.sprite = KarmaUpgradeIcon (0);
 			UpdateKarma ();
 			UpgradeUIScript uiRef = upgradePopup.GetComponent<UpgradeUIScript>();
-			int indexingIndex = barIndex;
-			uiRef.sideBarList[indexingIndex].GetComponent<sideInfoBarScript>().sideBarTitle.text = "RUPEE";
-			uiRef.sideBarList[indexingIndex].SetActive(true);
+			uiRef.sideBarList[barIndex].GetComponent<sideInfoBarScript>().sideBarTitle.text = "RUPEE";
+			uiRef.sideBarList[barIndex].SetActive(true);
 			if (TutorialController.instance.currentTutorial == tutorial.rupeeUpgrade) {
 				TutorialController.instance.iTutoPhase = 2;
 				TutorialController.instance.startTutorial();

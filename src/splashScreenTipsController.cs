@@ -13,8 +13,7 @@ public class splashScreenTipsController : MonoBehaviour {
 	void Start(){
 		int n = Random.Range (0, tips.Count);
 
-		string currentString =  tips [n];
-		TipText.text = currentString;
+		TipText.text = tips [n];
 		StartCoroutine ("loadProgressBar");
 	}
 	
