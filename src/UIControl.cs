@@ -752,7 +752,7 @@ public class UIControl : MonoBehaviour {
 		GameObject rain = GameObject.Find ("RainControl(Clone)");
 		if (rain == null) {
 			Vector3 wellPos = GameObject.Find ("well_Normal").transform.position;
-			GameObject instaRain = Instantiate (gameManager.rainControl, wellPos, Quaternion.Euler (0, 0, 0)) as GameObject;
+			Instantiate (gameManager.rainControl, wellPos, Quaternion.Euler (0, 0, 0));
 		}
 		pumpItUpPopup.SetActive (true);
 		StaticValue.rainRemainTime += (60 * 60 * 3);
@@ -783,7 +783,7 @@ public class UIControl : MonoBehaviour {
 		} else if (plantMilestonePopupIndex >= 2) {
 			popupPref = plantMilestonePopupRight;
 		}
-		GameObject popup = (GameObject)Instantiate (popupPref, popupPref.transform.position, Quaternion.identity);
+		GameObject popup = Instantiate (popupPref, popupPref.transform.position, Quaternion.identity);
 		popup.transform.SetParent (transform, false);
 		popup.GetComponent<plantMilestonePopup> ().milestoneTxt.text = milestoneInfo;
 		plantMilestonePopupIndex++;
