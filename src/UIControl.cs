@@ -517,20 +517,20 @@ public class UIControl : MonoBehaviour {
 	}
 	public void karmaUpgradeButton() {
 		AudioManager.Instance.PlayUpgradeButtonAudio ();
-		double coinsPrice = levelManager.karmaUpgradeData [0].prefixCost * System.Math.Pow (levelManager.karmaUpgradeData [0].costMultiplier, levelManager.karmaUpgradeData [0].multiplierPow);
-		if (TutorialController.instance.currentTutorial == tutorial.rupeeUpgrade && StaticValue.totalKarma / 2 < coinsPrice) {
+		double rupeeCost = levelManager.karmaUpgradeData [0].prefixCost * System.Math.Pow (levelManager.karmaUpgradeData [0].costMultiplier, levelManager.karmaUpgradeData [0].multiplierPow);
+		if (TutorialController.instance.currentTutorial == tutorial.rupeeUpgrade && StaticValue.totalKarma / 2 < rupeeCost) {
 			return;
 		}
-		if (StaticValue.totalKarma / 2 < coinsPrice) {
+		if (StaticValue.totalKarma / 2 < rupeeCost) {
 			upgradePopup.SetActive (false);
 			rupeeWarningPopup.SetActive (true);
 			if (TutorialController.instance.currentTutorial == tutorial.rupeeUpgrade) {
 				TutorialController.instance.iTutoPhase = 2;
 				TutorialController.instance.startTutorial();
 			}
-		} else if (StaticValue.totalKarma > coinsPrice) {
+		} else if (StaticValue.totalKarma > rupeeCost) {
 			UpgradManager.Instance.KarmaUpgrade(0);
-			StaticValue.totalKarma -= coinsPrice;
+			StaticValue.totalKarma -= rupeeCost;
 			gameManager.KarmaCalculationUpdate ();
 			karmaUpgradeTitleTxt.text = KarmaUpgradeInfoText (0);
 			karmaUpgradeCostTxt.text = KarmaUpgradeCostText (0);
@@ -543,20 +543,20 @@ public class UIControl : MonoBehaviour {
 				TutorialController.instance.iTutoPhase = 2;
 				TutorialController.instance.startTutorial();
 			}
-			meAnalyticsController.instance.setRupeeUpgradeEvent((int)coinsPrice, (int)StaticValue.totalKarma);	
+			meAnalyticsController.instance.setRupeeUpgradeEvent((int)rupeeCost, (int)StaticValue.totalKarma);	
 		} else {
-			Debug.Log ("not enough karma... " + coinsPrice);
+			Debug.Log ("not enough karma... " + rupeeCost);
 		}
 	}
 	void PurchaseRupeeUpgrade() {
-		double coinsPrice = levelManager.karmaUpgradeData [0].prefixCost * System.Math.Pow (levelManager.karmaUpgradeData [0].costMultiplier, levelManager.karmaUpgradeData [0].multiplierPow);
-		if (StaticValue.totalKarma > coinsPrice) {
+		double rupeeCost = levelManager.karmaUpgradeData [0].prefixCost * System.Math.Pow (levelManager.karmaUpgradeData [0].costMultiplier, levelManager.karmaUpgradeData [0].multiplierPow);
+		if (StaticValue.totalKarma > rupeeCost) {
 			UpgradManager.Instance.KarmaUpgrade(0);
-			StaticValue.totalKarma -= coinsPrice;
+			StaticValue.totalKarma -= rupeeCost;
 			gameManager.KarmaCalculationUpdate ();
 			UpdateKarma();
 		} else {
-			Debug.Log ("not enough karma... " + coinsPrice);
+			Debug.Log ("not enough karma... " + rupeeCost);
 		}
 	}
 
