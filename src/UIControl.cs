@@ -164,23 +164,23 @@ public class UIControl : MonoBehaviour {
 	public void UpdateCardCount() {
 		if(!StaticValue.isTownActiveBool)
 		{
-			int countA = 0;
-			int countB = 0;
+			int plotCardCount = 0;
+			int cityCardCount = 0;
 			for(int i = 0; i < CardManager.Instance.sillOutCityCardData.Count; i++)
 			{
 				if(!CardManager.Instance.sillOutCityCardData[i].isLock)
 				{
-					countB++;
+					cityCardCount++;
 				}
 			}
 			for(int i = 0; i < 9; i++)
 			{
 				if(!CardManager.Instance.cardData[i].cardLock)
 				{
-					countA++;
+					plotCardCount++;
 				}
 			}
-			StaticValue.unlockCards = countA + countB;
+			StaticValue.unlockCards = plotCardCount + cityCardCount;
 			cardCountTxt.text = string.Empty + StaticValue.unlockCards + "/18";
 		}
 		else
@@ -225,25 +225,25 @@ public class UIControl : MonoBehaviour {
 		if (gameManager.isReadyToHarvest) {
 			return;
 		}
-		int plotLockCount = 0;
+		int producingPlotCount = 0;
 		for (int i = 0; i < gameManager.PlotList.Count; i++) {
 			TileManager tile = gameManager.PlotList[i].GetComponent<TileManager>();
 			if (tile.isProductionStart) {
-				plotLockCount++;
+				producingPlotCount++;
 			}
 		}
-		if (plotLockCount == 0) {
+		if (producingPlotCount == 0) {
 			return;
 		}
 		for (int i = 0; i < gameManager.PlotList.Count; i++) {
 			gameManager.PlotList[i].GetComponent<PolygonCollider2D>().enabled = false;
 		}
 		GameManager manager = FindObjectOfType<GameManager>();
-		TileManager temp = manager.PlotList[0].GetComponent<TileManager>();
-		if (temp.isTileActive) {
+		TileManager firstTile = manager.PlotList[0].GetComponent<TileManager>();
+		if (firstTile.isTileActive) {
 			AudioManager.Instance.PlayPopupAppearAudio ();
 			isPlantActive = true;
-			temp.isTileActive = false;
+			firstTile.isTileActive = false;
 			isPlantModeActive = true;
 
 			Animator anim = rainbowButtonObj.GetComponent<Animator> ();
@@ -258,7 +258,7 @@ public class UIControl : MonoBehaviour {
 		}
 		else {
 			AudioManager.Instance.PlayPopupDisappearAudio ();
-			temp.isTileActive = true;
+			firstTile.isTileActive = true;
 			for (int i = 0; i < manager.PlotList.Count; i++) {
 				TileManager tile = manager.PlotList[i].GetComponent<TileManager>();
 
