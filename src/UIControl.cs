@@ -602,13 +602,13 @@ public class UIControl : MonoBehaviour {
 		}
 		harvestGraident.SetActive(true);
 		swipetoSellInfoObject.SetActive(true);
-		Animator anim0 = Instance.hudBarObj.GetComponent<Animator> ();
-		anim0.enabled = true;
-		anim0.SetTrigger ("HudOut");
-		Animator anim1 = harvestPopup.transform.FindChild ("Root").GetComponent<Animator> ();
-		anim1.SetTrigger ("HarvestPopupOut");
-		Animator anim2 = Instance.rainbowButtonObj.GetComponent<Animator> ();
-		anim2.SetTrigger ("bonusOutTrigger");
+		Animator hudAnim = Instance.hudBarObj.GetComponent<Animator> ();
+		hudAnim.enabled = true;
+		hudAnim.SetTrigger ("HudOut");
+		Animator popupAnim = harvestPopup.transform.FindChild ("Root").GetComponent<Animator> ();
+		popupAnim.SetTrigger ("HarvestPopupOut");
+		Animator bonusAnim = Instance.rainbowButtonObj.GetComponent<Animator> ();
+		bonusAnim.SetTrigger ("bonusOutTrigger");
 		Instance.cityCardButtonObj.SetActive (false);
 
 
