@@ -65,9 +65,9 @@ public class TownTutorial : MonoBehaviour {
 
    void showInfo() {
          townTurorial.SetActive(true);
-         int a = StaticValue.townTutorialIndex - 4;
+         int infoIndex = StaticValue.townTutorialIndex - 4;
          TutorialController.instance.gTutorialBlackScreen.SetActive(true);
-         switch (a) {
+         switch (infoIndex) {
             case 0:
                TutorialController.instance.gPumpButton.transform.localPosition = new Vector3(TutorialController.instance.gPumpButton.transform.localPosition.x, TutorialController.instance.gPumpButton.transform.localPosition.y, -2f);
                meAnalyticsController.instance.setArena("Town");

@@ -433,16 +433,16 @@ public class TutorialController : MonoBehaviour
 
     string getCurrentTutorialMsg()
     {
-        string s = string.Empty;
+        string prefix = string.Empty;
         if(StaticValue.tutorialIndex == 12 || StaticValue.tutorialIndex == 24)
         {
-            s = StaticValue.userName + ",";
+            prefix = StaticValue.userName + ",";
         }
         if(StaticValue.tutorialIndex == 35)
         {
-            s = "Thats it " + StaticValue.userName + ", ";
+            prefix = "Thats it " + StaticValue.userName + ", ";
         }
-        return s + levelManager.tutorialData[StaticValue.tutorialIndex].tutorialInfo;
+        return prefix + levelManager.tutorialData[StaticValue.tutorialIndex].tutorialInfo;
     }
 
     public void onNextButton()
@@ -492,12 +492,12 @@ public class TutorialController : MonoBehaviour
         {
             Debug.Log("create xp effect...");
             Vector2 pos = new Vector2(gemLoc.position.x, gemLoc.position.y);
-            GameObject obj = Instantiate(gemsEffPref, new Vector3(0, 0, 0), Quaternion.identity);
-            obj.transform.parent = UIControl.Instance.transform;
-            obj.GetComponent<RectTransform>().localScale = new Vector3(1.5f, 1.5f, 1.5f);
-            obj.GetComponent<UIFlyToPos>().flySpeed = 0;
-            obj.GetComponent<UIFlyToPos>().FlyToPos(new Vector2(UnityEngine.Random.Range(pos.x - 0.3f, pos.x + 0.3f), UnityEngine.Random.Range(pos.y - 0.3f, pos.y + 0.3f)), gemsHUDImg.gameObject);
-            gemEffList.Add(obj);
+            GameObject gem = Instantiate(gemsEffPref, new Vector3(0, 0, 0), Quaternion.identity);
+            gem.transform.parent = UIControl.Instance.transform;
+            gem.GetComponent<RectTransform>().localScale = new Vector3(1.5f, 1.5f, 1.5f);
+            gem.GetComponent<UIFlyToPos>().flySpeed = 0;
+            gem.GetComponent<UIFlyToPos>().FlyToPos(new Vector2(UnityEngine.Random.Range(pos.x - 0.3f, pos.x + 0.3f), UnityEngine.Random.Range(pos.y - 0.3f, pos.y + 0.3f)), gemsHUDImg.gameObject);
+            gemEffList.Add(gem);
             yield return new WaitForSeconds(0.1f);
         }
     }

@@ -11,9 +11,9 @@ public class splashScreenTipsController : MonoBehaviour {
 	public List<string> tips = new List<string>();
 	
 	void Start(){
-		int n = Random.Range (0, tips.Count);
+		int tipIndex = Random.Range (0, tips.Count);
 
-		TipText.text = tips [n];
+		TipText.text = tips [tipIndex];
 		StartCoroutine ("loadProgressBar");
 	}
 	

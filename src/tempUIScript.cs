@@ -72,13 +72,13 @@ public class tempUIScript : MonoBehaviour {
     /// </summary>
     string TotalKarma()
     {
-        double v = 0;
+        double karmaSum = 0;
         for (int i = 0; i < gameManager.PlotList.Count; i++)
         {
-            TileManager tm = gameManager.PlotList[i].GetComponent<TileManager>();
-            v += tm.karma;
+            TileManager tile = gameManager.PlotList[i].GetComponent<TileManager>();
+            karmaSum += tile.karma;
         }
 
-        return currencyControl.myCalc(v);
+        return currencyControl.myCalc(karmaSum);
     }
 }
