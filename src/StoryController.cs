@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class StoryController : MonoBehaviour
 {
-    public StoryController()
-    {
-    }
-
     private void Start()
     {
         Invoke("stop", 1f);

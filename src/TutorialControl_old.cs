@@ -2,7 +2,4 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class TutorialControl_old : MonoBehaviour {
-
-    public TutorialControl_old() {
-    }
 }
