@@ -49,7 +49,7 @@ public class WhatsNextController : MonoBehaviour {
 	}	
 
 	public void closePopup() {
-		Animator anim = UIControl.Instance.whatsNextPopup.transform.FindChild("Root").GetComponent<Animator>(); ;
+		Animator anim = UIControl.Instance.whatsNextPopup.transform.FindChild("Root").GetComponent<Animator>();
 		anim.SetTrigger("HarvestSuccessPopupOut");
 	}
 
