@@ -270,8 +270,8 @@ public class UIControl : MonoBehaviour {
 				plantTemp.animator.SetTrigger("plantButtonOut");
 			}
 			if (TutorialController.instance.isTutorialFinished()) {
-				Animator anim2 = plantingInfoPopup.transform.FindChild("Root").GetComponent<Animator> ();
-				anim2.SetTrigger ("plantingModeOutTrigger");
+				Animator popupAnim = plantingInfoPopup.transform.FindChild("Root").GetComponent<Animator> ();
+				popupAnim.SetTrigger ("plantingModeOutTrigger");
 				townButton.SetActive(true);
 			}
 
@@ -615,8 +615,8 @@ public class UIControl : MonoBehaviour {
 	}
 	public void HarvestNowVideoButton()
 	{
-		Animator anim1 = harvestPopup.transform.FindChild ("Root").GetComponent<Animator> ();
-		anim1.SetTrigger ("HarvestPopupOut");
+		Animator popupAnim = harvestPopup.transform.FindChild ("Root").GetComponent<Animator> ();
+		popupAnim.SetTrigger ("HarvestPopupOut");
 		StaticValue.isHarvestVideoEvent = true;
 		if(!gameManager.CheckTownObjective())
 		{
@@ -674,9 +674,9 @@ public class UIControl : MonoBehaviour {
 		gameManager.tilesObj.SetActive (true);
 		Animator anim = harvestPopup.transform.FindChild ("Root").GetComponent<Animator> ();
 		anim.SetTrigger ("HarvestPopupOut");
-		Animator anim1 = rainbowButtonObj.GetComponent<Animator> ();
+		Animator bonusAnim = rainbowButtonObj.GetComponent<Animator> ();
 		Debug.Log("Bonus in trigger..............................................");
-		anim1.SetTrigger ("bonusInTrigger");
+		bonusAnim.SetTrigger ("bonusInTrigger");
 
 		for (int i = 0; i < gameManager.PlotList.Count; i++) {
 			UnlockPlot unlockRef = gameManager.PlotList [i].GetComponent<UnlockPlot> ();
@@ -1195,9 +1195,9 @@ public class UIControl : MonoBehaviour {
 		AudioManager.Instance.PlayButtonAudio ();
 		firstTimeHarvestPopup.SetActive (false);
 		gameManager.tilesObj.SetActive (true);
-		Animator anim1 = rainbowButtonObj.GetComponent<Animator> ();
+		Animator bonusAnim = rainbowButtonObj.GetComponent<Animator> ();
 		Debug.Log("Bonus in trigger..............................................");
-		anim1.SetTrigger ("bonusInTrigger");
+		bonusAnim.SetTrigger ("bonusInTrigger");
 	}
 	
 	public void FirstTimeHarvestPopupOkButton() {
