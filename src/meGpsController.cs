@@ -502,16 +502,16 @@ public class meGpsController
 	{
 
 		Debug.Log("GPs :: deleted");
-		double timeInMiliSeconds;
+		double nowSeconds;
 		double quitTime = cloudData.quitTime;
 		DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-		timeInMiliSeconds = (int)(System.DateTime.UtcNow - epochStart).TotalSeconds;
-		double mtim = timeInMiliSeconds - quitTime;
-		float days = (float)(mtim) / 3600;
-		float hours = (float)(mtim % 3600) / 60;
-		float seconds = (float)((mtim % 3600) % 60);
+		nowSeconds = (int)(System.DateTime.UtcNow - epochStart).TotalSeconds;
+		double offlineSeconds = nowSeconds - quitTime;
+		float hours = (float)(offlineSeconds) / 3600;
+		float minutes = (float)(offlineSeconds % 3600) / 60;
+		float seconds = (float)((offlineSeconds % 3600) % 60);
 
-		UIControl.Instance.cloudTimeText.text = string.Empty + (int)days + ":" + ((int)hours).ToString("00") + ":" + ((int)seconds).ToString("00");
+		UIControl.Instance.cloudTimeText.text = string.Empty + (int)hours + ":" + ((int)minutes).ToString("00") + ":" + ((int)seconds).ToString("00");
 	}
 
 	private void getUserEmail()
