@@ -368,8 +368,7 @@ public class meGpsController
 
 		memStream.Write(byteArr, 0, byteArr.Length);
 		memStream.Seek(0, SeekOrigin.Begin);
-		PlayerData structure = (PlayerData)binaryFormatter.Deserialize(memStream);
-		return structure;
+		return (PlayerData)binaryFormatter.Deserialize(memStream);
 	}
 
 	public void CompareLocalandCloudData(byte[] byteArr)
