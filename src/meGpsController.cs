@@ -31,7 +31,7 @@ public class meGpsController
 	private bool writemydata = false;
 
 
-	public string tcap;
+	public string cloudDataText;
 	public void Start()
 	{
 		PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build();
@@ -292,7 +292,7 @@ public class meGpsController
 
 		SavedGameMetadataUpdate updatedMetadata = builder.Build();
 		savedGameClient.CommitUpdate(game, updatedMetadata, savedData, SavedGameWritten);
-		tcap = " saving " + Encoding.ASCII.GetString(savedData);
+		cloudDataText = " saving " + Encoding.ASCII.GetString(savedData);
 	}
 
 	public void SyncCloudDataToLocal()
@@ -339,7 +339,7 @@ public class meGpsController
 		{
 			byteArrFromCloud = data;
 			CompareLocalandCloudData(data);
-			tcap = " loading  " + Encoding.ASCII.GetString(data);
+			cloudDataText = " loading  " + Encoding.ASCII.GetString(data);
 		}
 		else
 		{
