@@ -546,12 +546,12 @@ public class AdsManager : MonoBehaviour
     {
 
         GameManager gm = FindObjectOfType<GameManager>();
-        GameObject Obj = GameObject.Find("RainControl(Clone)");
+        GameObject rainControlObj = GameObject.Find("RainControl(Clone)");
 
         // The existing rain controller is found by Unity's clone name. A new one is spawned at the
         // well only if none exists, so repeated boosts extend the time instead of adding rain
         // objects.
-        if (Obj == null)
+        if (rainControlObj == null)
         {
             Vector3 wellPos = GameObject.Find("well_Normal").transform.position;
             GameObject rainObj = (GameObject)Instantiate(gm.rainControl, wellPos, Quaternion.Euler(0, 0, 0));
