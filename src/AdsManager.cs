@@ -554,7 +554,7 @@ public class AdsManager : MonoBehaviour
         if (rainControlObj == null)
         {
             Vector3 wellPos = GameObject.Find("well_Normal").transform.position;
-            GameObject rainObj = (GameObject)Instantiate(gm.rainControl, wellPos, Quaternion.Euler(0, 0, 0));
+            Instantiate(gm.rainControl, wellPos, Quaternion.Euler(0, 0, 0));
         }
 
 
