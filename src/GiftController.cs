@@ -30,12 +30,12 @@ public class GiftController : MonoBehaviour
     public Button sendTabButton;
     public ReceivedGift receivedGift;
     public ReceivedGift sendGift;
-    IDictionary<long, GiftcontaintBase> receivedFriedsSprites;
-    IDictionary<long, GiftcontaintBase> sendFriedsSprites;
+    IDictionary<long, GiftcontaintBase> receivedGiftItems;
+    IDictionary<long, GiftcontaintBase> sendGiftItems;
     void OnEnable()
     {
-        receivedFriedsSprites = new Dictionary<long, GiftcontaintBase>();
-        sendFriedsSprites = new Dictionary<long, GiftcontaintBase>();
+        receivedGiftItems = new Dictionary<long, GiftcontaintBase>();
+        sendGiftItems = new Dictionary<long, GiftcontaintBase>();
         onSendTabClicked();
         meFBAuthontication.onPicDownloaded += onDownloadComplete;
     }
@@ -46,15 +46,15 @@ public class GiftController : MonoBehaviour
 
     void onDownloadComplete(long id)
     {
-        if (receivedFriedsSprites.ContainsKey(id))
+        if (receivedGiftItems.ContainsKey(id))
         {
             Debug.Log("set ");
-            GiftcontaintBase t = receivedFriedsSprites[id];
+            GiftcontaintBase t = receivedGiftItems[id];
             t.setImg();
         }
-        if (sendFriedsSprites.ContainsKey(id))
+        if (sendGiftItems.ContainsKey(id))
         {
-            sendFriedsSprites[id].setImg();
+            sendGiftItems[id].setImg();
         }
     }
     public void onSendTabClicked()
@@ -96,14 +96,14 @@ public class GiftController : MonoBehaviour
         {
             Destroy(t.gameObject);
         }
-        receivedFriedsSprites.Clear();
+        receivedGiftItems.Clear();
         List<string> deleteGifts = new List<string>();
         deleteGifts.Clear();
 
         yield return new WaitForSeconds(Time.deltaTime);
         foreach (Gifts gift in FacebookController.controller.facebook.pendingGifts)
         {
-            if (receivedFriedsSprites.ContainsKey(gift.friendFrom.Id))
+            if (receivedGiftItems.ContainsKey(gift.friendFrom.Id))
             {
                 Debug.Log("Delete Request " + gift.giftId);
                 FacebookController.controller.deleteGift(gift.giftId);
@@ -119,9 +119,9 @@ public class GiftController : MonoBehaviour
                 giftcontaint.giftID = gift.giftId;
                 giftcontaint.setImg();
                 giftcontaint.setName();
-                if (!receivedFriedsSprites.ContainsKey(gift.friendFrom.Id))
+                if (!receivedGiftItems.ContainsKey(gift.friendFrom.Id))
                 {
-                    receivedFriedsSprites.Add(gift.friendFrom.Id, giftcontaint);
+                    receivedGiftItems.Add(gift.friendFrom.Id, giftcontaint);
                 }
             }
 
@@ -152,7 +152,7 @@ public class GiftController : MonoBehaviour
         {
             Destroy(t.gameObject);
         }
-        sendFriedsSprites.Clear();
+        sendGiftItems.Clear();
         yield return new WaitForSeconds(Time.deltaTime);
         int upperLimit = 0;
         foreach (Friend f in FacebookController.controller.facebook.invitableFriends)
@@ -166,7 +166,7 @@ public class GiftController : MonoBehaviour
             gc.setImg();
             gc.setName();
 
-            sendFriedsSprites.Add(f.Id, gc);
+            sendGiftItems.Add(f.Id, gc);
             upperLimit++;
             yield return new WaitForSeconds(Time.deltaTime);
             if (upperLimit >= 20)
