@@ -49,8 +49,7 @@ public class GiftController : MonoBehaviour
         if (receivedGiftItems.ContainsKey(id))
         {
             Debug.Log("set ");
-            GiftcontaintBase t = receivedGiftItems[id];
-            t.setImg();
+            receivedGiftItems[id].setImg();
         }
         if (sendGiftItems.ContainsKey(id))
         {
