@@ -110,7 +110,7 @@ public class GiftController : MonoBehaviour
             }
             else
             {
-                GameObject temp = (GameObject)Instantiate(receivedGift.gift);
+                GameObject temp = Instantiate(receivedGift.gift);
                 temp.transform.SetParent(receivedGift.scrollContaint.transform);
                 temp.transform.localScale = new Vector3(1, 1, 1);
                 GiftcontaintBase giftcontaint = temp.GetComponent<GiftcontaintBase>();
@@ -156,7 +156,7 @@ public class GiftController : MonoBehaviour
         int upperLimit = 0;
         foreach (Friend f in FacebookController.controller.facebook.invitableFriends)
         {
-            GameObject temp = (GameObject)Instantiate(sendGift.gift);
+            GameObject temp = Instantiate(sendGift.gift);
             temp.transform.SetParent(sendGift.scrollContaint.transform);
             temp.transform.localScale = new Vector3(1, 1, 1);
 
