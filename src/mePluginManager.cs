@@ -399,7 +399,6 @@ public class mePluginManager : MonoBehaviour {
 
     private bool CheckForInternetConnection()
     {
-        bool welvatiaAccessBool = false;
         try
         {
             string Url = "https://www.google.com";
