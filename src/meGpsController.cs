@@ -31,7 +31,7 @@ public class meGpsController
 	private bool writemydata = false;
 
 
-	public string tcap;
+	public string cloudDataText;
 	public void Start()
 	{
 		PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build();
@@ -292,7 +292,7 @@ public class meGpsController
 
 		SavedGameMetadataUpdate updatedMetadata = builder.Build();
 		savedGameClient.CommitUpdate(game, updatedMetadata, savedData, SavedGameWritten);
-		tcap = " saving " + Encoding.ASCII.GetString(savedData);
+		cloudDataText = " saving " + Encoding.ASCII.GetString(savedData);
 	}
 
 	public void SyncCloudDataToLocal()
@@ -339,7 +339,7 @@ public class meGpsController
 		{
 			byteArrFromCloud = data;
 			CompareLocalandCloudData(data);
-			tcap = " loading  " + Encoding.ASCII.GetString(data);
+			cloudDataText = " loading  " + Encoding.ASCII.GetString(data);
 		}
 		else
 		{
@@ -368,8 +368,7 @@ public class meGpsController
 
 		memStream.Write(byteArr, 0, byteArr.Length);
 		memStream.Seek(0, SeekOrigin.Begin);
-		PlayerData structure = (PlayerData)binaryFormatter.Deserialize(memStream);
-		return structure;
+		return (PlayerData)binaryFormatter.Deserialize(memStream);
 	}
 
 	public void CompareLocalandCloudData(byte[] byteArr)
@@ -502,16 +501,16 @@ public class meGpsController
 	{
 
 		Debug.Log("GPs :: deleted");
-		double timeInMiliSeconds;
+		double nowSeconds;
 		double quitTime = cloudData.quitTime;
 		DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-		timeInMiliSeconds = (int)(System.DateTime.UtcNow - epochStart).TotalSeconds;
-		double mtim = timeInMiliSeconds - quitTime;
-		float days = (float)(mtim) / 3600;
-		float hours = (float)(mtim % 3600) / 60;
-		float seconds = (float)((mtim % 3600) % 60);
+		nowSeconds = (int)(System.DateTime.UtcNow - epochStart).TotalSeconds;
+		double offlineSeconds = nowSeconds - quitTime;
+		float hours = (float)(offlineSeconds) / 3600;
+		float minutes = (float)(offlineSeconds % 3600) / 60;
+		float seconds = (float)((offlineSeconds % 3600) % 60);
 
-		UIControl.Instance.cloudTimeText.text = string.Empty + (int)days + ":" + ((int)hours).ToString("00") + ":" + ((int)seconds).ToString("00");
+		UIControl.Instance.cloudTimeText.text = string.Empty + (int)hours + ":" + ((int)minutes).ToString("00") + ":" + ((int)seconds).ToString("00");
 	}
 
 	private void getUserEmail()
