@@ -32,11 +32,11 @@ public class DailyDoubleSystem : MonoBehaviour {
 
     IEnumerator dailydoubleTimer() {
         while (secondsRemainingSecondsForNextReward >= 0) {
-            float h1 = (secondsRemainingSecondsForNextReward / 3600.0f);
-            float m1 = (secondsRemainingSecondsForNextReward % 3600.0f / 60.0f);
-            float s1 = (secondsRemainingSecondsForNextReward % 3600.0f % 60.0f);
+            float hours = (secondsRemainingSecondsForNextReward / 3600.0f);
+            float minutes = (secondsRemainingSecondsForNextReward % 3600.0f / 60.0f);
+            float seconds = (secondsRemainingSecondsForNextReward % 3600.0f % 60.0f);
 
-            timeRemaining = "" + (int)h1 + ":" + ((int)m1).ToString("00") + ":" + ((int)s1).ToString("00");
+            timeRemaining = "" + (int)hours + ":" + ((int)minutes).ToString("00") + ":" + ((int)seconds).ToString("00");
             secondsRemainingSecondsForNextReward--;
         
             yield return new WaitForSeconds (1);
