@@ -25,18 +25,18 @@ public class DailyDoubleControl : MonoBehaviour {
         gameManager = FindObjectOfType<GameManager> ();
 
         if (!PlayerPrefs.HasKey ("StoreDate")) {
-            DateTime temp = DateTime.Now;
-            PlayerPrefs.SetString ("StoreDate", temp.ToBinary ().ToString ());
+            DateTime now = DateTime.Now;
+            PlayerPrefs.SetString ("StoreDate", now.ToBinary ().ToString ());
         }
     }
 
     public void CheckDailyDouble() {
-        DateTime temp = DateTime.Now;
+        DateTime now = DateTime.Now;
         string data = PlayerPrefs.GetString ("StoreDate");
-        long temoDate = Convert.ToInt64 (data);
-        DateTime storeDate = DateTime.FromBinary (temoDate);
+        long storeDateBinary = Convert.ToInt64 (data);
+        DateTime storeDate = DateTime.FromBinary (storeDateBinary);
 
-        if (temp.Day > storeDate.Day || temp.Month > storeDate.Month || temp.Year > storeDate.Year) {
+        if (now.Day > storeDate.Day || now.Month > storeDate.Month || now.Year > storeDate.Year) {
             StaticValue.isDailyDoubleAvailable = true;
             StaticValue.isDailyDoubleCollected = false;
            Debug.Log ("reward available...=========================");
@@ -108,7 +108,7 @@ public class DailyDoubleControl : MonoBehaviour {
             }
         }
         Debug.Log ("old double time : " + old_time);
-        DateTime temp = DateTime.Now;
-        PlayerPrefs.SetString ("StoreDate", temp.ToBinary ().ToString ());
+        DateTime now = DateTime.Now;
+        PlayerPrefs.SetString ("StoreDate", now.ToBinary ().ToString ());
     }
 }
