@@ -137,20 +137,20 @@ public class DiscoSystem : MonoBehaviour {
     void PlotUnlockProbability() {
         Debug.Log ("disco reward...");
 
-        int rand = 0;
+        int probTotal = 0;
         tempPlotProb.Clear ();
 
         for(int i = 0; i < gameManager.PlotList.Count; i++) {
             TileManager tileMan = gameManager.PlotList [i].GetComponent<TileManager> ();
             if (tileMan.isProductionStart) {
-                rand += plotProbList [i];
+                probTotal += plotProbList [i];
             }
-            tempPlotProb.Add(rand);
+            tempPlotProb.Add(probTotal);
         }
 
-        int maxNumber = UnityEngine.Random.Range (1, rand + 1);
-        Debug.Log ("max number : " + maxNumber);
-        if (maxNumber <= tempPlotProb [0]) {
+        int pick = UnityEngine.Random.Range (1, probTotal + 1);
+        Debug.Log ("max number : " + pick);
+        if (pick <= tempPlotProb [0]) {
             Debug.Log ("plot 1 reward---> ");
 
             TileManager t1 = gameManager.PlotList [0].GetComponent<TileManager> ();
@@ -165,7 +165,7 @@ public class DiscoSystem : MonoBehaviour {
             t1.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t1.generatedCoin, t1.plotName, 0);
 
-        } else if (maxNumber > tempPlotProb [0] && maxNumber <= tempPlotProb [1]) {
+        } else if (pick > tempPlotProb [0] && pick <= tempPlotProb [1]) {
             Debug.Log ("plot 2 reward---> ");
 
             TileManager t2 = gameManager.PlotList [1].GetComponent<TileManager> ();
@@ -183,7 +183,7 @@ public class DiscoSystem : MonoBehaviour {
 
             t2.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t2.generatedCoin, t2.plotName, 1);
-        } else if (maxNumber > tempPlotProb [1] && maxNumber <= tempPlotProb [2]) {
+        } else if (pick > tempPlotProb [1] && pick <= tempPlotProb [2]) {
             Debug.Log ("plot 3 reward---> ");
             TileManager t3 = gameManager.PlotList [2].GetComponent<TileManager> ();
 
@@ -200,7 +200,7 @@ public class DiscoSystem : MonoBehaviour {
 
             t3.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t3.generatedCoin, t3.plotName, 2);
-        } else if (maxNumber > tempPlotProb [2] && maxNumber <= tempPlotProb [3]) {
+        } else if (pick > tempPlotProb [2] && pick <= tempPlotProb [3]) {
             Debug.Log ("plot 4 reward---> ");
             TileManager t4 = gameManager.PlotList [3].GetComponent<TileManager> ();
 
@@ -217,7 +217,7 @@ public class DiscoSystem : MonoBehaviour {
 
             t4.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t4.generatedCoin, t4.plotName, 3);
-        } else if (maxNumber > tempPlotProb [3] && maxNumber <= tempPlotProb [4]) {
+        } else if (pick > tempPlotProb [3] && pick <= tempPlotProb [4]) {
             Debug.Log ("plot 5 reward---> ");
 
             TileManager t5 = gameManager.PlotList [4].GetComponent<TileManager> ();
@@ -235,7 +235,7 @@ public class DiscoSystem : MonoBehaviour {
 
             t5.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t5.generatedCoin, t5.plotName, 4);
-        } else if (maxNumber > tempPlotProb [4] && maxNumber <= tempPlotProb [5]) {
+        } else if (pick > tempPlotProb [4] && pick <= tempPlotProb [5]) {
             Debug.Log ("plot 6 reward---> ");
 
             TileManager t6 = gameManager.PlotList [5].GetComponent<TileManager> ();
@@ -253,7 +253,7 @@ public class DiscoSystem : MonoBehaviour {
 
             t6.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t6.generatedCoin, t6.plotName, 5);
-        } else if (maxNumber > tempPlotProb [5] && maxNumber <= tempPlotProb [6]) {
+        } else if (pick > tempPlotProb [5] && pick <= tempPlotProb [6]) {
             Debug.Log ("plot 7 reward---> ");
 
             TileManager t7 = gameManager.PlotList [6].GetComponent<TileManager> ();
@@ -271,7 +271,7 @@ public class DiscoSystem : MonoBehaviour {
 
             t7.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t7.generatedCoin, t7.plotName, 6);
-        } else if (maxNumber > tempPlotProb [6] && maxNumber <= tempPlotProb [7]) {
+        } else if (pick > tempPlotProb [6] && pick <= tempPlotProb [7]) {
             Debug.Log ("plot 8 reward---> ");
 
             TileManager t8 = gameManager.PlotList [7].GetComponent<TileManager> ();
@@ -289,7 +289,7 @@ public class DiscoSystem : MonoBehaviour {
 
             t8.UpdatePlotCoins ();
             ShowRainbowRewardPopup (t8.generatedCoin, t8.plotName, 7);
-        } else if (maxNumber > tempPlotProb [7] && maxNumber <= tempPlotProb [8]) {
+        } else if (pick > tempPlotProb [7] && pick <= tempPlotProb [8]) {
             Debug.Log ("plot 9 reward---> ");
 
             TileManager t9 = gameManager.PlotList [8].GetComponent<TileManager> ();
