@@ -11,14 +11,14 @@ public class RainbowDanceControl : MonoBehaviour {
 
 	void OnEnable() {
 		gameManager = FindObjectOfType<GameManager>();
-		int vlpCnt = 0;
+		int totalActive = 0;
 		for (int i=0;i<gameManager.PlotList.Count;i++) {
-			TileManager temp = gameManager.PlotList[i].GetComponent<TileManager>();
-			if (temp.isProductionStart) {
-				vlpCnt++;
+			TileManager tileMan = gameManager.PlotList[i].GetComponent<TileManager>();
+			if (tileMan.isProductionStart) {
+				totalActive++;
 			}
 		}
-		if (vlpCnt == 9) {
+		if (totalActive == 9) {
 			AllPlotUnlockProbability ();
 		} else {
 			PlotUnlockProbability ();
@@ -43,8 +43,8 @@ public class RainbowDanceControl : MonoBehaviour {
 		int totalValue = 0;
 		tempPlotProb.Clear ();
 		for (int i=0;i<gameManager.PlotList.Count;i++) {
-			TileManager temp = gameManager.PlotList[i].GetComponent<TileManager>();
-			if (temp.isProductionStart) {
+			TileManager tileMan = gameManager.PlotList[i].GetComponent<TileManager>();
+			if (tileMan.isProductionStart) {
 				totalValue += plotProbList [i];
 			}
 			tempPlotProb.Add (totalValue);
