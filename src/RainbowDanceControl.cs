@@ -54,7 +54,7 @@ public class RainbowDanceControl : MonoBehaviour {
 			Debug.Log("plot 1 reward---> ");
 			TileManager temp1 = gameManager.PlotList[0].GetComponent<TileManager>();
 			if(temp1.generatedCoin == 0) {
-				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation(temp1.coinGenTimer,temp1.timer,temp1.currentEarning);
 				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
 					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
 					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
@@ -66,7 +66,7 @@ public class RainbowDanceControl : MonoBehaviour {
 			Debug.Log("plot 2 reward---> ");
 			TileManager temp1 = gameManager.PlotList[1].GetComponent<TileManager>();
 			if(temp1.generatedCoin == 0) {
-				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation(temp1.coinGenTimer,temp1.timer,temp1.currentEarning);
 				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
 					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
 					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
@@ -80,7 +80,7 @@ public class RainbowDanceControl : MonoBehaviour {
 			Debug.Log("plot 3 reward---> ");
 			TileManager temp1 = gameManager.PlotList[2].GetComponent<TileManager>();
 			if(temp1.generatedCoin == 0) {
-				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation(temp1.coinGenTimer,temp1.timer,temp1.currentEarning);
 				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
 					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
 					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
@@ -94,7 +94,7 @@ public class RainbowDanceControl : MonoBehaviour {
 			Debug.Log("plot 4 reward---> ");
 			TileManager temp1 = gameManager.PlotList[3].GetComponent<TileManager>();
 			if(temp1.generatedCoin == 0) {
-				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation(temp1.coinGenTimer,temp1.timer,temp1.currentEarning);
 				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
 					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
 					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
@@ -108,7 +108,7 @@ public class RainbowDanceControl : MonoBehaviour {
 			Debug.Log("plot 5 reward---> ");
 			TileManager temp1 = gameManager.PlotList[4].GetComponent<TileManager>();
 			if(temp1.generatedCoin == 0) {
-				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation(temp1.coinGenTimer,temp1.timer,temp1.currentEarning);
 				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
 					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
 					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
@@ -122,7 +122,7 @@ public class RainbowDanceControl : MonoBehaviour {
 			Debug.Log("plot 6 reward---> ");
 			TileManager temp1 = gameManager.PlotList[5].GetComponent<TileManager>();
 			if(temp1.generatedCoin == 0) {
-				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation(temp1.coinGenTimer,temp1.timer,temp1.currentEarning);
 				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
 					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
 					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
@@ -136,7 +136,7 @@ public class RainbowDanceControl : MonoBehaviour {
 			Debug.Log("plot 7 reward---> ");
 			TileManager temp1 = gameManager.PlotList[6].GetComponent<TileManager>();
 			if(temp1.generatedCoin == 0) {
-				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation(temp1.coinGenTimer,temp1.timer,temp1.currentEarning);
 				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
 					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
 					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
@@ -150,7 +150,7 @@ public class RainbowDanceControl : MonoBehaviour {
 			Debug.Log("plot 8 reward---> ");
 			TileManager temp1 = gameManager.PlotList[7].GetComponent<TileManager>();
 			if(temp1.generatedCoin == 0) {
-				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation(temp1.coinGenTimer,temp1.timer,temp1.currentEarning);
 				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
 					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
 					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
@@ -164,7 +164,7 @@ public class RainbowDanceControl : MonoBehaviour {
 			Debug.Log("plot 9 reward---> ");
 			TileManager temp1 = gameManager.PlotList[8].GetComponent<TileManager>();
 			if(temp1.generatedCoin == 0) {
-				double earnings = GameCalculations.Instance.RainbowCoinCalculation((double)temp1.coinGenTimer,(double)temp1.timer,temp1.currentEarning);
+				double earnings = GameCalculations.Instance.RainbowCoinCalculation(temp1.coinGenTimer,temp1.timer,temp1.currentEarning);
 				temp1.generatedCoin = ((earnings + temp1.cardProfit) * StaticValue.earningMultiplier 
 					* StaticValue.allProfit * StaticValue.rainProfit * temp1.plotProfit  
 					* temp1.plantMultiplier * temp1.plotMultiplier * StaticValue.gemsProfit) + StaticValue.earnOffset;
