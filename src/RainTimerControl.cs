@@ -48,10 +48,10 @@ public class RainTimerControl : MonoBehaviour
 			wellAnim.state.SetAnimation(0, "ActiveAnim", false);
             if (!StaticValue.isTownActiveBool)
             {
-                GameObject tempObj = GameObject.Find("PumpEffect(Clone)");
-                if (tempObj != null)
+                GameObject pumpEffect = GameObject.Find("PumpEffect(Clone)");
+                if (pumpEffect != null)
                 {
-                    Destroy(tempObj);
+                    Destroy(pumpEffect);
                 }
             }
             Destroy(gameObject);
