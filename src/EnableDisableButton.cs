@@ -72,14 +72,12 @@ public class EnableDisableButton : MonoBehaviour
 
     void GrayButton()
     {
-        Transform[] component = thisObject.transform.GetComponentsInChildren<Transform>();
         thisObject.GetComponent<Button>().interactable = false;
         upgradeButtonDisable.gameObject.SetActive(true);
     }
 
     public void NormalButton()
     {
-        Transform[] component = thisObject.transform.GetComponentsInChildren<Transform>();
         thisObject.GetComponent<Button>().interactable = true;
         upgradeButtonDisable.gameObject.SetActive(false);
     }
