@@ -38,12 +38,12 @@ public class LetterBoxAnimControl : MonoBehaviour
 		if (Input.GetMouseButtonDown (0)) {
 			
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-			RaycastHit2D hitInfo1 = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
-			if (hitInfo1.collider != null && hitInfo1.collider.gameObject == this.gameObject) {
+			RaycastHit2D hitInfo = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
+			if (hitInfo.collider != null && hitInfo.collider.gameObject == this.gameObject) {
 				
 				// Remembered on press so that a release elsewhere does not open the popup. Any
 				// release clears it.
-				checkObj=hitInfo1.collider.gameObject.transform;
+				checkObj=hitInfo.collider.gameObject.transform;
 				Debug.Log ("lettor box...");
 				AudioManager.Instance.PlayButtonAudio ();
 				LetterBoxTapAnimation ();
@@ -51,13 +51,13 @@ public class LetterBoxAnimControl : MonoBehaviour
 		}
 		if (Input.GetMouseButtonUp (0)) {
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-			RaycastHit2D hitInfo1 = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
+			RaycastHit2D hitInfo = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
 
 			if (checkObj==null) {
 				
 				return;
 			}
-			if (hitInfo1.collider != null && hitInfo1.collider.gameObject == checkObj.gameObject) {
+			if (hitInfo.collider != null && hitInfo.collider.gameObject == checkObj.gameObject) {
 				
 				UIControl.Instance.letterboxPopup.SetActive (true);
 

@@ -36,8 +36,8 @@ public class PlantButtonAnimControl : MonoBehaviour
 		if (Input.GetMouseButtonDown (0)) {
 
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-			RaycastHit2D hitInfo1 = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
-			if (hitInfo1.collider != null && hitInfo1.collider.gameObject == this.gameObject) {
+			RaycastHit2D hitInfo = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
+			if (hitInfo.collider != null && hitInfo.collider.gameObject == this.gameObject) {
 				// Both press and release must hit this button before PlantingButton runs; any
 				// release clears checkObj.
 				checkObj=this.gameObject;
