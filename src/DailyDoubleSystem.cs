@@ -10,16 +10,16 @@ public class DailyDoubleSystem : MonoBehaviour {
     [HideInInspector]
     public int halfSeconds = 43200;
 
-    public float secondsRemainingSecondsForNextReward = 0;
-    public float secondsRemainingSecondsForNextRewardMax = 0;
+    public float secondsToNextReward = 0;
+    public float secondsToNextRewardMax = 0;
 
     public string timeRemaining;
 
     void OnEnable() {
         Debug.Log ("timeremaining for next reward :: " + (maxSeconds - DateTime.Now.TimeOfDay.TotalSeconds + halfSeconds));
-        secondsRemainingSecondsForNextReward = (float)(maxSeconds - DateTime.Now.TimeOfDay.TotalSeconds);
+        secondsToNextReward = (float)(maxSeconds - DateTime.Now.TimeOfDay.TotalSeconds);
 
-        if (secondsRemainingSecondsForNextReward <= secondsRemainingSecondsForNextRewardMax && !StaticValue.isDailyDoubleCollected) {
+        if (secondsToNextReward <= secondsToNextRewardMax && !StaticValue.isDailyDoubleCollected) {
             StaticValue.isDailyDoubleAvailable = true;
         } else {
             gameObject.SetActive (false);
@@ -31,13 +31,13 @@ public class DailyDoubleSystem : MonoBehaviour {
     }
 
     IEnumerator dailydoubleTimer() {
-        while (secondsRemainingSecondsForNextReward >= 0) {
-            float hours = (secondsRemainingSecondsForNextReward / 3600.0f);
-            float minutes = (secondsRemainingSecondsForNextReward % 3600.0f / 60.0f);
-            float seconds = (secondsRemainingSecondsForNextReward % 3600.0f % 60.0f);
+        while (secondsToNextReward >= 0) {
+            float hours = (secondsToNextReward / 3600.0f);
+            float minutes = (secondsToNextReward % 3600.0f / 60.0f);
+            float seconds = (secondsToNextReward % 3600.0f % 60.0f);
 
             timeRemaining = "" + (int)hours + ":" + ((int)minutes).ToString("00") + ":" + ((int)seconds).ToString("00");
-            secondsRemainingSecondsForNextReward--;
+            secondsToNextReward--;
         
             yield return new WaitForSeconds (1);
         }
