@@ -215,8 +215,7 @@ public class PlantingControl : MonoBehaviour {
                 progressBarIndex = 0f;
                 plantLevelIndex++;
 
-                // 0 is rewards.cutTime, the first enum value.
-                if (plantingMilestone.plantMilestoneList[0].kReward == 0)
+                if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.cutTime)
                 {
                     // NewCoinGemTime reads element 0, so it must run before RemoveAt below.
                     tileManager.coinGenTimer = NewCoinGemTime(); 
@@ -297,7 +296,7 @@ public class PlantingControl : MonoBehaviour {
             {
                 Debug.Log("plant mile stone is happing here...");
                
-                if (plantingMilestone.plantMilestoneList[0].kReward == 0)
+                if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.cutTime)
                 {
                     tileManager.coinGenTimer = tileManager.coinGenTimer * 0.5f;
                     UIControl.Instance.CreatePlantMilestonePopup("Cut time 50%");

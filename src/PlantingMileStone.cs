@@ -14,9 +14,6 @@ public class PlantingMileStone : MonoBehaviour {
         public double plotProfit;
     }
 
-    /// <summary>
-    /// cutTime must stay first, because PlantingControl tests it as the value 0.
-    /// </summary>
     public enum rewards
     {
         cutTime,
