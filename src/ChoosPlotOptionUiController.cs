@@ -97,7 +97,7 @@ public class ChoosPlotOptionUiController : MonoBehaviour {
     {
         Debug.Log("plot option button...");
         GameManager gm = GameObject.FindObjectOfType<GameManager>();
-        tm.plotIndex = 9;
+        tm.plotIndex = tm.nextCardOffset;
         gm.PlacePlot(tm);
         gameObject.SetActive(false);
     }
