@@ -553,7 +553,7 @@ public class GameManager : MonoBehaviour
             tm.foodBoxAnimator.gameObject.SetActive(true);
             tm.tileSpriteFB.SetActive(true);
 
-            GameObject boxApperEff = (GameObject)Instantiate(AudioManager.Instance.boxAppearPref, Vector3.zero, Quaternion.identity);
+            GameObject boxApperEff = Instantiate(AudioManager.Instance.boxAppearPref, Vector3.zero, Quaternion.identity);
 
 
             if (harvestIndex == StaticValue.unlockPlotIndex)

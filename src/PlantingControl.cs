@@ -152,7 +152,7 @@ public class PlantingControl : MonoBehaviour {
                     plantButtonActive.isActivePlant = false;
                     animator.SetTrigger("plantButton");
                     Vector3 temp = this.transform.position;
-                    GameObject PlantButton = Instantiate(plantButtonEff, new Vector3(temp.x, temp.y + 0.2f, -0.95f), Quaternion.identity) as GameObject;
+                    GameObject PlantButton = Instantiate(plantButtonEff, new Vector3(temp.x, temp.y + 0.2f, -0.95f), Quaternion.identity);
                     // Must come before PlantCalculation so earnings use the updated plantCnt.
                     PlantMoneyCalculation();
                     PlantCalculation(hit.collider.gameObject);
@@ -221,7 +221,7 @@ public class PlantingControl : MonoBehaviour {
                     tileManager.coinGenTimer = NewCoinGemTime(); 
 
                     Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
+                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
                     TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt"). GetComponent<TextMesh>();
                     Milestone.text = string.Empty + plantingMilestone.plantMilestoneList[0].cutTime + "% Faster";
                 }
@@ -232,7 +232,7 @@ public class PlantingControl : MonoBehaviour {
                     tileManager.plantMultiplier *= 2; 
 
                     Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
+                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
                     TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
                     Milestone.text = "Profits x 2";
                 }
@@ -240,7 +240,7 @@ public class PlantingControl : MonoBehaviour {
                 {
                     tileManager.plantMultiplier *= 3;
                     Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
+                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
                     TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
                     Milestone.text = "Profits x 3";
                 }
@@ -248,7 +248,7 @@ public class PlantingControl : MonoBehaviour {
                 {
                     tileManager.plantMultiplier *= 4;
                     Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
+                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
                     TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
                     Milestone.text = "Profits x 4";
                 }
@@ -257,7 +257,7 @@ public class PlantingControl : MonoBehaviour {
                     tileManager.plantMultiplier *= 5;
 
                     Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
+                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
                     TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
                     Milestone.text = "Profits x 5";
                 }

@@ -60,7 +60,7 @@ public class XPCalculation : MonoBehaviour {
             tapCount = 0;
             xpCount += 10;
 
-            progressVal = (float)xpCount / (float)xpRequire;
+            progressVal = (float)xpCount / xpRequire;
             runPB = true;
             StartCoroutine(CreateXpCollectEffect(obj));
 
@@ -94,7 +94,7 @@ public class XPCalculation : MonoBehaviour {
     public void XPReward(int index) {
         Debug.Log("get xp rewards : "+index);
         xpCount += index;
-        progressVal = (float)xpCount / (float)xpRequire;
+        progressVal = (float)xpCount / xpRequire;
         runPB = true;
     }
 
@@ -109,7 +109,7 @@ public class XPCalculation : MonoBehaviour {
     }
 
     public void UpdateXpProgressBar() {
-        xpProgressBarImg.fillAmount = (float)xpCount / (float)xpRequire;
+        xpProgressBarImg.fillAmount = (float)xpCount / xpRequire;
     }
 
     public IEnumerator CreateXpCollectEffect(GameObject plotObj) {
@@ -120,7 +120,7 @@ public class XPCalculation : MonoBehaviour {
             Debug.Log("create xp effect...");
 
             Vector2 pos = new Vector2(-0.5f, 0);
-            GameObject obj = (GameObject)GameObject.Instantiate(starEffectPF, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject obj = GameObject.Instantiate(starEffectPF, new Vector3(0, 0, 0), Quaternion.identity);
 
             obj.transform.parent = UIControl.Instance.transform;
 
@@ -143,7 +143,7 @@ public class XPCalculation : MonoBehaviour {
             Debug.Log("create xp effect...");
 
             Vector2 pos = new Vector2(gemsLoc.position.x, gemsLoc.position.y);
-            GameObject obj = (GameObject)GameObject.Instantiate(gemsEffectPF, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject obj = GameObject.Instantiate(gemsEffectPF, new Vector3(0, 0, 0), Quaternion.identity);
 
             obj.transform.parent = UIControl.Instance.transform;
 
