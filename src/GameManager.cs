@@ -604,8 +604,7 @@ public class GameManager : MonoBehaviour
             }
 
             StaticValue.gotRupees = collectedSeed;
-            String temp = currencyControl.myCalc(StaticValue.gotRupees);
-            PlayerPrefs.SetString("GotRupee", temp);
+            PlayerPrefs.SetString("GotRupee", currencyControl.myCalc(StaticValue.gotRupees));
 
             if (StaticValue.gotRupees >= levelManager.maxRupeeForChest && StaticValue.unlockCards >= 6)
             {

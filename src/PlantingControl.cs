@@ -364,10 +364,8 @@ public class PlantingControl : MonoBehaviour {
 
     float NewCoinGemTime()
     {
-        float v = 0;
         // cutTime is a percentage of the current timer: cutTime 25 turns a 4-second timer into 3
         // seconds.
-        v = tileManager.coinGenTimer - ((tileManager.coinGenTimer * plantingMilestone.plantMilestoneList[0].cutTime) / 100);
-        return v;
+        return tileManager.coinGenTimer - ((tileManager.coinGenTimer * plantingMilestone.plantMilestoneList[0].cutTime) / 100);
     }
 }
