@@ -38,8 +38,8 @@ public class HarvestNow : MonoBehaviour
 			StaticValue.currnetGameSeeds = 0.0;
 			for (int i = 0; i < this.gameManager.PlotList.Count; i++)
 			{
-				TileManager component = this.gameManager.PlotList[i].GetComponent<TileManager>();
-				StaticValue.currnetGameSeeds += component.karma;
+				TileManager tileManager = this.gameManager.PlotList[i].GetComponent<TileManager>();
+				StaticValue.currnetGameSeeds += tileManager.karma;
 			}
 			this.generatedKarmaTxt.text = this.gameManager.currencyControl.myCalc(StaticValue.currnetGameSeeds);
 			if (!StaticValue.isHarvestActive)
@@ -82,8 +82,8 @@ public class HarvestNow : MonoBehaviour
 				this.rupeeIcon.sprite = this.townRupeeSprite;
 			}
 			this.gotKarmaTxt.text = string.Empty + PlayerPrefs.GetString("GotRupee");
-			double num = StaticValue.totalKarma * StaticValue.powerfulSeed;
-			this.karmaMultiplierTxt.text = "Total Profit : " + this.gameManager.currencyControl.myCalc(num) + "%";
+			double totalProfit = StaticValue.totalKarma * StaticValue.powerfulSeed;
+			this.karmaMultiplierTxt.text = "Total Profit : " + this.gameManager.currencyControl.myCalc(totalProfit) + "%";
 		}
 	}
 

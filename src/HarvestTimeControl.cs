@@ -13,11 +13,11 @@ public class HarvestTimeControl : MonoBehaviour
 
 	private void Update()
 	{
-		float num = StaticValue.harvestRemainTime / 3600f;
-		float num2 = StaticValue.harvestRemainTime % 3600f / 60f;
-		float num3 = StaticValue.harvestRemainTime % 3600f % 60f;
+		float hours = StaticValue.harvestRemainTime / 3600f;
+		float minutes = StaticValue.harvestRemainTime % 3600f / 60f;
+		float seconds = StaticValue.harvestRemainTime % 3600f % 60f;
 		StaticValue.harvestRemainTime -= Time.deltaTime;
-		this.harvestRemainTimeStr = string.Empty + ((int)num).ToString("00") + ":" + ((int)num2).ToString("00") + ":" + ((int)num3).ToString("00");
+		this.harvestRemainTimeStr = string.Empty + ((int)hours).ToString("00") + ":" + ((int)minutes).ToString("00") + ":" + ((int)seconds).ToString("00");
 		if (StaticValue.harvestRemainTime <= 0f)
 		{
 			StaticValue.isHarvestActive = true;

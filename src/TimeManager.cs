@@ -21,9 +21,9 @@ public class TimeManager : MonoBehaviour {
 		gameController.SaveData ();
    }
 
-	void OnApplicationPause (bool _bool)
+	void OnApplicationPause (bool pauseStatus)
 	{
-		if (_bool) {
+		if (pauseStatus) {
 			print ("paused");
 			gameController.SaveData ();
 

@@ -17,14 +17,14 @@ public class harvestButtonCheck : MonoBehaviour
 
 	private void Update()
 	{
-		double num = 0.0;
+		double plotsKarma = 0.0;
 		for (int i = 0; i < this.gameManager.PlotList.Count; i++)
 		{
-			TileManager component = this.gameManager.PlotList[i].GetComponent<TileManager>();
-			num += component.karma;
+			TileManager tileManager = this.gameManager.PlotList[i].GetComponent<TileManager>();
+			plotsKarma += tileManager.karma;
 		}
-		this.myKarma = num;
-		if (num < 100.0)
+		this.myKarma = plotsKarma;
+		if (plotsKarma < 100.0)
 		{
 			base.GetComponent<Button>().enabled = false;
 			base.GetComponent<Image>().enabled = false;
