@@ -42,7 +42,7 @@ public class XPCalculation : MonoBehaviour {
         }
 
     }
-    public void TapXpCalculation(GameObject obj) {
+    public void TapXpCalculation(GameObject plotObj) {
 
         if (StaticValue.isUiActive)
         {
@@ -50,7 +50,7 @@ public class XPCalculation : MonoBehaviour {
         }
 
 
-        Debug.Log("XXXXXXXXXXXXXXXXXXXXx "+obj.name);
+        Debug.Log("XXXXXXXXXXXXXXXXXXXXx "+plotObj.name);
         tapCount++;
 
         
@@ -62,7 +62,7 @@ public class XPCalculation : MonoBehaviour {
 
             progressVal = (float)xpCount / xpRequire;
             runPB = true;
-            StartCoroutine(CreateXpCollectEffect(obj));
+            StartCoroutine(CreateXpCollectEffect(plotObj));
 
             
         }
@@ -91,9 +91,9 @@ public class XPCalculation : MonoBehaviour {
         
     }
 
-    public void XPReward(int index) {
-        Debug.Log("get xp rewards : "+index);
-        xpCount += index;
+    public void XPReward(int xp) {
+        Debug.Log("get xp rewards : "+xp);
+        xpCount += xp;
         progressVal = (float)xpCount / xpRequire;
         runPB = true;
     }
@@ -120,17 +120,17 @@ public class XPCalculation : MonoBehaviour {
             Debug.Log("create xp effect...");
 
             Vector2 pos = new Vector2(-0.5f, 0);
-            GameObject obj = GameObject.Instantiate(starEffectPF, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject star = GameObject.Instantiate(starEffectPF, new Vector3(0, 0, 0), Quaternion.identity);
 
-            obj.transform.parent = UIControl.Instance.transform;
+            star.transform.parent = UIControl.Instance.transform;
 
-            RectTransform rect = obj.GetComponent<RectTransform>();
+            RectTransform rect = star.GetComponent<RectTransform>();
             rect.localScale = new Vector3 (1.5f, 1.5f, 1.5f);
 
-            obj.GetComponent<UIFlyToPos>().flySpeed = 0;
-            obj.GetComponent<UIFlyToPos>().FlyToPos(pos, xpProgressBarImg.gameObject); 
+            star.GetComponent<UIFlyToPos>().flySpeed = 0;
+            star.GetComponent<UIFlyToPos>().FlyToPos(pos, xpProgressBarImg.gameObject); 
             yield return new WaitForSeconds(0.15f);
-            obj.GetComponent<UIFlyToPos>().flySpeed = 15;
+            star.GetComponent<UIFlyToPos>().flySpeed = 15;
         }
     
     }
@@ -143,17 +143,17 @@ public class XPCalculation : MonoBehaviour {
             Debug.Log("create xp effect...");
 
             Vector2 pos = new Vector2(gemsLoc.position.x, gemsLoc.position.y);
-            GameObject obj = GameObject.Instantiate(gemsEffectPF, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject gem = GameObject.Instantiate(gemsEffectPF, new Vector3(0, 0, 0), Quaternion.identity);
 
-            obj.transform.parent = UIControl.Instance.transform;
+            gem.transform.parent = UIControl.Instance.transform;
 
-            RectTransform rect = obj.GetComponent<RectTransform>();
+            RectTransform rect = gem.GetComponent<RectTransform>();
             rect.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 
-            obj.GetComponent<UIFlyToPos>().flySpeed = 0;
-            obj.GetComponent<UIFlyToPos>().FlyToPos(pos, TutorialController.instance.gemsHUDImg.gameObject);
+            gem.GetComponent<UIFlyToPos>().flySpeed = 0;
+            gem.GetComponent<UIFlyToPos>().FlyToPos(pos, TutorialController.instance.gemsHUDImg.gameObject);
             yield return new WaitForSeconds(0.1f);
-            obj.GetComponent<UIFlyToPos>().flySpeed = 15;
+            gem.GetComponent<UIFlyToPos>().flySpeed = 15;
         }
         StaticValue.totalGems += 10;
         UIControl.Instance.UpdateGems();
