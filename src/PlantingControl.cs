@@ -217,8 +217,8 @@ public class PlantingControl : MonoBehaviour {
 
                 if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.cutTime)
                 {
-                    // NewCoinGemTime reads element 0, so it must run before RemoveAt below.
-                    tileManager.coinGenTimer = NewCoinGemTime(); 
+                    // NewCoinGenTime reads element 0, so it must run before RemoveAt below.
+                    tileManager.coinGenTimer = NewCoinGenTime(); 
 
                     Vector3 temp = this.transform.position;
                     GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
@@ -362,7 +362,7 @@ public class PlantingControl : MonoBehaviour {
         plantLevelTxt.text = "Level " + plantLevelIndex;
     }
 
-    float NewCoinGemTime()
+    float NewCoinGenTime()
     {
         // cutTime is a percentage of the current timer: cutTime 25 turns a 4-second timer into 3
         // seconds.
