@@ -151,8 +151,8 @@ public class PlantingControl : MonoBehaviour {
                 {
                     plantButtonActive.isActivePlant = false;
                     animator.SetTrigger("plantButton");
-                    Vector3 temp = this.transform.position;
-                    GameObject PlantButton = Instantiate(plantButtonEff, new Vector3(temp.x, temp.y + 0.2f, -0.95f), Quaternion.identity);
+                    Vector3 pos = this.transform.position;
+                    GameObject buttonEff = Instantiate(plantButtonEff, new Vector3(pos.x, pos.y + 0.2f, -0.95f), Quaternion.identity);
                     // Must come before PlantCalculation so earnings use the updated plantCnt.
                     PlantMoneyCalculation();
                     PlantCalculation(hit.collider.gameObject);
@@ -220,10 +220,10 @@ public class PlantingControl : MonoBehaviour {
                     // NewCoinGenTime reads element 0, so it must run before RemoveAt below.
                     tileManager.coinGenTimer = NewCoinGenTime(); 
 
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt"). GetComponent<TextMesh>();
-                    Milestone.text = string.Empty + plantingMilestone.plantMilestoneList[0].cutTime + "% Faster";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt"). GetComponent<TextMesh>();
+                    milestoneTxt.text = string.Empty + plantingMilestone.plantMilestoneList[0].cutTime + "% Faster";
                 }
                 else if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.plotProfit)
                 {
@@ -231,35 +231,35 @@ public class PlantingControl : MonoBehaviour {
                     // times the profit.
                     tileManager.plantMultiplier *= 2; 
 
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
-                    Milestone.text = "Profits x 2";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
+                    milestoneTxt.text = "Profits x 2";
                 }
                 else if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.plotProfit3)
                 {
                     tileManager.plantMultiplier *= 3;
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
-                    Milestone.text = "Profits x 3";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
+                    milestoneTxt.text = "Profits x 3";
                 }
                 else if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.plotProfit4)
                 {
                     tileManager.plantMultiplier *= 4;
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
-                    Milestone.text = "Profits x 4";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
+                    milestoneTxt.text = "Profits x 4";
                 }
                 else if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.plotProfit5)
                 {
                     tileManager.plantMultiplier *= 5;
 
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity);
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
-                    Milestone.text = "Profits x 5";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
+                    milestoneTxt.text = "Profits x 5";
                 }
                 // Removed only after the reward is applied, so the next milestone moves to element
                 // 0.
@@ -356,8 +356,8 @@ public class PlantingControl : MonoBehaviour {
         // The bar fills over 25 purchases and restarts at each milestone, so a progressBarIndex of
         // 10 gives an x scale of 0.4.
         divPB = 25f;
-        float j = progressBarIndex / divPB;
-        plantProgressBarPov.transform.localScale = new Vector3(j, 1, 1);
+        float fill = progressBarIndex / divPB;
+        plantProgressBarPov.transform.localScale = new Vector3(fill, 1, 1);
 
         plantLevelTxt.text = "Level " + plantLevelIndex;
     }
