@@ -95,10 +95,6 @@ public class UnlockPlot : MonoBehaviour
 		costShadowText.GetComponent<TextMesh>().text = UIControl.Instance.currencyControl.myCalc (unlockCost);
 	}
 	
-	private static Dictionary <string, int> pv;
-	
-	private static Dictionary <string, int> pw;
-
 	void Update ()
 	{
 
