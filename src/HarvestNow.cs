@@ -65,13 +65,7 @@ public class HarvestNow : MonoBehaviour
 		}
 		else if (!this.isPostHarvestPopup)
 		{
-			UnityEngine.Debug.Log(string.Concat(new object[]
-			{
-				"get seed : ",
-				StaticValue.totalKarma,
-				"  <<-->>  ",
-				StaticValue.currnetGameSeeds
-			}));
+			UnityEngine.Debug.Log("get seed : " + StaticValue.totalKarma + "  <<-->>  " + StaticValue.currnetGameSeeds);
 			this.karmaMultiplierTxt.text = this.gameManager.currencyControl.myCalc(StaticValue.totalKarma * StaticValue.powerfulSeed) + "%";
 			this.gotKarmaTxt.text = string.Empty + this.gameManager.currencyControl.myCalc(StaticValue.gotRupees);
 		}
