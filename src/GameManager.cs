@@ -506,11 +506,11 @@ public class GameManager : MonoBehaviour
                     tm.plotSprite.sprite = plotSpriteData.unlockFarmSprite;
 
                     Transform[] childObjs = tm.gameObject.transform.GetComponentsInChildren<Transform>();
-                    foreach (Transform obj in childObjs)
+                    foreach (Transform child in childObjs)
                     {
-                        if (obj.gameObject.tag == "tileAnim")
+                        if (child.gameObject.tag == "tileAnim")
                         {
-                            Destroy(obj.gameObject);
+                            Destroy(child.gameObject);
                         }
                     }
                 }
@@ -520,11 +520,11 @@ public class GameManager : MonoBehaviour
 
 
                     Transform[] childObjs = tm.gameObject.transform.GetComponentsInChildren<Transform>();
-                    foreach (Transform obj in childObjs)
+                    foreach (Transform child in childObjs)
                     {
-                        if (obj.gameObject.tag == "tileAnim")
+                        if (child.gameObject.tag == "tileAnim")
                         {
-                            Destroy(obj.gameObject);
+                            Destroy(child.gameObject);
                         }
                     }
                 }

@@ -244,11 +244,11 @@ public class TileManager : MonoBehaviour {
 
 	void CreateFarmOnPlot (GameObject farmObj)
 	{
-		GameObject tilePrefab = Instantiate (farmObj, new Vector3 (0, 0, 0), Quaternion.Euler (0, 0, 0));
-		tilePrefab.transform.parent = tileGrp.transform;
-		tilePrefab.transform.localPosition = new Vector3 (0, -0.05f, -0.01f);  
-		plotObj = tilePrefab;
-		tilePrefab.transform.localScale = new Vector3 (1, 1, 1);
+		GameObject farm = Instantiate (farmObj, new Vector3 (0, 0, 0), Quaternion.Euler (0, 0, 0));
+		farm.transform.parent = tileGrp.transform;
+		farm.transform.localPosition = new Vector3 (0, -0.05f, -0.01f);  
+		plotObj = farm;
+		farm.transform.localScale = new Vector3 (1, 1, 1);
 
 		plotAnimControl = plotObj.GetComponent<PlotAnimControl> ();
 
