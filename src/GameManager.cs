@@ -506,11 +506,11 @@ public class GameManager : MonoBehaviour
                     tm.plotSprite.sprite = plotSpriteData.unlockFarmSprite;
 
                     Transform[] childObjs = tm.gameObject.transform.GetComponentsInChildren<Transform>();
-                    foreach (Transform obj in childObjs)
+                    foreach (Transform child in childObjs)
                     {
-                        if (obj.gameObject.tag == "tileAnim")
+                        if (child.gameObject.tag == "tileAnim")
                         {
-                            Destroy(obj.gameObject);
+                            Destroy(child.gameObject);
                         }
                     }
                 }
@@ -520,11 +520,11 @@ public class GameManager : MonoBehaviour
 
 
                     Transform[] childObjs = tm.gameObject.transform.GetComponentsInChildren<Transform>();
-                    foreach (Transform obj in childObjs)
+                    foreach (Transform child in childObjs)
                     {
-                        if (obj.gameObject.tag == "tileAnim")
+                        if (child.gameObject.tag == "tileAnim")
                         {
-                            Destroy(obj.gameObject);
+                            Destroy(child.gameObject);
                         }
                     }
                 }
@@ -553,7 +553,7 @@ public class GameManager : MonoBehaviour
             tm.foodBoxAnimator.gameObject.SetActive(true);
             tm.tileSpriteFB.SetActive(true);
 
-            GameObject boxApperEff = (GameObject)Instantiate(AudioManager.Instance.boxAppearPref, Vector3.zero, Quaternion.identity);
+            GameObject boxApperEff = Instantiate(AudioManager.Instance.boxAppearPref, Vector3.zero, Quaternion.identity);
 
 
             if (harvestIndex == StaticValue.unlockPlotIndex)
@@ -604,8 +604,7 @@ public class GameManager : MonoBehaviour
             }
 
             StaticValue.gotRupees = collectedSeed;
-            String temp = currencyControl.myCalc(StaticValue.gotRupees);
-            PlayerPrefs.SetString("GotRupee", temp);
+            PlayerPrefs.SetString("GotRupee", currencyControl.myCalc(StaticValue.gotRupees));
 
             if (StaticValue.gotRupees >= levelManager.maxRupeeForChest && StaticValue.unlockCards >= 6)
             {

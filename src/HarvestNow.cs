@@ -38,8 +38,8 @@ public class HarvestNow : MonoBehaviour
 			StaticValue.currnetGameSeeds = 0.0;
 			for (int i = 0; i < this.gameManager.PlotList.Count; i++)
 			{
-				TileManager component = this.gameManager.PlotList[i].GetComponent<TileManager>();
-				StaticValue.currnetGameSeeds += component.karma;
+				TileManager tileManager = this.gameManager.PlotList[i].GetComponent<TileManager>();
+				StaticValue.currnetGameSeeds += tileManager.karma;
 			}
 			this.generatedKarmaTxt.text = this.gameManager.currencyControl.myCalc(StaticValue.currnetGameSeeds);
 			if (!StaticValue.isHarvestActive)
@@ -65,13 +65,7 @@ public class HarvestNow : MonoBehaviour
 		}
 		else if (!this.isPostHarvestPopup)
 		{
-			UnityEngine.Debug.Log(string.Concat(new object[]
-			{
-				"get seed : ",
-				StaticValue.totalKarma,
-				"  <<-->>  ",
-				StaticValue.currnetGameSeeds
-			}));
+			UnityEngine.Debug.Log("get seed : " + StaticValue.totalKarma + "  <<-->>  " + StaticValue.currnetGameSeeds);
 			this.karmaMultiplierTxt.text = this.gameManager.currencyControl.myCalc(StaticValue.totalKarma * StaticValue.powerfulSeed) + "%";
 			this.gotKarmaTxt.text = string.Empty + this.gameManager.currencyControl.myCalc(StaticValue.gotRupees);
 		}
@@ -82,8 +76,8 @@ public class HarvestNow : MonoBehaviour
 				this.rupeeIcon.sprite = this.townRupeeSprite;
 			}
 			this.gotKarmaTxt.text = string.Empty + PlayerPrefs.GetString("GotRupee");
-			double num = StaticValue.totalKarma * StaticValue.powerfulSeed;
-			this.karmaMultiplierTxt.text = "Total Profit : " + this.gameManager.currencyControl.myCalc(num) + "%";
+			double totalProfit = StaticValue.totalKarma * StaticValue.powerfulSeed;
+			this.karmaMultiplierTxt.text = "Total Profit : " + this.gameManager.currencyControl.myCalc(totalProfit) + "%";
 		}
 	}
 

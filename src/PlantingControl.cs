@@ -151,8 +151,8 @@ public class PlantingControl : MonoBehaviour {
                 {
                     plantButtonActive.isActivePlant = false;
                     animator.SetTrigger("plantButton");
-                    Vector3 temp = this.transform.position;
-                    GameObject PlantButton = Instantiate(plantButtonEff, new Vector3(temp.x, temp.y + 0.2f, -0.95f), Quaternion.identity) as GameObject;
+                    Vector3 pos = this.transform.position;
+                    GameObject buttonEff = Instantiate(plantButtonEff, new Vector3(pos.x, pos.y + 0.2f, -0.95f), Quaternion.identity);
                     // Must come before PlantCalculation so earnings use the updated plantCnt.
                     PlantMoneyCalculation();
                     PlantCalculation(hit.collider.gameObject);
@@ -215,16 +215,15 @@ public class PlantingControl : MonoBehaviour {
                 progressBarIndex = 0f;
                 plantLevelIndex++;
 
-                // 0 is rewards.cutTime, the first enum value.
-                if (plantingMilestone.plantMilestoneList[0].kReward == 0)
+                if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.cutTime)
                 {
-                    // NewCoinGemTime reads element 0, so it must run before RemoveAt below.
-                    tileManager.coinGenTimer = NewCoinGemTime(); 
+                    // NewCoinGenTime reads element 0, so it must run before RemoveAt below.
+                    tileManager.coinGenTimer = NewCoinGenTime(); 
 
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt"). GetComponent<TextMesh>();
-                    Milestone.text = string.Empty + plantingMilestone.plantMilestoneList[0].cutTime + "% Faster";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt"). GetComponent<TextMesh>();
+                    milestoneTxt.text = string.Empty + plantingMilestone.plantMilestoneList[0].cutTime + "% Faster";
                 }
                 else if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.plotProfit)
                 {
@@ -232,35 +231,35 @@ public class PlantingControl : MonoBehaviour {
                     // times the profit.
                     tileManager.plantMultiplier *= 2; 
 
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
-                    Milestone.text = "Profits x 2";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
+                    milestoneTxt.text = "Profits x 2";
                 }
                 else if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.plotProfit3)
                 {
                     tileManager.plantMultiplier *= 3;
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
-                    Milestone.text = "Profits x 3";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
+                    milestoneTxt.text = "Profits x 3";
                 }
                 else if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.plotProfit4)
                 {
                     tileManager.plantMultiplier *= 4;
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
-                    Milestone.text = "Profits x 4";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
+                    milestoneTxt.text = "Profits x 4";
                 }
                 else if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.plotProfit5)
                 {
                     tileManager.plantMultiplier *= 5;
 
-                    Vector3 temp = this.transform.position;
-                    GameObject MilestonePref = Instantiate(milestoneInfoPref, new Vector3(temp.x, temp.y, -2f), Quaternion.identity) as GameObject;
-                    TextMesh Milestone = MilestonePref.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
-                    Milestone.text = "Profits x 5";
+                    Vector3 pos = this.transform.position;
+                    GameObject milestoneInfo = Instantiate(milestoneInfoPref, new Vector3(pos.x, pos.y, -2f), Quaternion.identity);
+                    TextMesh milestoneTxt = milestoneInfo.transform.FindChild("Root").transform.FindChild("mileStoneTxt").GetComponent<TextMesh>();
+                    milestoneTxt.text = "Profits x 5";
                 }
                 // Removed only after the reward is applied, so the next milestone moves to element
                 // 0.
@@ -297,7 +296,7 @@ public class PlantingControl : MonoBehaviour {
             {
                 Debug.Log("plant mile stone is happing here...");
                
-                if (plantingMilestone.plantMilestoneList[0].kReward == 0)
+                if (plantingMilestone.plantMilestoneList[0].kReward == PlantingMileStone.rewards.cutTime)
                 {
                     tileManager.coinGenTimer = tileManager.coinGenTimer * 0.5f;
                     UIControl.Instance.CreatePlantMilestonePopup("Cut time 50%");
@@ -357,18 +356,16 @@ public class PlantingControl : MonoBehaviour {
         // The bar fills over 25 purchases and restarts at each milestone, so a progressBarIndex of
         // 10 gives an x scale of 0.4.
         divPB = 25f;
-        float j = progressBarIndex / divPB;
-        plantProgressBarPov.transform.localScale = new Vector3(j, 1, 1);
+        float fill = progressBarIndex / divPB;
+        plantProgressBarPov.transform.localScale = new Vector3(fill, 1, 1);
 
         plantLevelTxt.text = "Level " + plantLevelIndex;
     }
 
-    float NewCoinGemTime()
+    float NewCoinGenTime()
     {
-        float v = 0;
         // cutTime is a percentage of the current timer: cutTime 25 turns a 4-second timer into 3
         // seconds.
-        v = tileManager.coinGenTimer - ((tileManager.coinGenTimer * plantingMilestone.plantMilestoneList[0].cutTime) / 100);
-        return v;
+        return tileManager.coinGenTimer - ((tileManager.coinGenTimer * plantingMilestone.plantMilestoneList[0].cutTime) / 100);
     }
 }
