@@ -48,7 +48,7 @@ public class RRChestUIControl : MonoBehaviour
 
     public Button chestButton;
 
-    public int cardIndex = 3;
+    public int cardsLeft = 3;
     public int rewardIndex = 0;
     public string[] rewards = new string[3];
 
@@ -62,7 +62,7 @@ public class RRChestUIControl : MonoBehaviour
     {
         bkp.enabled = false;
         rewardIndex = 0;
-        cardIndex = 3;
+        cardsLeft = 3;
         chestCountTxt.gameObject.SetActive(false);
         chestNotificationBgObj.SetActive(false);
         chesBoxOpenEff.SetActive(false);
@@ -87,7 +87,7 @@ public class RRChestUIControl : MonoBehaviour
     {
         chestBoxAnim.AnimationState.Complete -= State_Complete;
 
-        Debug.Log("chest ui disable.... " + cardIndex);
+        Debug.Log("chest ui disable.... " + cardsLeft);
 
         meAnalyticsController.instance.setChestRewardEvent(rewards[0], rewards[1], rewards[2]);
 
@@ -110,7 +110,7 @@ public class RRChestUIControl : MonoBehaviour
     {
         chestBoxAnim.AnimationState.SetAnimation(0, "OpenAnim", false);
 
-        switch (cardIndex)
+        switch (cardsLeft)
         {
             case 1:
                 anim.SetTrigger("chestCard3Trigger");
@@ -123,7 +123,7 @@ public class RRChestUIControl : MonoBehaviour
 
     void UpdateChestCardCount()
     {
-        if (cardIndex > 0)
+        if (cardsLeft > 0)
         {
             chestCountTxt.gameObject.SetActive(true);
             chestNotificationBgObj.SetActive(true);
@@ -140,7 +140,7 @@ public class RRChestUIControl : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            if (cardIndex == 0)
+            if (cardsLeft == 0)
             {
                 UIControl.Instance.chestPopup.SetActive(false);
                 UIControl.Instance.chestMainPopup.SetActive(true);
@@ -178,7 +178,7 @@ public class RRChestUIControl : MonoBehaviour
         {
             Debug.Log("open chest animation complete...");
 
-            switch (cardIndex)
+            switch (cardsLeft)
             {
                 case 1:
                     OpenCard(card3);
@@ -200,7 +200,7 @@ public class RRChestUIControl : MonoBehaviour
 
     public void OfflineCards()
     {
-        if (cardIndex == 0)
+        if (cardsLeft == 0)
         {
             return;
         }
@@ -211,7 +211,7 @@ public class RRChestUIControl : MonoBehaviour
         rrChestSystem.OpenChest();
         rrChestSystem.isGotGems = true;
         StaticValue.totalGems += rrChestSystem.gotGemsCnt;
-        cardIndex--;
+        cardsLeft--;
 
         Debug.Log("offline gems list  : " + offlineCardList.Count);
 
@@ -241,7 +241,7 @@ public class RRChestUIControl : MonoBehaviour
 
         if (offlineCardList.Count > 0)
         {
-            for (int i = 0; i < cardIndex && offlineCardList.Count > 0; i++)
+            for (int i = 0; i < cardsLeft && offlineCardList.Count > 0; i++)
             {
                 int temp = offlineCardList[UnityEngine.Random.Range(0, offlineCardList.Count)];
                 CardManager.Instance.cardData[temp - 1].cardCollected++;
@@ -271,7 +271,7 @@ public class RRChestUIControl : MonoBehaviour
             cardTypeTxt.text = string.Empty + rrChestSystem.gotGemsCnt + " Diamonds";
             StaticValue.totalGems += rrChestSystem.gotGemsCnt;
             UIControl.Instance.UpdateGems();
-            cardIndex--;
+            cardsLeft--;
             rewards[rewardIndex] = "Diamonds";
             rewardIndex++;
         }
@@ -294,7 +294,7 @@ public class RRChestUIControl : MonoBehaviour
 
 
             cardUnlockTxt.gameObject.SetActive(false);
-            cardIndex--;
+            cardsLeft--;
             if (StaticValue.isTownActiveBool == true)
             {
                 if (rrChestSystem.isNewCard == true)
@@ -473,7 +473,7 @@ public class RRChestUIControl : MonoBehaviour
 
     void UpdateCardStatus()
     {
-        chestCountTxt.text = string.Empty + cardIndex;
+        chestCountTxt.text = string.Empty + cardsLeft;
     }
 
 

@@ -60,7 +60,7 @@ namespace Game.Tests
 			string[] cards = RevealThree ();
 			string[] names = CardManager.Instance.cardData.Take (6).Select (c => c.Name).ToArray ();
 			Assert.All (cards, t => Assert.True (names.Contains (t) || t == StaticValue.totalGems - gems + " Diamonds", t));
-			Assert.Equal (0, ChestUI.cardIndex);
+			Assert.Equal (0, ChestUI.cardsLeft);
 
 			Player.Do ("tap chestPopup");
 			Assert.False (UI.chestPopup.activeSelf);
