@@ -243,12 +243,12 @@ public class RRChestUIControl : MonoBehaviour
         {
             for (int i = 0; i < cardsLeft && offlineCardList.Count > 0; i++)
             {
-                int temp = offlineCardList[UnityEngine.Random.Range(0, offlineCardList.Count)];
-                CardManager.Instance.cardData[temp - 1].cardCollected++;
+                int cardId = offlineCardList[UnityEngine.Random.Range(0, offlineCardList.Count)];
+                CardManager.Instance.cardData[cardId - 1].cardCollected++;
 
-                Debug.Log("offline card ====== " + CardManager.Instance.cardData[temp - 1].Name);
+                Debug.Log("offline card ====== " + CardManager.Instance.cardData[cardId - 1].Name);
 
-                offlineCardList.Remove(temp);
+                offlineCardList.Remove(cardId);
             }
         }
     }
