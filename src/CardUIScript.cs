@@ -86,7 +86,7 @@ public class CardUIScript : MonoBehaviour {
             lTxt.text = cardManager.cardData[i].cardLevel.ToString();
             float l = Mathf.Pow(cardManager.cardData[i].cardLevel + 1, 2);
             pbValTxt.text = cardManager.cardData[i].cardCollected + "/" + (int)l;
-            float v = (float)cardManager.cardData[i].cardCollected / (float)l;
+            float v = cardManager.cardData[i].cardCollected / l;
             pbBar.fillAmount = v;
             if (cardManager.cardData[i].cardLock == false && cardLock != null)
             {

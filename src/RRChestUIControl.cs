@@ -355,7 +355,7 @@ public class RRChestUIControl : MonoBehaviour
                     cardLevelTxt.text = string.Empty + CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel;
                     float requireCard = (CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel + 1) * (CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel + 1);
                     cardProgressCntTxt.text = string.Empty + CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected + "/" + (int)requireCard;
-                    float barFillAmount = (float)CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected / (float)requireCard;
+                    float barFillAmount = CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected / requireCard;
                     cardProgressBarImg.fillAmount = barFillAmount;
                     if (CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardType == CardManager.CardType.Common)
                     {
@@ -451,7 +451,7 @@ public class RRChestUIControl : MonoBehaviour
                     cardLevelTxt.text = string.Empty + CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel;
                     float requireCard = (CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel + 1) * (CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardLevel + 1);
                     cardProgressCntTxt.text = string.Empty + CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected + "/" + (int)requireCard;
-                    float barFillAmount = (float)CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected / (float)requireCard;
+                    float barFillAmount = CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected / requireCard;
                     cardProgressBarImg.fillAmount = barFillAmount;
                     StartCoroutine("UpdateCardCount", card);
                 }
@@ -531,7 +531,7 @@ public class RRChestUIControl : MonoBehaviour
 
         cardProgressBarTxt.text = string.Empty + CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected + "/" + (int)requireCard;
 
-        float barFillAmount = (float)CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected / (float)requireCard;
+        float barFillAmount = CardManager.Instance.cardData[rrChestSystem.rewardCardId - 1].cardCollected / requireCard;
         cardProgressBar.fillAmount = barFillAmount;
 
         CardUpgradeCalculation(card);
@@ -548,7 +548,7 @@ public class RRChestUIControl : MonoBehaviour
 
         cardProgressBarTxt.text = string.Empty + CardManager.Instance.cardData[rrChestSystem.rewardCardId].cardCollected + "/" + (int)requireCard;
 
-        float barFillAmount = (float)CardManager.Instance.cardData[rrChestSystem.rewardCardId].cardCollected / (float)requireCard;
+        float barFillAmount = CardManager.Instance.cardData[rrChestSystem.rewardCardId].cardCollected / requireCard;
         cardProgressBar.fillAmount = barFillAmount;
     }
 }
