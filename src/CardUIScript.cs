@@ -49,14 +49,14 @@ public class CardUIScript : MonoBehaviour {
             Text cType = cardFrontTrans.FindChild("cardType").GetComponent<Text>();
 			Image bg = cardFrontTrans.transform.FindChild ("Image").gameObject.GetComponent<Image> ();
 			Image cardInfoImg = cardFrontTrans.transform.FindChild ("InfoImage").gameObject.GetComponent<Image> ();
-            int p = 0;
+            int profitPercent = 0;
             iconSprite.sprite = cardManager.cardData[i].cardIcon;
            cTitle.text = cardManager.cardData[i].Name;
             if (StaticValue.isTownActiveBool)
                 cType.text = "" + cardManager.cardData[i].cardType;
 
 			if (cardManager.cardData [i].cardType == CardManager.CardType.Common) {
-				p = (cardManager.cardData [i].cardLevel - 1) * 30;
+				profitPercent = (cardManager.cardData [i].cardLevel - 1) * 30;
 
 
 
@@ -64,18 +64,18 @@ public class CardUIScript : MonoBehaviour {
 				cardInfoImg.sprite = commonCardInfoSprite;
 			}
 			else if (cardManager.cardData [i].cardType == CardManager.CardType.Rare) {
-				p = (cardManager.cardData [i].cardLevel - 1) * 50;
+				profitPercent = (cardManager.cardData [i].cardLevel - 1) * 50;
 				bg.sprite = rareCardSprite;
 				cardInfoImg.sprite = rareCardInfoSprite;
 			}
 			else {
-				p = (cardManager.cardData [i].cardLevel - 1) * 100;
+				profitPercent = (cardManager.cardData [i].cardLevel - 1) * 100;
 				bg.sprite = epicCardSprite;
 				cardInfoImg.sprite = epicCardInfoSprite;
 			}
 
-            pTxt.text = "Profit + " + p + "%";
-            if (p == 0)
+            pTxt.text = "Profit + " + profitPercent + "%";
+            if (profitPercent == 0)
             {
                 pTxt.gameObject.SetActive(false);
             }
@@ -84,10 +84,10 @@ public class CardUIScript : MonoBehaviour {
                 pTxt.gameObject.SetActive(true);
             }
             lTxt.text = cardManager.cardData[i].cardLevel.ToString();
-            float l = Mathf.Pow(cardManager.cardData[i].cardLevel + 1, 2);
-            pbValTxt.text = cardManager.cardData[i].cardCollected + "/" + (int)l;
-            float v = cardManager.cardData[i].cardCollected / l;
-            pbBar.fillAmount = v;
+            float cardsNeeded = Mathf.Pow(cardManager.cardData[i].cardLevel + 1, 2);
+            pbValTxt.text = cardManager.cardData[i].cardCollected + "/" + (int)cardsNeeded;
+            float fill = cardManager.cardData[i].cardCollected / cardsNeeded;
+            pbBar.fillAmount = fill;
             if (cardManager.cardData[i].cardLock == false && cardLock != null)
             {
                 Destroy(cardLock.gameObject);
