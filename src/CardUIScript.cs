@@ -104,7 +104,7 @@ public class CardUIScript : MonoBehaviour {
     {
         if (!StaticValue.isTownActiveBool)
         {
-            int upsatgeCardCount = 0;
+            int villageCardCount = 0;
             int cityCardUnlock = 0;
             for (int i = 0; i < CardManager.Instance.sillOutCityCardData.Count; i++)
             {
@@ -118,10 +118,10 @@ public class CardUIScript : MonoBehaviour {
             {
                 if (CardManager.Instance.cardData[i].cardLock == false)
                 {
-                    upsatgeCardCount = upsatgeCardCount + 1;
+                    villageCardCount = villageCardCount + 1;
                 }
             }
-            StaticValue.unlockCards = upsatgeCardCount + cityCardUnlock;
+            StaticValue.unlockCards = villageCardCount + cityCardUnlock;
             cardCountTxt.text = "" + StaticValue.unlockCards + "/18";
         }
         else
