@@ -24,21 +24,21 @@ public class SiloutCardScript : MonoBehaviour
         runOnce = true;
         if (cardType == CardType.common)
         {
-            int tempRoadIndex = UnityEngine.Random.Range(0, 3);
-            cardIcon.sprite = cardManger.sillOutCityCardData[tempRoadIndex].silloutCityCard;
-            cardManger.sillOutCityCardData[tempRoadIndex].isLock = false;
+            int cityCardIndex = UnityEngine.Random.Range(0, 3);
+            cardIcon.sprite = cardManger.sillOutCityCardData[cityCardIndex].silloutCityCard;
+            cardManger.sillOutCityCardData[cityCardIndex].isLock = false;
         }
         else if (cardType == CardType.rare)
         {
-            int tempRoadIndex = UnityEngine.Random.Range(3, 6);
-            cardIcon.sprite = cardManger.sillOutCityCardData[tempRoadIndex].silloutCityCard;
-            cardManger.sillOutCityCardData[tempRoadIndex].isLock = false;
+            int cityCardIndex = UnityEngine.Random.Range(3, 6);
+            cardIcon.sprite = cardManger.sillOutCityCardData[cityCardIndex].silloutCityCard;
+            cardManger.sillOutCityCardData[cityCardIndex].isLock = false;
         }
         else
         {
-            int tempRoadIndex = UnityEngine.Random.Range(6, 9);
-            cardIcon.sprite = cardManger.sillOutCityCardData[tempRoadIndex].silloutCityCard;
-            cardManger.sillOutCityCardData[tempRoadIndex].isLock = false;
+            int cityCardIndex = UnityEngine.Random.Range(6, 9);
+            cardIcon.sprite = cardManger.sillOutCityCardData[cityCardIndex].silloutCityCard;
+            cardManger.sillOutCityCardData[cityCardIndex].isLock = false;
         }
         UIControl.Instance.UpdateCitySiloutCardCount();
     }
