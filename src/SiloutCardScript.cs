@@ -19,26 +19,26 @@ public class SiloutCardScript : MonoBehaviour
     void OnEnable()
     {
         animator = transform.GetComponent<Animator>();
-        CardManager cardManger;
-        cardManger = FindObjectOfType<CardManager>();
+        CardManager cardManager;
+        cardManager = FindObjectOfType<CardManager>();
         runOnce = true;
         if (cardType == CardType.common)
         {
             int cityCardIndex = UnityEngine.Random.Range(0, 3);
-            cardIcon.sprite = cardManger.sillOutCityCardData[cityCardIndex].silloutCityCard;
-            cardManger.sillOutCityCardData[cityCardIndex].isLock = false;
+            cardIcon.sprite = cardManager.sillOutCityCardData[cityCardIndex].silloutCityCard;
+            cardManager.sillOutCityCardData[cityCardIndex].isLock = false;
         }
         else if (cardType == CardType.rare)
         {
             int cityCardIndex = UnityEngine.Random.Range(3, 6);
-            cardIcon.sprite = cardManger.sillOutCityCardData[cityCardIndex].silloutCityCard;
-            cardManger.sillOutCityCardData[cityCardIndex].isLock = false;
+            cardIcon.sprite = cardManager.sillOutCityCardData[cityCardIndex].silloutCityCard;
+            cardManager.sillOutCityCardData[cityCardIndex].isLock = false;
         }
         else
         {
             int cityCardIndex = UnityEngine.Random.Range(6, 9);
-            cardIcon.sprite = cardManger.sillOutCityCardData[cityCardIndex].silloutCityCard;
-            cardManger.sillOutCityCardData[cityCardIndex].isLock = false;
+            cardIcon.sprite = cardManager.sillOutCityCardData[cityCardIndex].silloutCityCard;
+            cardManager.sillOutCityCardData[cityCardIndex].isLock = false;
         }
         UIControl.Instance.UpdateCitySiloutCardCount();
     }
