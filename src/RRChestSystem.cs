@@ -74,15 +74,15 @@ public class RRChestSystem : MonoBehaviour
     public void OpenChest() {
         rewardCardId = 0;
         isNewCard = false;
-        int probFlag = Random.Range(0, 100);
+        int roll = Random.Range(0, 100);
        
         if (maxNewCardUnlock > 0)
         {
-            if (probFlag < 20)
+            if (roll < 20)
             {
                 GetDiamonds();
             }
-            else if(probFlag >=20 && probFlag <60) {
+            else if(roll >=20 && roll <60) {
                 GetArenaCards();
             }
            else if (unlockCardIndex == 0 && StaticValue.unlockTownArenaCardIndex <= 9 && !StaticValue.isFreeChest&& StaticValue.unlockCards>=9)
@@ -104,7 +104,7 @@ public class RRChestSystem : MonoBehaviour
 		    }
         }
         else {
-			if (probFlag < 30)
+			if (roll < 30)
 			{
 				GetDiamonds();
 			}
