@@ -91,13 +91,13 @@ public class ChestManager : MonoBehaviour
     void UnlockSilloutCityCard()
     {
         Debug.Log("unlock city card...............................");
-        int vv = Random.Range(0, 100);
+        int roll = Random.Range(0, 100);
 
-        if(vv <= 50) //Common card 50 % 
+        if(roll <= 50) //Common card 50 % 
         {
             commonSiloutCard.SetActive(true);
         }
-        else if(vv > 50 && vv < 80) // Rare card 
+        else if(roll > 50 && roll < 80) // Rare card 
         {
             rareSiloutCard.SetActive(true);
         }
@@ -151,14 +151,14 @@ public class ChestManager : MonoBehaviour
 
     void PremiumCurrency()
     {
-        int con = Random.Range(0, 100);
-        if(con<=80)
+        int roll = Random.Range(0, 100);
+        if(roll<=80)
         {
             Debug.Log("==> 3 gems...");
             gemsCard.GetComponent<GemsCardScript>().gemsCount = 3;
             gemsCard.SetActive(true);
         }
-        else if(con > 80 && con <= 95)
+        else if(roll > 80 && roll <= 95)
         {
             Debug.Log("==> 5 gems...");
             gemsCard.GetComponent<GemsCardScript>().gemsCount = 5;
