@@ -321,8 +321,8 @@ public class ChestSystem : MonoBehaviour
         Debug.Log("card calculation upgrades...");
         double _profit = 0;
         int _prf = 0;
-        int id = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel;
-        int levelUpNo = (id + 1) * (id + 1);
+        int level = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel;
+        int levelUpNo = (level + 1) * (level + 1);
         Debug.Log("=== " + cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + " === " + levelUpNo);
         if (cardManager.cardData[chestSys.chestList[0] - 1].cardCollected >= levelUpNo)
         {
