@@ -369,20 +369,20 @@ public class ChestSystem : MonoBehaviour
 
     void UnlockGems()
     {
-        int _gems = Random.Range(0, 100);
-        if(_gems < 80)
+        int _roll = Random.Range(0, 100);
+        if(_roll < 80)
         {
             Debug.Log("user get 3 Gems...");
             gemsTxt.text = "+ "+3;
             StaticValue.totalGems += 3;
         }
-        else if(_gems >= 80 && _gems < 95)
+        else if(_roll >= 80 && _roll < 95)
         {
             Debug.Log("user get 5 gems...");
             gemsTxt.text = "+ " + 5;
             StaticValue.totalGems += 5;
         }
-        else if (_gems >= 95 && _gems < 100)
+        else if (_roll >= 95 && _roll < 100)
         {
             Debug.Log("user gets  10 gems...");
             gemsTxt.text = "+ " + 10;
