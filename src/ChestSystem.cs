@@ -293,9 +293,9 @@ public class ChestSystem : MonoBehaviour
         cardProgressLevelTxt.text = "" + cardManager.cardData[chestSys.chestList[0] - 1].cardLevel;
 
 
-        float _val = Mathf.Pow((cardManager.cardData[chestSys.chestList[0] - 1].cardLevel + 1), 2);
-        cardProgressBarTxt.text = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + "/" + ((int)_val);
-        float _fill = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected / _val;
+        float _cardsNeeded = Mathf.Pow((cardManager.cardData[chestSys.chestList[0] - 1].cardLevel + 1), 2);
+        cardProgressBarTxt.text = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + "/" + ((int)_cardsNeeded);
+        float _fill = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected / _cardsNeeded;
         cardProgressBar.fillAmount = _fill;
 
         eventName.Add(cardManager.cardData[chestSys.chestList[0] - 1].Name);
@@ -306,9 +306,9 @@ public class ChestSystem : MonoBehaviour
         Debug.Log("update card count.......");
         cardManager.cardData[chestSys.chestList[0] - 1].cardCollected += 1;
 
-        float _val = Mathf.Pow((cardManager.cardData[chestSys.chestList[0] - 1].cardLevel + 1), 2);
-        cardProgressBarTxt.text = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + "/" + ((int)_val);
-        float _fill = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected / _val;
+        float _cardsNeeded = Mathf.Pow((cardManager.cardData[chestSys.chestList[0] - 1].cardLevel + 1), 2);
+        cardProgressBarTxt.text = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + "/" + ((int)_cardsNeeded);
+        float _fill = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected / _cardsNeeded;
         cardProgressBar.fillAmount = _fill;
 
         CardUpgradeCalculation();
