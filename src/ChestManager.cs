@@ -15,9 +15,9 @@ public class ChestManager : MonoBehaviour
     public GameObject rareSiloutCard;
     public GameObject epicSiloutCard;
 
-    public int commonCardIndex;
-    public int rareCardIndex;
-    public int epicCardIndex;
+    public int commonCardCount;
+    public int rareCardCount;
+    public int epicCardCount;
 
     ChestVideoAdsTimeControl cvt;
     // Start is called before the first frame update
@@ -111,22 +111,22 @@ public class ChestManager : MonoBehaviour
     {
         int index = Random.Range(0, 100);
         CardManager cm = GameObject.FindObjectOfType<CardManager>();
-        commonCardIndex = 0;
-        rareCardIndex = 0;
-        epicCardIndex = 0;
+        commonCardCount = 0;
+        rareCardCount = 0;
+        epicCardCount = 0;
         for (int i = 0; i < cm.cardData.Count; i++)
         {
             if (cm.cardData[i].cardType == CardManager.CardType.Common && cm.cardData[i].cardLock == false)
             {
-                commonCardIndex++;
+                commonCardCount++;
             }
             if (cm.cardData[i].cardType == CardManager.CardType.Rare && cm.cardData[i].cardLock == false)
             {
-                rareCardIndex++;
+                rareCardCount++;
             }
             if (cm.cardData[i].cardType == CardManager.CardType.Epic && cm.cardData[i].cardLock == false)
             {
-                epicCardIndex++;
+                epicCardCount++;
             }
         }
 
@@ -134,11 +134,11 @@ public class ChestManager : MonoBehaviour
         {
             commonCard.SetActive(true);           
         }
-        else if(index > 65 && index < 90 && rareCardIndex > 0)
+        else if(index > 65 && index < 90 && rareCardCount > 0)
         {
             rareCard.SetActive(true);               
         }
-        else if(index > 90 && index < 100 && epicCardIndex > 0)
+        else if(index > 90 && index < 100 && epicCardCount > 0)
         {
             epicCard.SetActive(true);
         }
