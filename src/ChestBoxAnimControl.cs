@@ -43,9 +43,9 @@ public class ChestBoxAnimControl : MonoBehaviour
 		if (Input.GetMouseButtonDown (0)) {
 			
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-			RaycastHit2D hitInfo1 = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
+			RaycastHit2D hitInfo = Physics2D.GetRayIntersection (ray, Mathf.Infinity);
 			// Only a hit on this object counts.
-			if (hitInfo1.collider != null && hitInfo1.collider.gameObject == this.gameObject) {
+			if (hitInfo.collider != null && hitInfo.collider.gameObject == this.gameObject) {
 				// The chest menu opens only once at least 3 cards are unlocked. The sound and the
 				// idle reset play on every tap regardless.
 				if (StaticValue.unlockCards >= 3)
