@@ -91,7 +91,7 @@ public class RRChestSystem : MonoBehaviour
                     Debug.Log("village card : "+GetUnlockVillageCard());
 		            if (GetUnlockVillageCard() >=9 && StaticValue.isCityCardActive)
 		            {
-		                UnlcokNewCards();
+		                UnlockNewCityCards();
 		            }
 		            else {
 		                GetArenaCards();
@@ -169,7 +169,7 @@ public class RRChestSystem : MonoBehaviour
         FindRewardedCard();
     }
 
-    void UnlcokNewCards() {
+    void UnlockNewCityCards() {
         List<int> tempLockCardIDs = new List<int>();
         for (int k = 0; k < cardManager.sillOutCityCardData.Count; k++)
         {
