@@ -12,7 +12,7 @@ public class ChestMainPopupScript : MonoBehaviour {
 
 	public int myChestCnt = 3;
     public ChestVideoAdsTimeControl chestVideoAdsTimeControl;
-    public RRChestSystem rcs;
+    public RRChestSystem rrChestSystem;
 
     void Start()
     {
@@ -38,9 +38,9 @@ public class ChestMainPopupScript : MonoBehaviour {
     }
     void OnDisable()
     {
-        if (rcs != null)
+        if (rrChestSystem != null)
         {
-            rcs.UpdateChestNotification();
+            rrChestSystem.UpdateChestNotification();
         }
     }
 
