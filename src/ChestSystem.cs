@@ -293,9 +293,9 @@ public class ChestSystem : MonoBehaviour
         cardProgressLevelTxt.text = "" + cardManager.cardData[chestSys.chestList[0] - 1].cardLevel;
 
 
-        float _val = Mathf.Pow((cardManager.cardData[chestSys.chestList[0] - 1].cardLevel + 1), 2);
-        cardProgressBarTxt.text = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + "/" + ((int)_val);
-        float _fill = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected / _val;
+        float _cardsNeeded = Mathf.Pow((cardManager.cardData[chestSys.chestList[0] - 1].cardLevel + 1), 2);
+        cardProgressBarTxt.text = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + "/" + ((int)_cardsNeeded);
+        float _fill = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected / _cardsNeeded;
         cardProgressBar.fillAmount = _fill;
 
         eventName.Add(cardManager.cardData[chestSys.chestList[0] - 1].Name);
@@ -306,9 +306,9 @@ public class ChestSystem : MonoBehaviour
         Debug.Log("update card count.......");
         cardManager.cardData[chestSys.chestList[0] - 1].cardCollected += 1;
 
-        float _val = Mathf.Pow((cardManager.cardData[chestSys.chestList[0] - 1].cardLevel + 1), 2);
-        cardProgressBarTxt.text = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + "/" + ((int)_val);
-        float _fill = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected / _val;
+        float _cardsNeeded = Mathf.Pow((cardManager.cardData[chestSys.chestList[0] - 1].cardLevel + 1), 2);
+        cardProgressBarTxt.text = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + "/" + ((int)_cardsNeeded);
+        float _fill = cardManager.cardData[chestSys.chestList[0] - 1].cardCollected / _cardsNeeded;
         cardProgressBar.fillAmount = _fill;
 
         CardUpgradeCalculation();
@@ -321,8 +321,8 @@ public class ChestSystem : MonoBehaviour
         Debug.Log("card calculation upgrades...");
         double _profit = 0;
         int _prf = 0;
-        int id = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel;
-        int levelUpNo = (id + 1) * (id + 1);
+        int level = cardManager.cardData[chestSys.chestList[0] - 1].cardLevel;
+        int levelUpNo = (level + 1) * (level + 1);
         Debug.Log("=== " + cardManager.cardData[chestSys.chestList[0] - 1].cardCollected + " === " + levelUpNo);
         if (cardManager.cardData[chestSys.chestList[0] - 1].cardCollected >= levelUpNo)
         {
@@ -369,20 +369,20 @@ public class ChestSystem : MonoBehaviour
 
     void UnlockGems()
     {
-        int _gems = Random.Range(0, 100);
-        if(_gems < 80)
+        int _roll = Random.Range(0, 100);
+        if(_roll < 80)
         {
             Debug.Log("user get 3 Gems...");
             gemsTxt.text = "+ "+3;
             StaticValue.totalGems += 3;
         }
-        else if(_gems >= 80 && _gems < 95)
+        else if(_roll >= 80 && _roll < 95)
         {
             Debug.Log("user get 5 gems...");
             gemsTxt.text = "+ " + 5;
             StaticValue.totalGems += 5;
         }
-        else if (_gems >= 95 && _gems < 100)
+        else if (_roll >= 95 && _roll < 100)
         {
             Debug.Log("user gets  10 gems...");
             gemsTxt.text = "+ " + 10;

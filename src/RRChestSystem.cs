@@ -74,15 +74,15 @@ public class RRChestSystem : MonoBehaviour
     public void OpenChest() {
         rewardCardId = 0;
         isNewCard = false;
-        int probFlag = Random.Range(0, 100);
+        int roll = Random.Range(0, 100);
        
         if (maxNewCardUnlock > 0)
         {
-            if (probFlag < 20)
+            if (roll < 20)
             {
                 GetDiamonds();
             }
-            else if(probFlag >=20 && probFlag <60) {
+            else if(roll >=20 && roll <60) {
                 GetArenaCards();
             }
            else if (unlockCardIndex == 0 && StaticValue.unlockTownArenaCardIndex <= 9 && !StaticValue.isFreeChest&& StaticValue.unlockCards>=9)
@@ -91,7 +91,7 @@ public class RRChestSystem : MonoBehaviour
                     Debug.Log("village card : "+GetUnlockVillageCard());
 		            if (GetUnlockVillageCard() >=9 && StaticValue.isCityCardActive)
 		            {
-		                UnlcokNewCards();
+		                UnlockNewCityCards();
 		            }
 		            else {
 		                GetArenaCards();
@@ -104,7 +104,7 @@ public class RRChestSystem : MonoBehaviour
 		    }
         }
         else {
-			if (probFlag < 30)
+			if (roll < 30)
 			{
 				GetDiamonds();
 			}
@@ -169,7 +169,7 @@ public class RRChestSystem : MonoBehaviour
         FindRewardedCard();
     }
 
-    void UnlcokNewCards() {
+    void UnlockNewCityCards() {
         List<int> tempLockCardIDs = new List<int>();
         for (int k = 0; k < cardManager.sillOutCityCardData.Count; k++)
         {

@@ -19,26 +19,26 @@ public class SiloutCardScript : MonoBehaviour
     void OnEnable()
     {
         animator = transform.GetComponent<Animator>();
-        CardManager cardManger;
-        cardManger = FindObjectOfType<CardManager>();
+        CardManager cardManager;
+        cardManager = FindObjectOfType<CardManager>();
         runOnce = true;
         if (cardType == CardType.common)
         {
-            int tempRoadIndex = UnityEngine.Random.Range(0, 3);
-            cardIcon.sprite = cardManger.sillOutCityCardData[tempRoadIndex].silloutCityCard;
-            cardManger.sillOutCityCardData[tempRoadIndex].isLock = false;
+            int cityCardIndex = UnityEngine.Random.Range(0, 3);
+            cardIcon.sprite = cardManager.sillOutCityCardData[cityCardIndex].silloutCityCard;
+            cardManager.sillOutCityCardData[cityCardIndex].isLock = false;
         }
         else if (cardType == CardType.rare)
         {
-            int tempRoadIndex = UnityEngine.Random.Range(3, 6);
-            cardIcon.sprite = cardManger.sillOutCityCardData[tempRoadIndex].silloutCityCard;
-            cardManger.sillOutCityCardData[tempRoadIndex].isLock = false;
+            int cityCardIndex = UnityEngine.Random.Range(3, 6);
+            cardIcon.sprite = cardManager.sillOutCityCardData[cityCardIndex].silloutCityCard;
+            cardManager.sillOutCityCardData[cityCardIndex].isLock = false;
         }
         else
         {
-            int tempRoadIndex = UnityEngine.Random.Range(6, 9);
-            cardIcon.sprite = cardManger.sillOutCityCardData[tempRoadIndex].silloutCityCard;
-            cardManger.sillOutCityCardData[tempRoadIndex].isLock = false;
+            int cityCardIndex = UnityEngine.Random.Range(6, 9);
+            cardIcon.sprite = cardManager.sillOutCityCardData[cityCardIndex].silloutCityCard;
+            cardManager.sillOutCityCardData[cityCardIndex].isLock = false;
         }
         UIControl.Instance.UpdateCitySiloutCardCount();
     }
