@@ -8,10 +8,6 @@ public class UpgradManager : MonoBehaviour
 
     public static UpgradManager Instance;
 
-    private static Dictionary<string, int> cacheOne;
-    private static Dictionary<string, int> cacheTwo;
-    private static Dictionary<string, int> cacheThree;
-    private static Dictionary<string, int> cacheFour;
     LevelManager levelManager;
     GameManager gameManager;
 
