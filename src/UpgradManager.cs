@@ -158,7 +158,7 @@ public class UpgradManager : MonoBehaviour
 
     public void PlotUpgrade(int index)
     {
-        if ((int)levelManager.coinUpgradeData[index].cReward == 0)
+        if (levelManager.coinUpgradeData[index].cReward == LevelManager.rewards.cutTimeAll)
         {
             if (StaticValue.totalCoins >= PlotUpgradeCost(index))
             {
@@ -343,7 +343,7 @@ public class UpgradManager : MonoBehaviour
     public void KarmaUpgrade(int index)
     {
        
-        if ((int)levelManager.karmaUpgradeData[index].karmaReward == 0)
+        if (levelManager.karmaUpgradeData[index].karmaReward == LevelManager.KarmaReward.AllProfit)
         {
             KarmaAllProfit(index);
             RemoveUsedKarmaUpgrade(index);
@@ -380,7 +380,7 @@ public class UpgradManager : MonoBehaviour
 
     public void GemsUpgrade(int index)
     {
-        if ((int)levelManager.gemsUpgradeData[index].gemsReward == 0)
+        if (levelManager.gemsUpgradeData[index].gemsReward == LevelManager.GemsReward.Profit_x3)
         {            
             if (StaticValue.totalGems >= levelManager.gemsUpgradeData[index].gemCost)
             {
