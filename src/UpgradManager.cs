@@ -433,7 +433,7 @@ public class UpgradManager : MonoBehaviour
                 StaticValue.totalGems -= levelManager.gemsUpgradeData[index].gemCost;
                 UIControl.Instance.UpdateGems();
 
-                GemsAddSevenHoursToTime();
+                GemsAddSevenDaysToTime();
 
             }
             else
@@ -597,7 +597,7 @@ public class UpgradManager : MonoBehaviour
         }
     }
 
-    public void GemsAddSevenHoursToTime()
+    public void GemsAddSevenDaysToTime()
     {
         GameManager gameManager;
         gameManager = FindObjectOfType<GameManager>();
