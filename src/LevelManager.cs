@@ -259,9 +259,9 @@ public class LevelManager : MonoBehaviour
 		{
 			for (int j = i + 1; j < this.coinUpgradeData.Count; j++)
 			{
-				double num = this.coinUpgradeData[i].prefixCost * Math.Pow(this.coinUpgradeData[i].costMultiplier, this.coinUpgradeData[i].multiplierPow);
-				double num2 = this.coinUpgradeData[j].prefixCost * Math.Pow(this.coinUpgradeData[j].costMultiplier, this.coinUpgradeData[j].multiplierPow);
-				if (num > num2)
+				double costI = this.coinUpgradeData[i].prefixCost * Math.Pow(this.coinUpgradeData[i].costMultiplier, this.coinUpgradeData[i].multiplierPow);
+				double costJ = this.coinUpgradeData[j].prefixCost * Math.Pow(this.coinUpgradeData[j].costMultiplier, this.coinUpgradeData[j].multiplierPow);
+				if (costI > costJ)
 				{
 					LevelManager.CoinUpgrade value = this.coinUpgradeData[i];
 					this.coinUpgradeData[i] = this.coinUpgradeData[j];
@@ -289,9 +289,9 @@ public class LevelManager : MonoBehaviour
 		{
 			for (int j = i + 1; j < this.karmaUpgradeData.Count; j++)
 			{
-				double num = this.karmaUpgradeData[i].prefixCost * Math.Pow(this.karmaUpgradeData[i].costMultiplier, this.karmaUpgradeData[i].multiplierPow);
-				double num2 = this.karmaUpgradeData[j].prefixCost * Math.Pow(this.karmaUpgradeData[j].costMultiplier, this.karmaUpgradeData[j].multiplierPow);
-				if (num > num2)
+				double costI = this.karmaUpgradeData[i].prefixCost * Math.Pow(this.karmaUpgradeData[i].costMultiplier, this.karmaUpgradeData[i].multiplierPow);
+				double costJ = this.karmaUpgradeData[j].prefixCost * Math.Pow(this.karmaUpgradeData[j].costMultiplier, this.karmaUpgradeData[j].multiplierPow);
+				if (costI > costJ)
 				{
 					LevelManager.KarmaUpgrade value = this.karmaUpgradeData[i];
 					this.karmaUpgradeData[i] = this.karmaUpgradeData[j];
@@ -430,9 +430,9 @@ public class LevelManager : MonoBehaviour
 		{
 			for (int j = i + 1; j < this.coinUpgradeData.Count; j++)
 			{
-				double num = this.coinUpgradeData[i].prefixCost * Math.Pow(this.coinUpgradeData[i].costMultiplier, this.coinUpgradeData[i].multiplierPow);
-				double num2 = this.coinUpgradeData[j].prefixCost * Math.Pow(this.coinUpgradeData[j].costMultiplier, this.coinUpgradeData[j].multiplierPow);
-				if (num > num2)
+				double costI = this.coinUpgradeData[i].prefixCost * Math.Pow(this.coinUpgradeData[i].costMultiplier, this.coinUpgradeData[i].multiplierPow);
+				double costJ = this.coinUpgradeData[j].prefixCost * Math.Pow(this.coinUpgradeData[j].costMultiplier, this.coinUpgradeData[j].multiplierPow);
+				if (costI > costJ)
 				{
 					LevelManager.CoinUpgrade value = this.coinUpgradeData[i];
 					this.coinUpgradeData[i] = this.coinUpgradeData[j];
@@ -488,9 +488,9 @@ public class LevelManager : MonoBehaviour
 		{
 			for (int j = i + 1; j < this.karmaUpgradeData.Count; j++)
 			{
-				double num = this.karmaUpgradeData[i].prefixCost * Math.Pow(this.karmaUpgradeData[i].costMultiplier, this.karmaUpgradeData[i].multiplierPow);
-				double num2 = this.karmaUpgradeData[j].prefixCost * Math.Pow(this.karmaUpgradeData[j].costMultiplier, this.karmaUpgradeData[j].multiplierPow);
-				if (num > num2)
+				double costI = this.karmaUpgradeData[i].prefixCost * Math.Pow(this.karmaUpgradeData[i].costMultiplier, this.karmaUpgradeData[i].multiplierPow);
+				double costJ = this.karmaUpgradeData[j].prefixCost * Math.Pow(this.karmaUpgradeData[j].costMultiplier, this.karmaUpgradeData[j].multiplierPow);
+				if (costI > costJ)
 				{
 					LevelManager.KarmaUpgrade value = this.karmaUpgradeData[i];
 					this.karmaUpgradeData[i] = this.karmaUpgradeData[j];
@@ -626,9 +626,9 @@ public class LevelManager : MonoBehaviour
 		{
 			for (int j = i + 1; j < this.gemsUpgradeData.Count; j++)
 			{
-				double num = (double)this.gemsUpgradeData[i].gemCost;
-				double num2 = (double)this.gemsUpgradeData[j].gemCost;
-				if (num > num2)
+				double costI = (double)this.gemsUpgradeData[i].gemCost;
+				double costJ = (double)this.gemsUpgradeData[j].gemCost;
+				if (costI > costJ)
 				{
 					LevelManager.GemsUpgrade value = this.gemsUpgradeData[i];
 					this.gemsUpgradeData[i] = this.gemsUpgradeData[j];
