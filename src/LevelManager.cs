@@ -626,8 +626,8 @@ public class LevelManager : MonoBehaviour
 		{
 			for (int j = i + 1; j < this.gemsUpgradeData.Count; j++)
 			{
-				double costI = (double)this.gemsUpgradeData[i].gemCost;
-				double costJ = (double)this.gemsUpgradeData[j].gemCost;
+				double costI = this.gemsUpgradeData[i].gemCost;
+				double costJ = this.gemsUpgradeData[j].gemCost;
 				if (costI > costJ)
 				{
 					LevelManager.GemsUpgrade value = this.gemsUpgradeData[i];
