@@ -250,9 +250,9 @@ public class LevelManager : MonoBehaviour
 		else
 		{
 			this.coinUpgradeData.Clear();
-			foreach (LevelManager.CoinUpgrade current2 in this.villageCoinUpgradeData)
+			foreach (LevelManager.CoinUpgrade current in this.villageCoinUpgradeData)
 			{
-				this.coinUpgradeData.Add(current2);
+				this.coinUpgradeData.Add(current);
 			}
 		}
 		for (int i = 0; i < this.coinUpgradeData.Count; i++)
