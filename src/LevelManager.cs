@@ -309,8 +309,8 @@ public class LevelManager : MonoBehaviour
 	{
 		for (int i = 0; i < this.gameManager.PlotList.Count; i++)
 		{
-			TileManager component = this.gameManager.PlotList[i].GetComponent<TileManager>();
-			if (!component.isProductionStart)
+			TileManager tileManager = this.gameManager.PlotList[i].GetComponent<TileManager>();
+			if (!tileManager.isProductionStart)
 			{
 				if (this.gameManager.PlotList[i].name == "tile1")
 				{
