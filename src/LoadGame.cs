@@ -167,13 +167,13 @@ public class LoadGame : MonoBehaviour
 				UIControl.Instance.coinAwayPopup.SetActive(true);
 			}
 		}
-		double num = 0.0;
+		double totalKarma = 0.0;
 		for (int i = 0; i < gameManager.PlotList.Count; i++)
 		{
-			TileManager component = gameManager.PlotList[i].GetComponent<TileManager>();
-			num += component.karma;
+			TileManager tileManager = gameManager.PlotList[i].GetComponent<TileManager>();
+			totalKarma += tileManager.karma;
 		}
-		if (num >= 100.0)
+		if (totalKarma >= 100.0)
 		{
 			gameManager.trainObj.SetActive(true);
 		}
