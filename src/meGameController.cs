@@ -556,7 +556,7 @@ public class meGameController : MonoBehaviour
 				tmpTileManager.timer += (float)tmpTimeManager.diffTime;
 				if (tmpTileManager.timer >= tmpTileManager.coinGenTimer)
 				{
-					tmpTileManager.generatedCoin = (tmpTileManager.currentEarning + tmpTileManager.cardProfit) * StaticValue.earningMultiplier * StaticValue.allProfit * StaticValue.rainProfit * tmpTileManager.plotProfit * tmpTileManager.plantMultiplier * StaticValue.gemsProfit + (double)StaticValue.earnOffset;
+					tmpTileManager.generatedCoin = (tmpTileManager.currentEarning + tmpTileManager.cardProfit) * StaticValue.earningMultiplier * StaticValue.allProfit * StaticValue.rainProfit * tmpTileManager.plotProfit * tmpTileManager.plantMultiplier * StaticValue.gemsProfit + StaticValue.earnOffset;
 					tmpTileManager.timer = 0;
 					tmpTileManager.progressBarControl.enabled = false;
 					tmpTileManager.progressBarControl.pbBG.enabled = false;
