@@ -597,7 +597,7 @@ public class meGameController : MonoBehaviour
 			if (tmpRainObj == null)
 			{
 				Vector3 pos = GameObject.Find("well_Normal").transform.position;
-				GameObject obj = (GameObject)Instantiate(tmpGM.rainControl, pos, Quaternion.Euler(0, 0, 0));
+				GameObject obj = Instantiate(tmpGM.rainControl, pos, Quaternion.Euler(0, 0, 0));
 				RainTimerControl tmpRainControl = obj.GetComponent<RainTimerControl>();
 			}
 			else
@@ -615,7 +615,7 @@ public class meGameController : MonoBehaviour
 			GameObject tmpHarvestObj = GameObject.Find("HarvestTimer(Clone)");
 			if (tmpHarvestObj == null)
 			{
-				GameObject obj = (GameObject)Instantiate(tmpGM.harvestControl, new Vector3(0, 0, -2), Quaternion.Euler(0, 0, 0));
+				GameObject obj = Instantiate(tmpGM.harvestControl, new Vector3(0, 0, -2), Quaternion.Euler(0, 0, 0));
 			}
 		}
 		else
