@@ -120,7 +120,7 @@ public class statusticsPopupScript : MonoBehaviour {
 	}
 	
 	double calcTotalProfit(){
-		double temp_highestProfit = 0.0d;
+		double temp_totalProfit = 0.0d;
 		
 		GameManager gameManager = FindObjectOfType<GameManager> ();
 		for (int i = 0; i < gameManager.PlotList.Count;i ++) 
@@ -131,10 +131,10 @@ public class statusticsPopupScript : MonoBehaviour {
 				{
 					float plotCycleTimeInSec = 1f / temp_currentTileManager.coinGenTimer;
 					double temp_CoinGenerated = (temp_currentTileManager.currentEarning + temp_currentTileManager.cardProfit) * StaticValue.earningMultiplier * StaticValue.allProfit * StaticValue.rainProfit * temp_currentTileManager.plotProfit * temp_currentTileManager.plantMultiplier * temp_currentTileManager.plotMultiplier * StaticValue.gemsProfit + StaticValue.earnOffset;
-						temp_highestProfit += temp_CoinGenerated * plotCycleTimeInSec;
+						temp_totalProfit += temp_CoinGenerated * plotCycleTimeInSec;
 				}
 			}
 		}
-		return temp_highestProfit;
+		return temp_totalProfit;
 	}
 }
