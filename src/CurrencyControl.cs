@@ -20,36 +20,36 @@ public class CurrencyControl : MonoBehaviour
         else if (_oldNumberString.Length > 3)
 
         {
-            string temp01 = null;
-            string temp02 = null;
+            string digits = null;
+            string shortNumber = null;
 
             if (Length(myNumber) > 15)
             {
-                temp01 = _oldNumberString.Substring(0, 4);
-                temp01 = temp01.Remove(1, 1);
+                digits = _oldNumberString.Substring(0, 4);
+                digits = digits.Remove(1, 1);
             }
             else
             {
-                temp01 = _oldNumberString.Substring(0, 3);
+                digits = _oldNumberString.Substring(0, 3);
             }
             if (Length(myNumber) % 2 == 0)
             {
                 if (_oldNumberString.Substring(1, 1) == ".")
                 {
-                    temp02 = temp01.Insert(1, ".");
+                    shortNumber = digits.Insert(1, ".");
 
 
                 }
                 else if(Length(myNumber)<15)
                 {
-                    temp02 = temp01.Substring(0, 2);
-                    temp02 = temp01.Insert(1, ".");
+                    shortNumber = digits.Substring(0, 2);
+                    shortNumber = digits.Insert(1, ".");
 
                 }
                 else
                 {
-                    temp02 = temp01.Replace("+", ".");
-                    temp02 = temp02.Replace("1", "0");
+                    shortNumber = digits.Replace("+", ".");
+                    shortNumber = shortNumber.Replace("1", "0");
                 }
 
             }
@@ -59,28 +59,28 @@ public class CurrencyControl : MonoBehaviour
                 {
                     if (_oldNumberString.Substring(3, 1) == "E")
                     {
-                        temp02 = temp01.Substring(0, 2);
+                        shortNumber = digits.Substring(0, 2);
                     }
                     else
                     {
-                        temp02 = temp01.Insert(2, ".");
+                        shortNumber = digits.Insert(2, ".");
                     }
                 }
                 else
                 {
                     if (Length(myNumber) > 15)
                     {
-                        temp02 = temp01.Substring(0, 2);
-                        temp02 = temp02.Replace("+", "0");
+                        shortNumber = digits.Substring(0, 2);
+                        shortNumber = shortNumber.Replace("+", "0");
                     }
                     else
                     {
-                        temp02 = temp01.Insert(2, ".");
+                        shortNumber = digits.Insert(2, ".");
                     }
                 }
             }
 
-            _oldNumberString = temp02 + postFix[Length(myNumber)];
+            _oldNumberString = shortNumber + postFix[Length(myNumber)];
         }
         else
         {
