@@ -88,10 +88,10 @@ public class CurrencyControl : MonoBehaviour
         }
 
         string _tempString = _oldNumberString;
-        int _trim = _oldNumberString.IndexOf('E');
-        if (_trim != -1)
+        int _eIndex = _oldNumberString.IndexOf('E');
+        if (_eIndex != -1)
         {
-            _tempString = _oldNumberString.Remove(_trim, 1);
+            _tempString = _oldNumberString.Remove(_eIndex, 1);
         }
 
 
