@@ -769,9 +769,9 @@ public class UpgradManager : MonoBehaviour
             }
         }
 
-        int g = UnityEngine.Random.Range(0, tempCityCard.Count);
-        Debug.Log("got city card -====> " + cardManager.sillOutCityCardData[tempCityCard[g] - 1].Name);
-        cardManager.sillOutCityCardData[tempCityCard[g] - 1].isLock = false;
+        int randomIndex = UnityEngine.Random.Range(0, tempCityCard.Count);
+        Debug.Log("got city card -====> " + cardManager.sillOutCityCardData[tempCityCard[randomIndex] - 1].Name);
+        cardManager.sillOutCityCardData[tempCityCard[randomIndex] - 1].isLock = false;
         UIControl.Instance.UpdateCardCount();
     }
 }
