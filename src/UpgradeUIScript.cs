@@ -55,20 +55,20 @@ public class UpgradeUIScript : MonoBehaviour
 	{
 		if (levelManager.coinUpgradeData[0].cReward == LevelManager.rewards.automation) 
 		{
-			TileManager temp = gameManager.PlotList[levelManager.coinUpgradeData[0].plotNumber - 1].GetComponent<TileManager>();
-			coinUpgradeInfoTxt.text ="Automate " + temp.plotName + " Profits";
+			TileManager plot = gameManager.PlotList[levelManager.coinUpgradeData[0].plotNumber - 1].GetComponent<TileManager>();
+			coinUpgradeInfoTxt.text ="Automate " + plot.plotName + " Profits";
 			coinUpgradeIcon.sprite = automationIcon;
 		} 
 		else if (levelManager.coinUpgradeData[0].cReward == LevelManager.rewards.plotProfit)
 		{
-			TileManager temp = gameManager.PlotList[levelManager.coinUpgradeData[0].plotNumber - 1].GetComponent<TileManager>();
-			coinUpgradeInfoTxt.text =temp.plotName+" Profit " + levelManager.coinUpgradeData[0].plotProfitVal+ "x";
+			TileManager plot = gameManager.PlotList[levelManager.coinUpgradeData[0].plotNumber - 1].GetComponent<TileManager>();
+			coinUpgradeInfoTxt.text =plot.plotName+" Profit " + levelManager.coinUpgradeData[0].plotProfitVal+ "x";
 			coinUpgradeIcon.sprite = allProfitIcon;
 		}
 		else if (levelManager.coinUpgradeData[0].cReward == LevelManager.rewards.plotCutPrice) 
 		{
-			TileManager temp = gameManager.PlotList[levelManager.coinUpgradeData[0].plotNumber - 1].GetComponent<TileManager>();
-			coinUpgradeInfoTxt.text = temp.plotName + " Cut price " + levelManager.coinUpgradeData[0].plotCutPriceVal;
+			TileManager plot = gameManager.PlotList[levelManager.coinUpgradeData[0].plotNumber - 1].GetComponent<TileManager>();
+			coinUpgradeInfoTxt.text = plot.plotName + " Cut price " + levelManager.coinUpgradeData[0].plotCutPriceVal;
 			coinUpgradeIcon.sprite = cutTimeIcon;
 		}
 		else if (levelManager.coinUpgradeData[0].cReward == LevelManager.rewards.seedProfit)
