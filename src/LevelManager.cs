@@ -369,45 +369,45 @@ public class LevelManager : MonoBehaviour
 				}
 				if (this.gameManager.PlotList[i].name == "tile6")
 				{
-					for (int num = 0; num < this.coinUpgradeData.Count; num++)
+					for (int j = 0; j < this.coinUpgradeData.Count; j++)
 					{
-						if (this.coinUpgradeData[num].plotNumber == 6)
+						if (this.coinUpgradeData[j].plotNumber == 6)
 						{
-							this.coinUpgradeData.RemoveAt(num);
-							num = -1;
+							this.coinUpgradeData.RemoveAt(j);
+							j = -1;
 						}
 					}
 				}
 				if (this.gameManager.PlotList[i].name == "tile7")
 				{
-					for (int num2 = 0; num2 < this.coinUpgradeData.Count; num2++)
+					for (int j = 0; j < this.coinUpgradeData.Count; j++)
 					{
-						if (this.coinUpgradeData[num2].plotNumber == 7)
+						if (this.coinUpgradeData[j].plotNumber == 7)
 						{
-							this.coinUpgradeData.RemoveAt(num2);
-							num2 = -1;
+							this.coinUpgradeData.RemoveAt(j);
+							j = -1;
 						}
 					}
 				}
 				if (this.gameManager.PlotList[i].name == "tile8")
 				{
-					for (int num3 = 0; num3 < this.coinUpgradeData.Count; num3++)
+					for (int j = 0; j < this.coinUpgradeData.Count; j++)
 					{
-						if (this.coinUpgradeData[num3].plotNumber == 8)
+						if (this.coinUpgradeData[j].plotNumber == 8)
 						{
-							this.coinUpgradeData.RemoveAt(num3);
-							num3 = -1;
+							this.coinUpgradeData.RemoveAt(j);
+							j = -1;
 						}
 					}
 				}
 				if (this.gameManager.PlotList[i].name == "tile9")
 				{
-					for (int num4 = 0; num4 < this.coinUpgradeData.Count; num4++)
+					for (int j = 0; j < this.coinUpgradeData.Count; j++)
 					{
-						if (this.coinUpgradeData[num4].plotNumber == 9)
+						if (this.coinUpgradeData[j].plotNumber == 9)
 						{
-							this.coinUpgradeData.RemoveAt(num4);
-							num4 = -1;
+							this.coinUpgradeData.RemoveAt(j);
+							j = -1;
 						}
 					}
 				}
@@ -561,45 +561,45 @@ public class LevelManager : MonoBehaviour
 			}
 			if (this.gameManager.PlotList[i].name == "tile4")
 			{
-				for (int num = 0; num < this.karmaUpgradeData.Count; num++)
+				for (int j = 0; j < this.karmaUpgradeData.Count; j++)
 				{
-					if (this.karmaUpgradeData[num].plotName == "Brinjal")
+					if (this.karmaUpgradeData[j].plotName == "Brinjal")
 					{
-						this.karmaUpgradeData.RemoveAt(num);
-						num = -1;
+						this.karmaUpgradeData.RemoveAt(j);
+						j = -1;
 					}
 				}
 			}
 			if (this.gameManager.PlotList[i].name == "tile3")
 			{
-				for (int num2 = 0; num2 < this.karmaUpgradeData.Count; num2++)
+				for (int j = 0; j < this.karmaUpgradeData.Count; j++)
 				{
-					if (this.karmaUpgradeData[num2].plotName == "Orange")
+					if (this.karmaUpgradeData[j].plotName == "Orange")
 					{
-						this.karmaUpgradeData.RemoveAt(num2);
-						num2 = -1;
+						this.karmaUpgradeData.RemoveAt(j);
+						j = -1;
 					}
 				}
 			}
 			if (this.gameManager.PlotList[i].name == "tile2")
 			{
-				for (int num3 = 0; num3 < this.karmaUpgradeData.Count; num3++)
+				for (int j = 0; j < this.karmaUpgradeData.Count; j++)
 				{
-					if (this.karmaUpgradeData[num3].plotName == "Onion")
+					if (this.karmaUpgradeData[j].plotName == "Onion")
 					{
-						this.karmaUpgradeData.RemoveAt(num3);
-						num3 = -1;
+						this.karmaUpgradeData.RemoveAt(j);
+						j = -1;
 					}
 				}
 			}
 			if (this.gameManager.PlotList[i].name == "tile1")
 			{
-				for (int num4 = 0; num4 < this.karmaUpgradeData.Count; num4++)
+				for (int j = 0; j < this.karmaUpgradeData.Count; j++)
 				{
-					if (this.karmaUpgradeData[num4].plotName == "Potato")
+					if (this.karmaUpgradeData[j].plotName == "Potato")
 					{
-						this.karmaUpgradeData.RemoveAt(num4);
-						num4 = -1;
+						this.karmaUpgradeData.RemoveAt(j);
+						j = -1;
 					}
 				}
 			}
