@@ -102,10 +102,8 @@ public class CoinUpgradeUIScript : MonoBehaviour
 
     string UpgradeCostText(int index)
     {
-        string costText = null;
         double upgradePrice = levelManager.coinUpgradeData[index].prefixCost * System.Math.Pow(levelManager.coinUpgradeData[index].costMultiplier, levelManager.coinUpgradeData[index].multiplierPow);
-        costText = gameManager.currencyControl.myCalc(upgradePrice);
-        return costText;
+        return gameManager.currencyControl.myCalc(upgradePrice);
     }
 
     Sprite UpgradeIcon(int index)

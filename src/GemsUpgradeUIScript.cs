@@ -102,9 +102,7 @@ public class GemsUpgradeUIScript : MonoBehaviour
 
     string GemsUpgradeCostText(int index)
     {
-        string costText = null;
-        costText = "" + levelManager.gemsUpgradeData[index].gemCost;
-        return costText;
+        return "" + levelManager.gemsUpgradeData[index].gemCost;
     }
 
     Sprite GemsUpgradeIcon(int index)

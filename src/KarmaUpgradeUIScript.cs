@@ -111,10 +111,8 @@ public class KarmaUpgradeUIScript : MonoBehaviour {
 
     string KarmaUpgradeCostText(int index)
     {
-        string costText = null;
         double upgradePrice = levelManager.karmaUpgradeData[index].prefixCost * System.Math.Pow(levelManager.karmaUpgradeData[index].costMultiplier, levelManager.karmaUpgradeData[index].multiplierPow);
-        costText = gameManager.currencyControl.myCalc(upgradePrice);
-        return costText;
+        return gameManager.currencyControl.myCalc(upgradePrice);
     }
 
     Sprite KarmaUpgradeIcon(int index)
