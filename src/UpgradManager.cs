@@ -8,10 +8,6 @@ public class UpgradManager : MonoBehaviour
 
     public static UpgradManager Instance;
 
-    private static Dictionary<string, int> cacheOne;
-    private static Dictionary<string, int> cacheTwo;
-    private static Dictionary<string, int> cacheThree;
-    private static Dictionary<string, int> cacheFour;
     LevelManager levelManager;
     GameManager gameManager;
 
@@ -162,7 +158,7 @@ public class UpgradManager : MonoBehaviour
 
     public void PlotUpgrade(int index)
     {
-        if ((int)levelManager.coinUpgradeData[index].cReward == 0)
+        if (levelManager.coinUpgradeData[index].cReward == LevelManager.rewards.cutTimeAll)
         {
             if (StaticValue.totalCoins >= PlotUpgradeCost(index))
             {
@@ -347,7 +343,7 @@ public class UpgradManager : MonoBehaviour
     public void KarmaUpgrade(int index)
     {
        
-        if ((int)levelManager.karmaUpgradeData[index].karmaReward == 0)
+        if (levelManager.karmaUpgradeData[index].karmaReward == LevelManager.KarmaReward.AllProfit)
         {
             KarmaAllProfit(index);
             RemoveUsedKarmaUpgrade(index);
@@ -384,7 +380,7 @@ public class UpgradManager : MonoBehaviour
 
     public void GemsUpgrade(int index)
     {
-        if ((int)levelManager.gemsUpgradeData[index].gemsReward == 0)
+        if (levelManager.gemsUpgradeData[index].gemsReward == LevelManager.GemsReward.Profit_x3)
         {            
             if (StaticValue.totalGems >= levelManager.gemsUpgradeData[index].gemCost)
             {
@@ -437,7 +433,7 @@ public class UpgradManager : MonoBehaviour
                 StaticValue.totalGems -= levelManager.gemsUpgradeData[index].gemCost;
                 UIControl.Instance.UpdateGems();
 
-                GemsAddSevenHoursToTime();
+                GemsAddSevenDaysToTime();
 
             }
             else
@@ -601,7 +597,7 @@ public class UpgradManager : MonoBehaviour
         }
     }
 
-    public void GemsAddSevenHoursToTime()
+    public void GemsAddSevenDaysToTime()
     {
         GameManager gameManager;
         gameManager = FindObjectOfType<GameManager>();
@@ -773,9 +769,9 @@ public class UpgradManager : MonoBehaviour
             }
         }
 
-        int g = UnityEngine.Random.Range(0, tempCityCard.Count);
-        Debug.Log("got city card -====> " + cardManager.sillOutCityCardData[tempCityCard[g] - 1].Name);
-        cardManager.sillOutCityCardData[tempCityCard[g] - 1].isLock = false;
+        int randomIndex = UnityEngine.Random.Range(0, tempCityCard.Count);
+        Debug.Log("got city card -====> " + cardManager.sillOutCityCardData[tempCityCard[randomIndex] - 1].Name);
+        cardManager.sillOutCityCardData[tempCityCard[randomIndex] - 1].isLock = false;
         UIControl.Instance.UpdateCardCount();
     }
 }
