@@ -28,12 +28,12 @@ public class DailyFreeChestControl : MonoBehaviour {
         minSec = DateTime.Now.Minute * 60;
         totalSeconds = hourSec + minSec + DateTime.Now.Second + offsetSeconds;
 
-        float h1 = (totalSeconds / 3600.0f);
-        float m1 = (totalSeconds % 3600.0f / 60.0f);
-        float s1 = (totalSeconds % 3600.0f % 60.0f);
+        float hours = (totalSeconds / 3600.0f);
+        float minutes = (totalSeconds % 3600.0f / 60.0f);
+        float seconds = (totalSeconds % 3600.0f % 60.0f);
 
 
-        curTime = "" + (int)h1 + ":" + (int)m1 + ":" + (int)s1;
+        curTime = "" + (int)hours + ":" + (int)minutes + ":" + (int)seconds;
 
         if (totalSeconds >= maxSeconds && StaticValue.isDailyChestCollected)
         {
