@@ -353,7 +353,7 @@ public class DiscoSystem : MonoBehaviour {
 
                 Vector3 plotPos = plotGlowList [rewardPlotID].transform.position;
 
-                GameObject effObj = Instantiate (coinEffect, new Vector3(plotPos.x, plotPos.y, -1), Quaternion.Euler (270, 0, 0)) as GameObject;
+                GameObject effObj = Instantiate (coinEffect, new Vector3(plotPos.x, plotPos.y, -1), Quaternion.Euler (270, 0, 0));
 
                 AudioManager.Instance.PlayPlotSelectedAudio ();
 

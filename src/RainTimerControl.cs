@@ -18,7 +18,7 @@ public class RainTimerControl : MonoBehaviour
         {
             if (!StaticValue.isTownActiveBool)
             {
-                GameObject pumpEff = Instantiate(pumpEffectPref, wellLoc.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+                GameObject pumpEff = Instantiate(pumpEffectPref, wellLoc.transform.position, Quaternion.Euler(0, 0, 0));
             }
 
 			wellAnim.state.SetAnimation(0, "ActiveAnim", true);
